@@ -1,0 +1,9 @@
+namespace Nordato.Plugin.Interface
+{
+    public enum ExistingMetadata
+    {
+        Indeterminate,
+        Yes,
+        No
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nordato.Plugin.Interface
+{
+    public interface IProvideConfigurationSample
+    {
+        string GetConfigurationSample();
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Nordato.Plugin.Interface
+{    
+    public class MetadataMessage
+    {
+        public enum MessageLevel
+        {
+            Debug,
+            Info,
+            Warn,
+            Error
+        }
+        public MessageLevel Level { get; set; }
+        public string Message { get; set; }
+        public Exception Exception { get; set; }
+    }
+}

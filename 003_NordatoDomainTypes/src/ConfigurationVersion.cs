@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+namespace Nordato.Domain.Types
+{
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
+    public enum ConfigurationVersion
+    {
+        // ReSharper disable InconsistentNaming
+
+        [Description("Not specified")]
+        [EnumMember]
+        None = 0,
+
+        /// <summary>
+        /// V1 is serialized by name through the data contract, so renaming it breaks stored or
+        /// exchanged configuration even though its value stays 1.
+        /// </summary>
+        [Description("1")]
+        [EnumMember]
+        [LicenseProductVersion("4.x")]
+        V1
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Nordato.Domain.Types
+{
+    /// <summary>
+    /// Names the product that the marked member belongs under.
+    /// </summary>
+    public class TitusProductParentAttribute : Attribute
+    {
+        public readonly TitusProduct ParentProduct;
+
+        public TitusProductParentAttribute(TitusProduct parentProduct)
+        {
+            this.ParentProduct = parentProduct;
+        }
+    }
+}

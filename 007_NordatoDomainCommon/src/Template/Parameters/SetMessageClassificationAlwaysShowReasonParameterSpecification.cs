@@ -1,0 +1,120 @@
+namespace Nordato.Domain.Common.Template.Parameters
+{
+	using System;
+	using System.Collections.Generic;
+
+	using Nordato.Domain.Common.Template.PredefinedValueSets;
+	using Nordato.Domain.Types;
+	using Nordato.Domain.Types.Api;
+
+	/// <summary>
+	/// The always show reason parameter specification.
+	/// </summary>
+	public class SetMessageClassificationAlwaysShowReasonParameterSpecification : ParameterSpecification
+	{
+		/// <summary>
+		///  Gets the id of the parameter.
+		/// </summary>
+		public override Guid Id
+		{
+			get
+			{
+				// This id is fixed; changing it would detach stored values from this parameter.
+				return Guid.Parse(
+					"9FCE8B53-3070-49C3-9701-A8A97D882698");
+			}
+		}
+
+		/// <summary>
+		/// Gets the Name of the parameter.
+		/// </summary>
+		public override string Name
+		{
+			get
+			{
+				return "AlwaysShowReason";
+			}
+		}
+
+		/// <summary>
+		/// Gets the display parameter name of the parameter.
+		/// </summary>
+		public override string DisplayName
+		{
+			get
+			{
+				return "Always Show Reason";
+			}
+		}
+
+		/// <summary>
+		/// Gets the default value of the parameter.
+		/// </summary>
+		public override string DefaultValue
+		{
+			get
+			{
+				// The default is the string "False", so it must match an entry in
+				// TrueFalsePredefinedValueSet exactly.
+				return "False";
+			}
+		}
+
+		/// <summary>
+		/// Gets the description of the parameter.
+		/// </summary>
+		public override string Description
+		{
+			get
+			{
+				return "Set to true to always show the new classification and reason to the user.";
+			}
+		}
+
+		/// <summary>
+		/// Gets a value indicating whether the parameter is required.
+		/// </summary>
+		public override bool IsRequired
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Gets the Ui mode to display the parameter value.
+		/// </summary>
+		public override UiDisplayMode DisplayMode
+		{
+			get
+			{
+				return UiDisplayMode.DropDownList;
+			}
+		}
+
+		/// <summary>
+		/// Gets the ValueMode to display the parameter value.
+		/// </summary>
+		public override ParameterValueRestriction ValueMode
+		{
+			get
+			{
+				return ParameterValueRestriction.Restricted;
+			}
+		}
+
+		/// <summary>
+		/// Gets the predefined values of the parameter.
+		/// </summary>
+		public override IList<PredefinedValueSpecification> PredefinedValues
+		{
+			get
+			{
+				var filter = new TrueFalsePredefinedValueSet();
+
+				return filter.PredefinedValues;
+			}
+		}
+	}
+}

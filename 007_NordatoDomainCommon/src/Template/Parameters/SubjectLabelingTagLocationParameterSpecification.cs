@@ -1,0 +1,119 @@
+namespace Nordato.Domain.Common.Template.Parameters
+{
+    using System;
+    using System.Collections.Generic;
+
+    using Nordato.Domain.Common.Template.PredefinedValueSets;
+    using Nordato.Domain.Types;
+    using Nordato.Domain.Types.Api;
+
+    /// <summary>
+    /// The subject labeling tag location parameter specification.
+    /// </summary>
+    public class SubjectLabelingTagLocationParameterSpecification : ParameterSpecification
+    {
+        /// <summary>
+        /// Gets the id of the parameter.
+        /// </summary>
+        public override Guid Id
+        {
+            get
+            {
+                // This id is fixed; changing it would detach stored values from this parameter.
+                return Guid.Parse("b60d59c6-ea1b-4653-9493-29a5682ab9e1");
+            }
+        }
+
+        /// <summary>
+        /// Gets the Name of the parameter.
+        /// </summary>
+        public override string Name
+        {
+            get
+            {
+                return "Tag location";
+            }
+        }
+
+        /// <summary>
+        /// Gets the display parameter name of the parameter.
+        /// </summary>
+        public override string DisplayName
+        {
+            get
+            {
+                return "Tag Location";
+            }
+        }
+
+        /// <summary>
+        /// Gets the default value of the parameter.
+        /// </summary>
+        public override string DefaultValue
+        {
+            get
+            {
+                // The default must be an entry in SubjectTagLocationPredefinedValueSet, since the
+                // value mode is Restricted.
+                return "Before";
+            }
+        }
+
+        /// <summary>
+        /// Gets the description of the parameter.
+        /// </summary>
+        public override string Description
+        {
+            get
+            {
+                return "Location of tag in Subject line";
+            }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the parameter is required.
+        /// </summary>
+        public override bool IsRequired
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Gets the Ui mode to display the parameter value.
+        /// </summary>
+        public override UiDisplayMode DisplayMode
+        {
+            get
+            {
+                return UiDisplayMode.DropDownList;
+            }
+        }
+
+        /// <summary>
+        /// Gets the ValueMode to display the parameter value.
+        /// </summary>
+        public override ParameterValueRestriction ValueMode
+        {
+            get
+            {
+                return ParameterValueRestriction.Restricted;
+            }
+        }
+
+        /// <summary>
+        /// Gets the predefined values of the parameter.
+        /// </summary>
+        public override IList<PredefinedValueSpecification> PredefinedValues
+        {
+            get
+            {
+                // A new value set is built on each read, so the returned list is not shared
+                // between calls.
+                return new SubjectTagLocationPredefinedValueSet().PredefinedValues;
+            }
+        }
+    }
+}

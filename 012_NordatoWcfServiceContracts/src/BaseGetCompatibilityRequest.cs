@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+using Nordato.Domain.Types.Data;
+using Nordato.Wcf.ServiceContracts.Data;
+
+namespace Nordato.Wcf.ServiceContracts {
+    /// <summary>
+    /// Shared base for every service's compatibility check, where the client sends its version to
+    /// be matched against the server's contract namespace.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/c")]
+    public abstract class BaseGetCompatibilityRequest : BaseRequest, IGetCompatibilityRequest
+    {
+
+        /// <summary>
+        /// Compared to the server namespace, both as a key of CompatibleNamespaces and by exact
+        /// string equality.
+        /// </summary>
+        [DataMember]
+        public string ClientVersion { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    /// <summary>
+    /// Common base for read responses. It adds no members.
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    public class BaseGetResponse : BaseResponse
+    {
+        
+    }
+}

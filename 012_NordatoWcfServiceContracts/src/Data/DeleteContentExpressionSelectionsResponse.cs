@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    /// <summary>
+    /// Carries nothing beyond the base response fields.
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    public class DeleteContentExpressionSelectionsResponse : BaseResponse
+    {
+    }
+
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.Security.Cryptography.X509Certificates;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    public class GetActiveDirectoryUserAttributesResponse : BaseGetResponse
+    {
+        /// <summary>
+        /// Has no DataMember attribute, so it is not serialized. The name stays as it is on
+        /// purpose.
+        /// </summary>
+        public IEnumerable<string> UsreAttributes { get; set; }
+    }
+}

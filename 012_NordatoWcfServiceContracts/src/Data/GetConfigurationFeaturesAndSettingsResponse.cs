@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Nordato.Domain.Types.Api;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    /// <summary>
+    /// The features for a configuration.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    public class GetConfigurationFeaturesAndSettingsResponse : BaseGetResponse
+    {
+        /// <summary>
+        /// Has no DataMember attribute, so it is not serialized.
+        /// </summary>
+        public IList<Feature> Features { get; set; }
+    }
+}

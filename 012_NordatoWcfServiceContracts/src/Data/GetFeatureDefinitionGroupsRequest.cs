@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+using Nordato.Domain.Types;
+using Nordato.Domain.Types.Data;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    /// <summary>
+    /// Asks for feature definition groups.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    public class GetFeatureDefinitionGroupsRequest : BaseGetRequest
+    {
+        /// <summary>
+        /// Has no DataMember attribute, so it is not sent.
+        /// </summary>
+        public NordatoProduct Product { get; set; }
+    }
+}

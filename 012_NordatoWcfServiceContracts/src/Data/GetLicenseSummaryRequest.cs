@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Nordato.Wcf.ServiceContracts.Data
+{
+    /// <summary>
+    /// Both identifiers are optional and default to Guid.Empty.
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    public class GetLicenseSummaryRequest : BaseGetRequest
+    {
+        /// <summary>
+        /// Not required, so an omitted element arrives as Guid.Empty.
+        /// </summary>
+        [DataMember]
+        public Guid LicenseId { get; set; }
+
+        [DataMember]
+        public Guid SerialNumber { get; set; }
+    }
+}

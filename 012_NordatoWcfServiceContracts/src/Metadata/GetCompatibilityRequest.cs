@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+using Nordato.Domain.Types.Data;
+
+using Nordato.Wcf.ServiceContracts.Data;
+
+namespace Nordato.Wcf.ServiceContracts.Metadata
+{
+    /// <summary>
+    /// Metadata service variant, in the metadata namespace.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    public class GetCompatibilityRequest : BaseGetCompatibilityRequest
+    {
+        
+    }
+}

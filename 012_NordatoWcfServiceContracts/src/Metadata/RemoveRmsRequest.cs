@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using Nordato.Domain.Types.Configuration;
+using Nordato.Wcf.ServiceContracts.Data;
+
+namespace Nordato.Wcf.ServiceContracts.Metadata
+{
+    /// <summary>
+    /// Removes rights protection. It reuses the DecryptFileRequest shape as it is.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    public class RemoveRmsRequest : DecryptFileRequest
+    {
+    }
+}

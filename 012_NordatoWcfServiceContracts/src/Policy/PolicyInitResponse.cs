@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+using Nordato.Domain.Types;
+using Nordato.Domain.Types.Configuration;
+using Nordato.Wcf.ServiceContracts.Data;
+
+namespace Nordato.Wcf.ServiceContracts.Policy
+{
+    /// <summary>
+    /// The result of a policy init call. ErrorMessage goes with a failure StatusCode.
+    /// </summary>
+    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    public class PolicyInitResponse : BaseResponse
+    {
+        [DataMember]
+        public PolicyResponseStatusCode StatusCode { get; set; }
+
+        [DataMember]
+        public string ErrorMessage { get; set; }
+    }
+}

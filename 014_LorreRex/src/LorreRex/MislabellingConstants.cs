@@ -1,0 +1,29 @@
+using System.Linq;
+
+namespace LorreRex
+{
+    /// <summary>
+    /// Fixed English messages naming each way a document's classification can be missing,
+    /// inconsistent or disallowed. The text is shown or reported as written, so changing a string
+    /// changes that output.
+    /// </summary>
+    static class MislabellingConstants
+    {
+        public const string Unclassified = "Unclassified";
+        public const string UnrecognizedLabelName = "Unrecognized Classification Label Name";
+        public const string UnrecognizedLabelValue = "Unrecognized Classification Label Value";
+        public const string LabelNameOrValueMissingFromCustomProperties = "Classification Label Name or Value is missing from Custom Properties";
+        public const string DependentLabelNameOrValueMissingFromCustomProperties = "Dependent Label Name or Value is missing from Custom Properties";
+        public const string WrongDependentLabelValuesInCustomProperties = "Wrong Dependent Label Values in Custom Properties";
+        public const string NoClassificationInHeader = "No Classification in the Header";
+        public const string MultipleClassificationsInHeaderDisallowed = "Multiple classifications in the Header are disallowed";
+        public const string NoClassificationInFooter = "No Classification in the Footer";
+        public const string MultipleClassificationsInFooterDisallowed = "Multiple classifications in the Footer are disallowed";
+        public const string WrongDependentLabelValuesInMetadata = "Wrong Dependent Label Values in the Metadata";
+        public const string IncorrectFLOTMarking = "Incorrect FLOT marking";
+        public const string NoClassificationInFLOT = "No Classification in the FLOT";
+        public const string MultipleClassificationsInFLOTDisallowed = "Multiple classifications in the FLOT are disallowed";
+        public const string MislabelledAttachment = "Mislabelled attachment(s)";
+        public const string LowerClassificationDisallowed = "Lower Classification is disallowed";
+    }
+}

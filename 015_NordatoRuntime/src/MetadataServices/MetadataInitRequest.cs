@@ -1,0 +1,16 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Runtime.Serialization;
+using System;
+
+namespace Nordato.Runtime.MetadataServices
+{
+    /// <remarks/>
+    [Serializable]
+    [GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Name="MetadataInitRequest", Namespace="http://nordato.com/ent/ws/1/d/metadata")]
+    public class MetadataInitRequest : BaseRequest
+	{
+    }
+}

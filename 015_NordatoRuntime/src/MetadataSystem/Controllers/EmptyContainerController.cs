@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using Nordato.Domain.Types.MetadataSystem;
+using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
+using Nordato.Runtime.MetadataSystem.Data;
+
+namespace Nordato.Runtime.MetadataSystem.Controllers
+{
+	/// <summary>
+	/// Controller for a container with no schema: exports nothing, has no child nodes or
+	/// obligations, and its other hooks do nothing.
+	/// </summary>
+	public class EmptyContainerController : MetadataController
+	{
+		public override void Reset(MetadataContainer destination)
+		{
+
+		}
+
+		public override SerializableMetadata Export(MetadataContainer metadataContainer)
+		{
+			return null;
+		}
+
+		public override MetadataContainer CloneContainer(MetadataContainer container)
+		{
+			// A clone is a new empty container without a controller or name, not a copy of the
+			// source.
+			return new MetadataContainer(null as MetadataController, null as string, true);
+		}
+
+		internal override PolicyObligationCollector GetObligations(MetadataContainer container)
+		{
+			return new PolicyObligationCollector();
+		}
+
+		internal override void SetObligations(MetadataContainer container, PolicyObligationCollector collector)
+		{
+		}
+
+		internal override void ProcessState(MetadataContainer container)
+		{
+		}
+
+		internal override void SetComparisonBase(MetadataContainer metadataContainer, IMetadataContainer comparisonBase)
+		{
+		}
+
+		internal override IMetadataContainer GetComparisonBase(MetadataContainer metadataContainer)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// An empty array rather than null, so callers can enumerate without checks.
+		/// </summary>
+		internal override IEnumerable<MetaNode> GetChildNodes(MetadataContainer metadataContainer, MetaNode node)
+		{
+			return new MetaNode[0];
+		}
+
+		internal override bool HasChildNodes(MetadataContainer metadataContainer, MetaNode node)
+		{
+			return false;
+		}
+
+		internal override string TargetNamespace
+		{
+			get { return string.Empty; }
+		}
+
+		internal override void RecalculateDateOffsets(MetadataContainer metadataContainer)
+		{
+		}
+	}
+}

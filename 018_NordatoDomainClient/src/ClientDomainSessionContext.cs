@@ -1,0 +1,11 @@
+using Nordato.Domain.Common;
+
+namespace Nordato.Domain.Client
+{
+    /// <summary>
+    /// ClientDomainSessionContext
+    /// </summary>
+    public class ClientDomainSessionContext : SessionContext
+    {
+    }
+}
