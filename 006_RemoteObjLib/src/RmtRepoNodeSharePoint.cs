@@ -1,11 +1,9 @@
 using System;
-using System.Management.Automation;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Security;
 using System.Net;
 
-using Microsoft.SharePoint.Client;          // SharePoint client
 using System.Threading;
 
 namespace RemoteObjLib

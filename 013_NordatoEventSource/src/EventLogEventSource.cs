@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Diagnostics.Tracing;
+using System.Diagnostics.Tracing;
 
 namespace Nordato.EventSource
 {
@@ -9,7 +9,7 @@ namespace Nordato.EventSource
     /// then stop receiving these events.
     /// </summary>
     [EventSource(Name = "NORDATO")]
-    public sealed class EventLogEventSource : Microsoft.Diagnostics.Tracing.EventSource
+    public sealed class EventLogEventSource : System.Diagnostics.Tracing.EventSource
     {
         /// <summary>
         /// All callers write through this one static instance, created during type initialization.
