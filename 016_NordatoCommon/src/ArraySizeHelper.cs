@@ -185,7 +185,7 @@ namespace Nordato.Common
         }
 
         // Strings are special case because we do UTF8 to preserve special chars
-        public static string RestoreArraySize(string input)
+        public static string RestoreArraySize(this string input)
         {
             if (string.IsNullOrEmpty(input))
             {

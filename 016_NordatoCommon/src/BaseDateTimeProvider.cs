@@ -11,7 +11,7 @@ namespace Nordato.Common
 
         public static DateTime ToUtc(DateTime dateTime, TimeSpan utcOffset)
         {
-            return dateTime.AddMinutes(utcOffset.TotalMinutes);
+            return dateTime.AddMinutes(-utcOffset.TotalMinutes);
         }
     }
 }

@@ -1,0 +1,6 @@
+namespace Nordato.Common.Logging
+{
+	public interface IDefaultLogger : ILogger
+	{
+	}
+}

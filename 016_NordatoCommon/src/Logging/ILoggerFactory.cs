@@ -1,0 +1,9 @@
+using System;
+
+namespace Nordato.Common.Logging
+{
+	public interface ILoggerFactory<T>
+	{
+		T GetLogger(Type type);
+	}
+}

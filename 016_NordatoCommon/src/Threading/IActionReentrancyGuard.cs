@@ -1,0 +1,9 @@
+using System;
+
+namespace Nordato.Common.Threading
+{
+	public interface IActionReentrancyGuard
+	{
+		void Invoke(Action action);
+	}
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using Nordato.Common.XmlFormattedText;
+using Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers;
+using Xunit;
+
+namespace Nordato.Common.Tests
+{
+    public class XmlFormattedTextTests
+    {
+        [Fact]
+        public void StyledHtmlBecomesFormattedSectionsAndXml()
+        {
+            var text = new HtmlToXmlFormattedTextConverter().GetXml(
+                "<div style=\"color: rgb(255, 0, 0); font-size: 10pt\"><b>Secret</b> label <font face=\"Arial\" size=\"5\">big</font></div>");
+
+            Assert.Equal("Secret label big", text.ToString());
+
+            var sections = text.FormattedSections;
+            Assert.Equal(3, sections.Count);
+            Assert.True(sections[0].Format.FontWeight);
+            Assert.False(sections[1].Format.FontWeight);
+            // The colour is inherited from the div; red sits in the low byte.
+            Assert.All(sections, s => Assert.Equal(0x0000FF, s.Format.TextColor));
+            Assert.Equal(200f, sections[0].Format.TextSize);
+            Assert.Equal("Arial", sections[2].Format.FontFamily);
+            // The font tag's size wins over the inherited CSS font-size.
+            Assert.Equal(18 * 20f, sections[2].Format.TextSize);
+
+            var reread = XmlFormattedText.XmlFormattedTextLegacyHelpers.XmlFormattedText.FromXmlString(text.ToXml());
+            Assert.Equal(text.ToString(), reread.ToString());
+            Assert.True(reread.FormattedSections[0].Format.FontWeight);
+        }
+
+        [Fact]
+        public void LineBreaksLinksAndDecorations()
+        {
+            var text = new HtmlToXmlFormattedTextConverter().GetXml(
+                "<u>one</u><br><a href=\"http://127.0.0.1/x\"><i>two</i></a><s>three</s>");
+
+            Assert.Equal("one" + Environment.NewLine + "twothree", text.ToString());
+            var sections = text.FormattedSections;
+            Assert.True(sections.First(s => s.Body == "one").Format.FontDecoration);
+            // A link's text is emitted once, with its href, and its children are not walked again.
+            var link = sections.Single(s => s.Body == "two");
+            Assert.Equal("http://127.0.0.1/x", link.Format.HyperlinkRef);
+            Assert.False(link.Format.FontStyle);
+            Assert.True(sections.First(s => s.Body == "three").Format.StrikeThrough);
+        }
+
+        [Fact]
+        public void ReplaceStringAcrossSections()
+        {
+            var text = new XmlFormattedText.XmlFormattedTextLegacyHelpers.XmlFormattedText();
+            text.AppendFormattedString(new XmlFormatDescription { FontWeight = true }, "ab");
+            text.AppendFormattedString(new XmlFormatDescription(), "cd");
+
+            text.ReplaceString("bc", "X");
+
+            Assert.Equal(new[] { "aX", "d" }, text.FormattedSections.Select(s => s.Body));
+        }
+    }
+}
