@@ -9,7 +9,11 @@ namespace Nordato.Plugin.Interface
             Debug,
             Info,
             Warn,
-            Error
+            Error,
+            Critical,
+            Information = Info,
+            Informational = Info,
+            Warning = Warn
         }
         public MessageLevel Level { get; set; }
         public string Message { get; set; }

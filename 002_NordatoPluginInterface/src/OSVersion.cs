@@ -22,5 +22,6 @@ namespace Nordato.Plugin.Interface
         Windows7,
         Windows2012,
         Windows8,
+        Undefined = Any,
     }
 }

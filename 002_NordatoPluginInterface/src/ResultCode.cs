@@ -7,6 +7,8 @@ namespace Nordato.Plugin.Interface
     {
         Success,
         Error,
-        None
+        None,
+        Failure = Error,
+        NoMetadata = None
     }
 }

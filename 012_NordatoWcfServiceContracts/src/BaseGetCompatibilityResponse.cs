@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Data;
 
 namespace Nordato.Wcf.ServiceContracts {
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
-using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Security.Claims;
-using Nordato.Domain.Types.Data;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Wcf.ServiceContracts.Data;
 

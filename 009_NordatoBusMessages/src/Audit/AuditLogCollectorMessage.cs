@@ -28,8 +28,6 @@ namespace Nordato.Bus.Messages.Audit
         {
             var sb = new StringBuilder();
 
-            int charsToRemove = 77 + (delimiter.Length * 2);
-            sb = sb.Remove(0, charsToRemove);
             if (AuditParameters != null)
             {
                 foreach (var parameter in AuditParameters)

@@ -8,7 +8,6 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using Nordato.Common;
-using Nordato.Domain.Types.Api.FrameworkContracts;
 using Nordato.Domain.Types.Api.ProductFeatures;
 using Nordato.Domain.Types.Auditing;
 using Nordato.Bus.Messages;

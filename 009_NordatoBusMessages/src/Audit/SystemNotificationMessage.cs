@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Nordato.Domain.Types.Api.FrameworkContracts;
 using Nordato.Domain.Types.Auditing;
 
 namespace Nordato.Bus.Messages.Audit

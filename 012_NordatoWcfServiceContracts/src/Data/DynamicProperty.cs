@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 
 namespace Nordato.Wcf.ServiceContracts.Data

@@ -2,6 +2,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
 {
     using System.Collections.Generic;
     using System.Runtime.Serialization;
+    using Nordato.Domain.Types;
     using Nordato.Domain.Types.Api;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using Nordato.Domain.Types;
-using Nordato.Domain.Types.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Data
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Api.ProductFeatures;
-using Nordato.Domain.Types.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Data
 {

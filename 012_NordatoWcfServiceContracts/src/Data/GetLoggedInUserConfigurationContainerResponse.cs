@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Licensing;
 

@@ -14,6 +14,6 @@ namespace Nordato.Wcf.ServiceContracts.Data
         /// The plug-in sequence is enumerated at serialization time.
         /// </summary>
         [DataMember]
-        public IEnumerable<Plugin> Plugins { get; set; }
+        public IEnumerable<Nordato.Domain.Types.Api.Plugin> Plugins { get; set; }
     }
 }

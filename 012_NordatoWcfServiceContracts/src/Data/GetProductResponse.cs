@@ -1,6 +1,7 @@
 namespace Nordato.Wcf.ServiceContracts.Data
 {
     using System.Runtime.Serialization;
+    using Nordato.Domain.Types;
     using Nordato.Domain.Types.Api;
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 
 namespace Nordato.Wcf.ServiceContracts.Data

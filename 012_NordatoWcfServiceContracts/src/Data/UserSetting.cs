@@ -48,7 +48,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
         /// The whole content match object is sent, not a partial update.
         /// </summary>
         [DataMember(IsRequired=true)]
-        public Nordato.Domain.Types.Api.ContentMatch Match { get; set; }
+        public Nordato.Domain.Types.ContentMatch Match { get; set; }
     }
     [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class SetContentMatchResponse : BaseResponse
@@ -59,7 +59,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class SetContentValidationSettingRequest : BaseRequest
     {
         [DataMember(IsRequired = true)]
-        public Nordato.Domain.Types.Api.ContentValidationSetting TargetSetting { get; set; }
+        public Nordato.Domain.Types.ContentValidationSetting TargetSetting { get; set; }
     }
     [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class SetContentValidationSettingResponse : BaseResponse

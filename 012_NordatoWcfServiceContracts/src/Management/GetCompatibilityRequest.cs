@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
 
-using Nordato.Domain.Types.Data;
-
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Management

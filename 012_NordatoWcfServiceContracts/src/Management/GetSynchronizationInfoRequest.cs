@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Data;
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Management

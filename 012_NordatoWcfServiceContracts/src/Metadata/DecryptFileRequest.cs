@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Data;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Wcf.ServiceContracts.Data;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Data;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.MetadataSystem.ValueSetProvider;
 using Nordato.Wcf.ServiceContracts.Data;

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Configuration;
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Metadata

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types;
-using Nordato.Domain.Types.Data;
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Policy

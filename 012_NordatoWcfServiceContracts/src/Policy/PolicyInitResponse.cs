@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using Nordato.Domain.Types;
-using Nordato.Domain.Types.Configuration;
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Policy

@@ -1,8 +1,6 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Nordato.Domain.Types.Data;
 using Nordato.Domain.Types.Licensing;
-using Nordato.Domain.Types.Configuration;
 using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Policy
