@@ -1,8 +1,9 @@
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 using Nordato.Common;
 using Nordato.Common.Cache;
-using Nordato.Common.Reflection;
 using Nordato.Common.Threading;
 using Nordato.Domain.Common.Global;
 using Nordato.Domain.Types;
@@ -14,6 +15,7 @@ using Nordato.Domain.Common.Network;
 using Nordato.Domain.Common.Network.ActiveDirectory;
 using Nordato.Domain.Common.Security;
 using Nordato.Domain.Types.ActiveDirectory;
+using Group = Nordato.Domain.Types.ActiveDirectory.Group;
 
 namespace Nordato.Domain.Common
 {

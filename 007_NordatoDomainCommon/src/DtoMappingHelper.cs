@@ -130,10 +130,10 @@ namespace Nordato.Domain.Common
 			var result = false;
 
 			// Returns false when no type map is configured for this pair of types.
-			var typeMap = AutoMapper.Mapper.FindTypeMapFor(sourceType, destType);
+			var typeMap = AutoMapper.Mapper.Configuration.FindTypeMapFor(sourceType, destType);
 			if (typeMap != null)
 			{
-				var customPropertyMaps = typeMap.GetCustomPropertyMaps();
+				var customPropertyMaps = typeMap.PropertyMaps;
 				if (customPropertyMaps != null)
 				{
 					foreach (var customPropertyMap in customPropertyMaps)
@@ -142,7 +142,7 @@ namespace Nordato.Domain.Common
 						// name is a DTO property name.
 						if (customPropertyMap.SourceMember != null && customPropertyMap.SourceMember.Name == propertyName)
 						{
-							result = customPropertyMap.IsMapped() && !customPropertyMap.IsIgnored();
+							result = customPropertyMap.IsMapped && !customPropertyMap.Ignored;
 							break;
 						}
 					}

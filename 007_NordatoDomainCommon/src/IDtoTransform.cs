@@ -1,29 +1,17 @@
 using Nordato.Domain.Common.DataAccess;
 using Nordato.Domain.Common.Products;
-using Nordato.Domain.Common.Reflection;
 using Nordato.Domain.Common.Security;
 using Nordato.Domain.Common.Template;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.Metadata;
 using Nordato.Domain.Types.MetadataSystem;
-using Nordato.Domain.Types.Security;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Nordato.Domain.Common.Global;
-using Nordato.Domain.Types.Api.Versioning;
-using Nordato.Domain.Types.Template;
-using Nordato.Domain.Types.Metadata.Adapter;
-using Nordato.Domain.Types.MetadataWorkflow;
 using Nordato.Domain.Common.Licensing;
-using Nordato.Domain.Types.Api.MetadataSchema;
-using Nordato.Domain.Types.MetadataSchema;
-using Nordato.Domain.Types.Dto;
 using Nordato.Domain.Common.Cache.PersistentCache;
-using Nordato.Domain.Types.Api.Licensing;
 using Nordato.Domain.Common.ValueSetProvider;
 using Nordato.Domain.Types.MetadataSystem.ValueSetProvider;
-using Nordato.Domain.Types.Api.ValueSetProvider;
 
 namespace Nordato.Domain.Common
 {

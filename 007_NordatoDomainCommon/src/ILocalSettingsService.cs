@@ -1,5 +1,4 @@
 using Nordato.Domain.Types;
-using Nordato.Domain.Types.Api.LocalSettings;
 using System.Collections.Generic;
 
 namespace Nordato.Domain.Common

@@ -7,6 +7,7 @@ using Nordato.Domain.Common.Network;
 using Nordato.Domain.Common.Network.ActiveDirectory;
 using Nordato.Domain.Types.ActiveDirectory;
 using log4net;
+using GlobalContext = Nordato.Domain.Common.Global.GlobalContext;
 
 namespace Nordato.Domain.Common.Cache
 {

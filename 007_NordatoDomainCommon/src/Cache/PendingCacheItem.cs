@@ -1,4 +1,3 @@
-using Nordato.Common.IO;
 
 namespace Nordato.Domain.Common.Cache
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Nordato.Domain.Types;
-using Nordato.Domain.Types.Machines;
 
 namespace Nordato.Domain.Common.DataAccess
 {

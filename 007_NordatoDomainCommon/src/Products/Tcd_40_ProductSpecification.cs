@@ -9,7 +9,6 @@ using Nordato.Domain.Common.Template.Tcd.Events;
 using Nordato.Domain.Common.Template.Tcd.Properties;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Licensing;
-using Nordato.Shared.Common;
 
 namespace Nordato.Domain.Common.Products
 {

@@ -8,7 +8,6 @@ using Nordato.Domain.Common.Template.Ti.Events;
 using Nordato.Domain.Common.Template.Ti.Properties;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Licensing;
-using Nordato.Shared.Common;
 
 namespace Nordato.Domain.Common.Products
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using Nordato.Configuration.Interfaces;
 
 namespace Nordato.Domain.Common.Security
 {

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Security.Cryptography;
-using Nordato.Configuration.Interfaces;
 
 namespace Nordato.Domain.Common.Security
 {

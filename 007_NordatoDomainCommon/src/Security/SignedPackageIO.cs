@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Nordato.Configuration.Interfaces;
 using Nordato.Configuration.PackageManager;
 using Nordato.Configuration.PackageManager.ZipReduced;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Nordato.Domain.Common.Extensions;
-using Nordato.Domain.Common.Logging;
 using Nordato.Domain.Types.Api.ProductFeatures;
 using Nordato.Domain.Types.Licensing;
 

@@ -339,9 +339,9 @@ namespace Nordato.Domain.Common.Template
 
             // Tries every product against every defined version, so a pair is included only when
             // its specification also implements ILicensableProductSpecification.
-            foreach (NordatoProduct product in Enum.GetValues(typeof(NordatoProduct)))
+            foreach (NordatoProduct product in Enum.GetValues(typeof(NordatoProduct)).Cast<NordatoProduct>().Distinct())
             {
-                foreach (ConfigurationVersion version in Enum.GetValues(typeof (ConfigurationVersion)))
+                foreach (ConfigurationVersion version in Enum.GetValues(typeof (ConfigurationVersion)).Cast<ConfigurationVersion>().Distinct())
                 {
                     var productSpecification = GetProductSpecification(product, version);
                     if (productSpecification != null)
@@ -362,7 +362,7 @@ namespace Nordato.Domain.Common.Template
         {
             var installableProductSpecifications = new Dictionary<NordatoProduct, Dictionary<ConfigurationVersion, ProductSpecification>>();
 
-            foreach (NordatoProduct product in Enum.GetValues(typeof(NordatoProduct)))
+            foreach (NordatoProduct product in Enum.GetValues(typeof(NordatoProduct)).Cast<NordatoProduct>().Distinct())
             {
                 // Versions come from the virtual GetConfigurationVersions, so a subclass can
                 // narrow the versions listed, unlike the licensable list above which uses every
@@ -401,7 +401,7 @@ namespace Nordato.Domain.Common.Template
         /// </summary>
         public virtual Array GetConfigurationVersions()
         {
-            return Enum.GetValues(typeof(ConfigurationVersion));
+            return Enum.GetValues(typeof(ConfigurationVersion)).Cast<ConfigurationVersion>().Distinct().ToArray();
         }
         #endregion
         #region Static Methods

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Nordato.Domain.Types.MetadataSystem.ValueSetProvider;
 
 namespace Nordato.Domain.Common.ValueSetProvider

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Nordato.Domain.Common.DataAccess;
-using Nordato.Domain.Types.Caching;
 
 namespace Nordato.Domain.Common.Cache.PersistentCache
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using Nordato.Domain.Common.DataAccess;
 
 namespace Nordato.Domain.Common.Cache.PersistentCache

@@ -2,7 +2,6 @@ using Nordato.Domain.Types.ActiveDirectory;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Nordato.Domain.Common.DataAccess.Repository;
 
 namespace Nordato.Domain.Common.Cache.RecipientCache
 {

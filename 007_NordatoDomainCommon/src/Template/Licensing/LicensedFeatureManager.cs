@@ -149,7 +149,7 @@ namespace Nordato.Domain.Common.Template.Licensing
 
                     
                     // get the flattened list of all top level event properties (since some are nested) and add/cascade the events features
-                    List<EventPropertySpecification> eventSpecificationProperties = EventPropertySpecification.GetFlattenedPropertyList(eventSpec.EventProperties);
+                    IEnumerable<EventPropertySpecification> eventSpecificationProperties = EventPropertySpecification.GetFlattenedPropertyList(eventSpec.EventProperties);
                     foreach (EventPropertySpecification property in eventSpecificationProperties)
                     {
                         licensableEventProperties.RegisterFeature(property.Id, ecaProductSpecification.ProductType, property.ProductFeatures);
@@ -181,7 +181,7 @@ namespace Nordato.Domain.Common.Template.Licensing
 
                 // get the flattened list of all top level (not inside events) event properties (since some are nested) and add/cascade the events features
                 // note: Website event properties are at the product level, not inside events.
-                List<EventPropertySpecification> productSpecificationProperties = EventPropertySpecification.GetFlattenedPropertyList(ecaProductSpecification.EventProperties);
+                IEnumerable<EventPropertySpecification> productSpecificationProperties = EventPropertySpecification.GetFlattenedPropertyList(ecaProductSpecification.EventProperties);
                 foreach (EventPropertySpecification property in productSpecificationProperties)
                 {
                     licensableEventProperties.RegisterFeature(property.Id, ecaProductSpecification.ProductType, property.ProductFeatures);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nordato.Domain.Common.Template.Properties.Document;
-using Nordato.Domain.Common.Template.Properties.Document.Type;
 using Nordato.Domain.Common.Template.Properties.Message.Attachment;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.Api;

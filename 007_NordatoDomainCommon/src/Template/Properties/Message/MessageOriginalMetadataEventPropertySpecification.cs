@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nordato.Domain.Common.Template.Properties.Document;
 using Nordato.Domain.Common.Template.Properties.Message.Attachment;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Licensing;

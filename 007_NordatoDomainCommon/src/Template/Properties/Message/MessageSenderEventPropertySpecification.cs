@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nordato.Domain.Common.Template.Properties.Document;
 using Nordato.Domain.Common.Template.Properties.Message.Sender;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.Api;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nordato.Domain.Common.Template.Shared.Events;
 using Nordato.Domain.Common.Template.Shared.Outcomes;
 using Nordato.Domain.Common.Template.Tco.EventActions;
 

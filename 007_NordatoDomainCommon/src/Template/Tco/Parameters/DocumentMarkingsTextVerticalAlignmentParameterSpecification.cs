@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Nordato.Domain.Common.Template.Tco.PredefinedValueSets;
-using Nordato.Domain.Template;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 

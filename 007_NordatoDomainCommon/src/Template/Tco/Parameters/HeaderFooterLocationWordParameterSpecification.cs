@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Nordato.Domain.Common.Template.PredefinedValueSets;
 using Nordato.Domain.Common.Template.Tco.PredefinedValueSets;
-using Nordato.Domain.Template;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 

@@ -1,7 +1,6 @@
 using System;
 
 using Nordato.Domain.Common.Template.PredefinedValueSets;
-using Nordato.Domain.Template;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 using Nordato.ResourceLoader;

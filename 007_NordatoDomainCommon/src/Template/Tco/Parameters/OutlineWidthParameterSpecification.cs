@@ -1,6 +1,5 @@
 using System;
 
-using Nordato.Domain.Template;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 
