@@ -1,9 +1,7 @@
-using Nordato.Domain.Types.Core;
 using Nordato.Domain.Types.Extensions;
 using Nordato.Domain.Types.Helpers;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.Policy;
-using Nordato.Domain.Types.Policy.Actions;
 
 namespace Nordato.Domain.Types
 {

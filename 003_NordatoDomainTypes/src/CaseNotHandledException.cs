@@ -6,11 +6,11 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// An exception thrown when a case is not handled
     /// </summary>
-    public class CaseNotHandledException : TitusDomainException
+    public class CaseNotHandledException : NordatoDomainException
     {
         /// <summary>
         /// Parameterless form. Like the other three, it only passes its arguments through to
-        /// TitusDomainException.
+        /// NordatoDomainException.
         /// </summary>
         public CaseNotHandledException()
             : base()

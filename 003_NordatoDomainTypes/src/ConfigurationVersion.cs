@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using Nordato.Domain.Types.Licensing;
 
 namespace Nordato.Domain.Types
 {
@@ -19,6 +20,13 @@ namespace Nordato.Domain.Types
         [Description("1")]
         [EnumMember]
         [LicenseProductVersion("4.x")]
-        V1
+        V1,
+
+        // Other names callers use: each has the value of the version it names and is not a data
+        // contract member, so these names are never serialized.
+        DoNotUse = None,
+        Four = V1,
+        Version45 = V1,
+        Current = V1
     }
 }

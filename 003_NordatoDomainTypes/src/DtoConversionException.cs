@@ -6,7 +6,7 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// An exception thrown when a data object conversion of some sort occurs
     /// </summary>
-    public class DtoConversionException : TitusDomainException
+    public class DtoConversionException : NordatoDomainException
     {
         /// <summary>
         /// Constructs a new instance of <see cref="DtoConversionException"/>.

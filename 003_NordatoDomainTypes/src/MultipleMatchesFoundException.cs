@@ -6,7 +6,7 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// An exception thrown when an uniqueness rule is violated.
     /// </summary>
-    public class MultipleMatchesFoundException : TitusDomainException
+    public class MultipleMatchesFoundException : NordatoDomainException
     {
         /// <summary>
         /// Initializes a new instance of <see cref="MultipleMatchesFoundException"/>.

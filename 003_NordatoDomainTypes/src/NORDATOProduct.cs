@@ -93,6 +93,36 @@ namespace Nordato.Domain.Types
         [EnumMember]
         [Description("NORDATO Classification for Mobile")]
         [IncludeInAppSettingsList]
-        Tcm
+        Tcm,
+
+        // Other names callers use for the products above; each has the value of the product it
+        // names and is not a data contract member, so these names are never serialized.
+        TCO = Tco,
+        TCOExcel = TcoExcel,
+        TCOPowerPoint = TcoPowerpoint,
+        TCOWord = TcoWord,
+        TcoPowerPoint = TcoPowerpoint,
+        TCD = Tcd,
+        TCM = Tcm,
+        TMC = Tmc,
+        TMI = Tmi,
+        TMS = Tms,
+        ECA = Eca,
+        AuditLogClient = AuditLogServiceClient,
+        AuditLogServer = AuditLogServiceServer,
+        ClientOfficeExcel = TcoExcel,
+        ClientOfficePowerPoint = TcoPowerpoint,
+        ClientOfficeWord = TcoWord,
+        PolicyEnforcementClient = Tcd,
+        PolicyDecisionPoint = Eca,
+        ExchangeCore = Eca,
+        ApprovalServer = Tcm,
+        ApprovalClient = Bulk,
+        Tbc = Bulk,
+        LogServiceClient = AuditLogServiceClient,
+        LogServiceServer = AuditLogServiceServer,
+        MetadataSystem = Tmi,
+        PEP = MasterFeature,
+        MasterService = MasterFeature
     }
 }

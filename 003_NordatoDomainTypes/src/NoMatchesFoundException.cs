@@ -6,7 +6,7 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// An exception thrown when a pre-condition requirement (ie. fetching data) is violated.
     /// </summary>
-    public class NoMatchesFoundException : TitusDomainException
+    public class NoMatchesFoundException : NordatoDomainException
     {
         /// <summary>
         /// Initializes a new instance of <see cref="NoMatchesFoundException"/>.

@@ -4,11 +4,6 @@ using System.Collections.Generic;
 using Nordato.Domain.Types.Api.ProductFeatures;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using Nordato.Domain.Base.EntLibExtensions;
-using Nordato.Domain.Exceptions;
-using Nordato.Domain.Types.Api.Messages;
-using Nordato.Domain.Types.Common.FeatureSchemas;
-using Nordato.Domain.Types.Diagnostics.Migration;
 using System.ServiceModel;
 
 namespace Nordato.Domain.Types

@@ -9,6 +9,7 @@ using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.MetadataSystem.Schemas.Extensions;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
+using Nordato.Domain.Types.Policy;
 
 namespace Nordato.Domain.Types
 {

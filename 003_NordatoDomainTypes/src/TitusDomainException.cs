@@ -8,44 +8,44 @@ namespace Nordato.Domain.Types
     /// An exception resulting from a TITUS domain error.
     /// </summary>
     [Serializable]
-    public class TitusDomainException : Exception
+    public class NordatoDomainException : Exception
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="TitusDomainException"/>.
+        /// Initializes a new instance of <see cref="NordatoDomainException"/>.
         /// </summary>
-        public TitusDomainException()
+        public NordatoDomainException()
             : base()
         {
 
         }
 
         /// <summary>
-        /// Initializes a new instance of <see cref="TitusDomainException"/> with a specified message.
+        /// Initializes a new instance of <see cref="NordatoDomainException"/> with a specified message.
         /// </summary>
         /// <param name="message">Message that describes the exception.</param>
-        public TitusDomainException(string message)
+        public NordatoDomainException(string message)
             : base(message)
         {
 
         }
 
         /// <summary>
-        /// Initializes a new instance of <see cref="TitusDomainException"/> with a specified message and an inner exception.
+        /// Initializes a new instance of <see cref="NordatoDomainException"/> with a specified message and an inner exception.
         /// </summary>
         /// <param name="message">Message that describes the exception.</param>
         /// <param name="innerException">Exception that occurs during this operation.</param>
-        public TitusDomainException(string message, Exception innerException)
+        public NordatoDomainException(string message, Exception innerException)
             : base(message, innerException)
         {
 
         }
 
         /// <summary>
-        /// Initializes an instance of <see cref="TitusDomainException"/> with streaming data.
+        /// Initializes an instance of <see cref="NordatoDomainException"/> with streaming data.
         /// </summary>
         /// <param name="info">The streaming data.</param>
         /// <param name="context">The streaming context.</param>
-        protected TitusDomainException(SerializationInfo info, StreamingContext context)
+        protected NordatoDomainException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
 

@@ -7,9 +7,9 @@ namespace Nordato.Domain.Types
     /// </summary>
     public class TitusProductParentAttribute : Attribute
     {
-        public readonly TitusProduct ParentProduct;
+        public readonly NordatoProduct ParentProduct;
 
-        public TitusProductParentAttribute(TitusProduct parentProduct)
+        public TitusProductParentAttribute(NordatoProduct parentProduct)
         {
             this.ParentProduct = parentProduct;
         }

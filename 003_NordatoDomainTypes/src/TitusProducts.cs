@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using Nordato.Domain.Types.Licensing;
 using Nordato.ResourceLoader;
 
 namespace Nordato.Domain.Types
@@ -6,7 +7,7 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// Contains the registered TITUS products.
     /// </summary>
-    public static class TitusProducts
+    public static class NordatoProducts
     {
         /// <summary>
         /// One loader serves every display and short name looked up in the static constructor
@@ -65,7 +66,7 @@ namespace Nordato.Domain.Types
         /// All products are registered before any is configured, so that SetAsChildOf(Tco) always
         /// receives an instance that already exists.
         /// </summary>
-        static TitusProducts()
+        static NordatoProducts()
         {
             Admin = RegisteredProduct.Register(Ids.Admin);
             AuditLogServiceClient = RegisteredProduct.Register(Ids.AuditLogServiceClient);
@@ -88,55 +89,55 @@ namespace Nordato.Domain.Types
             Bulk = RegisteredProduct.Register(Ids.Bulk);
 
             // Admin gets a display name but no short name and is not shown in app settings.
-            Admin.SetTitusProduct(Domain.Types.TitusProduct.Admin).SetDisplayName(ResManager.AdminDisplayName);
+            Admin.SetNordatoProduct(Domain.Types.NordatoProduct.Admin).SetDisplayName(ResManager.AdminDisplayName);
 
-            Eca.SetTitusProduct(Domain.Types.TitusProduct.Eca).SetDisplayName(ResManager.EcaDisplayName)
+            Eca.SetNordatoProduct(Domain.Types.NordatoProduct.Eca).SetDisplayName(ResManager.EcaDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Eca");
             // SharePoint is shown in app settings but gets neither a display name nor a short name
             // here.
-            SharePoint.SetTitusProduct(Domain.Types.TitusProduct.SharePoint).SetShowInAppSettings(true);
+            SharePoint.SetNordatoProduct(Domain.Types.NordatoProduct.SharePoint).SetShowInAppSettings(true);
 
-            Tco.SetTitusProduct(Domain.Types.TitusProduct.Tco).SetDisplayName(ResManager.TcoDisplayName)
+            Tco.SetNordatoProduct(Domain.Types.NordatoProduct.Tco).SetDisplayName(ResManager.TcoDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Tco");
-            Tcm.SetTitusProduct(Domain.Types.TitusProduct.Tcm).SetDisplayName(ResManager.TcmDisplayName)
+            Tcm.SetNordatoProduct(Domain.Types.NordatoProduct.Tcm).SetDisplayName(ResManager.TcmDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Tcm");
 
             // The three Office products are set as children of Tco, which is configured just above
             // them.
-            TcoExcel.SetTitusProduct(Domain.Types.TitusProduct.TcoExcel).SetDisplayName(ResManager.TcoExcelDisplayName).SetAsChildOf(Tco)
+            TcoExcel.SetNordatoProduct(Domain.Types.NordatoProduct.TcoExcel).SetDisplayName(ResManager.TcoExcelDisplayName).SetAsChildOf(Tco)
                 .SetShowInAppSettings(true).SetShortName("TcoExcel");
             // The short name here is spelled "TcoPowerPoint", which differs in case from the field
             // name TcoPowerpoint.
-            TcoPowerpoint.SetTitusProduct(Domain.Types.TitusProduct.TcoPowerpoint).SetDisplayName(ResManager.TcoPowerpointDisplayName).SetAsChildOf(Tco)
+            TcoPowerpoint.SetNordatoProduct(Domain.Types.NordatoProduct.TcoPowerpoint).SetDisplayName(ResManager.TcoPowerpointDisplayName).SetAsChildOf(Tco)
                 .SetShowInAppSettings(true).SetShortName("TcoPowerPoint");
-            TcoWord.SetTitusProduct(Domain.Types.TitusProduct.TcoWord).SetDisplayName(ResManager.TcoWordDisplayName).SetAsChildOf(Tco)
+            TcoWord.SetNordatoProduct(Domain.Types.NordatoProduct.TcoWord).SetDisplayName(ResManager.TcoWordDisplayName).SetAsChildOf(Tco)
                 .SetShowInAppSettings(true).SetShortName("TcoWord");
 
-            Tcd.SetTitusProduct(Domain.Types.TitusProduct.Tcd).SetDisplayName(ResManager.TcdDisplayName).SetShowInAppSettings(true).SetShortName("Tcd");
-            Tmi.SetTitusProduct(Domain.Types.TitusProduct.Tmi).SetDisplayName(ResManager.TmiDisplayName)
+            Tcd.SetNordatoProduct(Domain.Types.NordatoProduct.Tcd).SetDisplayName(ResManager.TcdDisplayName).SetShowInAppSettings(true).SetShortName("Tcd");
+            Tmi.SetNordatoProduct(Domain.Types.NordatoProduct.Tmi).SetDisplayName(ResManager.TmiDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Tmi");
-            Tmc.SetTitusProduct(Domain.Types.TitusProduct.Tmc).SetDisplayName(ResManager.TmcDisplayName)
+            Tmc.SetNordatoProduct(Domain.Types.NordatoProduct.Tmc).SetDisplayName(ResManager.TmcDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Tmc");
 
-            Owa.SetTitusProduct(Domain.Types.TitusProduct.Owa).SetDisplayName(ResManager.OwaDisplayName)
+            Owa.SetNordatoProduct(Domain.Types.NordatoProduct.Owa).SetDisplayName(ResManager.OwaDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Owa");
-            Mobile.SetTitusProduct(Domain.Types.TitusProduct.Mobile).SetDisplayName(ResManager.MobileDisplayName)
+            Mobile.SetNordatoProduct(Domain.Types.NordatoProduct.Mobile).SetDisplayName(ResManager.MobileDisplayName)
                 .SetShowInAppSettings(true).SetShortName("Mobile");
 
             // NOTE: the .Bulk short name is TI instead of Bulk
-            Bulk.SetTitusProduct(Domain.Types.TitusProduct.Bulk).SetDisplayName(ResManager.TiDisplayName)
+            Bulk.SetNordatoProduct(Domain.Types.NordatoProduct.Bulk).SetDisplayName(ResManager.TiDisplayName)
                 .SetShowInAppSettings(true).SetShortName("TI");
 
             // note: TITUSProduct.Tms is not shown in app settings;
             //       it is used only for getting short/display names at runtime
-            Tms.SetTitusProduct(Domain.Types.TitusProduct.Tms).SetDisplayName(ResManager.TmsDisplayName).SetShortName("Tms");
+            Tms.SetNordatoProduct(Domain.Types.NordatoProduct.Tms).SetDisplayName(ResManager.TmsDisplayName).SetShortName("Tms");
 
             // The products from here on get only a short name, taken from resources rather than a
             // literal, and are not shown in app settings.
-            AuditLogServiceClient.SetTitusProduct(Domain.Types.TitusProduct.AuditLogServiceClient).SetShortName(ResManager.AuditLogServiceClientShortName);
-            AuditLogServiceServer.SetTitusProduct(Domain.Types.TitusProduct.AuditLogServiceServer).SetShortName(ResManager.AuditLogServiceServerShortName);
-            System.SetTitusProduct(Domain.Types.TitusProduct.System).SetShortName(ResManager.SystemShortName);
-            MasterFeature.SetTitusProduct(Domain.Types.TitusProduct.MasterFeature).SetShortName(ResManager.MasterFeatureShortName);
+            AuditLogServiceClient.SetNordatoProduct(Domain.Types.NordatoProduct.AuditLogServiceClient).SetShortName(ResManager.AuditLogServiceClientShortName);
+            AuditLogServiceServer.SetNordatoProduct(Domain.Types.NordatoProduct.AuditLogServiceServer).SetShortName(ResManager.AuditLogServiceServerShortName);
+            System.SetNordatoProduct(Domain.Types.NordatoProduct.System).SetShortName(ResManager.SystemShortName);
+            MasterFeature.SetNordatoProduct(Domain.Types.NordatoProduct.MasterFeature).SetShortName(ResManager.MasterFeatureShortName);
         }
 
         /// <summary>

@@ -6,12 +6,12 @@ namespace Nordato.Domain.Types
     /// <summary>
     /// An exception thrown when an erroneous WCF configuration setting occurs.
     /// </summary>
-    public class WcfConfigurationException : TitusDomainException
+    public class WcfConfigurationException : NordatoDomainException
     {
 
         /// <summary>
         /// Parameterless form, with no message. The other constructors pass their arguments
-        /// straight to TitusDomainException.
+        /// straight to NordatoDomainException.
         /// </summary>
         public WcfConfigurationException()
             : base()

@@ -12,9 +12,9 @@ namespace Nordato.Domain.Types.Api
 		/// would no longer bind to it.
 		/// </summary>
 		[ConfigurationFeature("bee199ae-778f-4823-9e4f-ba77a3b8f81b", "ActiveDirectorySettings", "Active Directory Settings", typeof(SystemFeatureGroup), 10, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class ActiveDirectorySettingsFeature : Domain.Types.Api.FeatureSummary {
+		public class ActiveDirectorySettingsFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		[DataMember]
 	 		[ConfigurationFeatureSetting("dbc426fd-8081-495f-87e9-7ff95961b0a9", ConfigurationSettingType.Int, "ActiveDirectoryClientTimeout", 150)]
 	 		[ConfigurationFeatureSettingDefaults("Active Directory Client Timeout (seconds)", "Active Directory searches that take longer than this Timeout will abort. The resulting behavior will be as if Active Directory is offline.", "30", false)]
@@ -111,9 +111,9 @@ namespace Nordato.Domain.Types.Api
 		/// setting below defaults to empty.
 		/// </summary>
 		[ConfigurationFeature("2b8b2058-b368-422d-b163-6539595b4b15", "CloudStorage", "Cloud Storage", typeof(SystemFeatureGroup), 70, false, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class CloudStorageFeature : Domain.Types.Api.FeatureSummary {
+		public class CloudStorageFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// Keys and secrets come in pairs of adjacent numbers (10/20 Dropbox, 30/40 Box, 50/60
 	 		/// Bulk Dropbox, 70/80 Bulk Box, 90/100 Bulk OneDrive), with the redirect URLs
@@ -188,9 +188,9 @@ namespace Nordato.Domain.Types.Api
 		}
 		
 		[ConfigurationFeature("9efb85d2-4cb9-4136-a243-d5ace199173e", "HealthMonitorSettings", "Health Monitor Service", typeof(SystemFeatureGroup), 60, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class HealthMonitorSettingsFeature : Domain.Types.Api.FeatureSummary {
+		public class HealthMonitorSettingsFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// The value is in seconds. The default of 20 means each service checks the Health
 	 		/// Monitor Service three times a minute.
@@ -202,9 +202,9 @@ namespace Nordato.Domain.Types.Api
 		}
 		
 		[ConfigurationFeature("05186bd8-f360-4292-82f1-e08df961d523", "SyncIntervalSettings", "Sync Settings", typeof(SystemFeatureGroup), 30, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class SyncIntervalSettingsFeature : Domain.Types.Api.FeatureSummary {
+		public class SyncIntervalSettingsFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// The value is in minutes and is shared by clients and the server. The default of 60
 	 		/// means one update per hour.
@@ -216,9 +216,9 @@ namespace Nordato.Domain.Types.Api
 		}
 		
 		[ConfigurationFeature("c10cbf05-652a-4c8d-ae2c-870f6e65ff78", "SystemNotifiers", "System Notifiers", typeof(SystemFeatureGroup), 50, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class SystemNotifiersFeature : Domain.Types.Api.FeatureSummary {
+		public class SystemNotifiersFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// The default is a serialized TopicSet with three built-in topics, one for each of the
 	 		/// three channels below. Quotes are escaped for the C# literal. The values in double
@@ -241,9 +241,9 @@ namespace Nordato.Domain.Types.Api
 		}
 		
 		[ConfigurationFeature("3ad82764-e39e-436d-b08f-2fd79822adef", "UserConfigCacheExpiry", "Client Configuration Cache Refresh", typeof(SystemFeatureGroup), 40, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.System, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.System, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class UserConfigCacheExpiryFeature : Domain.Types.Api.FeatureSummary {
+		public class UserConfigCacheExpiryFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// The value is in hours. The default of 120 is 5 days, and zero or less falls back to
 	 		/// that same value.
@@ -260,9 +260,9 @@ namespace Nordato.Domain.Types.Api
 		/// setting, so both links must change together.
 		/// </summary>
 		[ConfigurationFeature("a9c0aaec-77fb-403e-a232-d689ff7fcec5", "ExclusionPattern", "Exclusion Patterns", typeof(FileWatcherSettingsFeatureGroup), 20, true, "496dc583-dc8b-4331-b373-3e89884fb0fa")]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.Tcd, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.Tcd, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class ExclusionPatternFeature : Domain.Types.Api.FeatureSummary {
+		public class ExclusionPatternFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// Each entry holds one wildcard pattern. The list of patterns lives in
 	 		/// FileWatcherSettingsFeature.ExclusionPatterns.
@@ -278,9 +278,9 @@ namespace Nordato.Domain.Types.Api
 		/// on its own.
 		/// </summary>
 		[ConfigurationFeature("496dc583-dc8b-4331-b373-3e89884fb0fa", "FileWatcherSettings", "Patrol Settings", typeof(FileWatcherSettingsFeatureGroup), 10, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.Tcd, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.Tcd, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class FileWatcherSettingsFeature : Domain.Types.Api.FeatureSummary {
+		public class FileWatcherSettingsFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// For FeatureList settings the extra identifier names the child feature type. Here it
 	 		/// is ExclusionPatternFeature's identifier and must match the collection's element
@@ -339,9 +339,9 @@ namespace Nordato.Domain.Types.Api
 		}
 		
 		[ConfigurationFeature("06f38631-ad03-4a83-a9d4-9d4f198f4aaf", "PoliciesValidationUiTCD", "Policies Validation UI", typeof(TCDAddInSettingsFeatureGroup), 40, true, null)]
-		[SupportedProduct(Domain.Types.Api.NordatoProduct.Tcd, ConfigurationVersion.V1)]
+		[SupportedProduct(Domain.Types.NordatoProduct.Tcd, ConfigurationVersion.V1)]
 		[DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
-		public class PoliciesValidationUiTCDFeature : Domain.Types.Api.FeatureSummary {
+		public class PoliciesValidationUiTCDFeature : Domain.Types.Api.ProductFeatures.FeatureSummary {
 	 		/// <summary>
 	 		/// Multilingual settings keep a default text, which is used as given for the dialog
 	 		/// labels.

@@ -71,6 +71,23 @@ namespace Nordato.Domain.Types.Api
         /// </summary>
         [EnumMember] None,
         [EnumMember] Predefined,
-        [EnumMember] Multilingual
+        [EnumMember] Multilingual,
+
+        // Restrictions callers name beyond the three above; appended so existing values stay.
+        [EnumMember] AllowAnyValue,
+        [EnumMember] AllowOtherValues,
+        [EnumMember] BoundedPredefinedAllowEdit,
+        [EnumMember] Fixed,
+        [EnumMember] Free,
+        [EnumMember] FreeText,
+        [EnumMember] PredefinedValuesOnly,
+        [EnumMember] Restricted,
+        [EnumMember] RestrictedToExistingValues,
+        [EnumMember] SingleValueFromPredefinedList,
+        [EnumMember] Specified,
+        [EnumMember] Text,
+        [EnumMember] TextInput,
+        [EnumMember] Unspecified,
+        [EnumMember] ValueOnly
     }
 }

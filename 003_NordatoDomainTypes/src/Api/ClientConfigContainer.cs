@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Addins;
 using Nordato.Domain.Types.Extensions;
 using Nordato.Domain.Types.Licensing;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Extensions;
-using Nordato.Runtime.Resources;
 
 namespace Nordato.Domain.Types.Api
 {

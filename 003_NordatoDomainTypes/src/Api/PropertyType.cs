@@ -25,6 +25,53 @@ namespace Nordato.Domain.Types.Api
         /// The property is a user-defined list property
         /// </summary>
         [EnumMember]
-        List
+        List,
+
+        [EnumMember]
+        Boolean,
+
+        [EnumMember]
+        Composite,
+
+        [EnumMember]
+        Container,
+
+        [EnumMember]
+        CustomList,
+
+        [EnumMember]
+        Enum,
+
+        [EnumMember]
+        EventData,
+
+        [EnumMember]
+        Inline,
+
+        [EnumMember]
+        Metadata,
+
+        [EnumMember]
+        NordatoAttribute,
+
+        [EnumMember]
+        NordatoClass,
+
+        [EnumMember]
+        NotSet,
+
+        [EnumMember]
+        OptionList,
+
+        [EnumMember]
+        System,
+
+        [EnumMember]
+        Undefined,
+
+        /// <summary>
+        /// Another spelling callers use; not a data contract member, so never serialized.
+        /// </summary>
+        Bool = Boolean
     }
 }

@@ -68,7 +68,7 @@ namespace Nordato.Domain.Types.Licensing
 
                         ProductFeature.GuidedClassificationControlsSeven, /*issue 14113 */
                         ProductFeature.GuidedClassificationDateTimeControls, /*issue 14113 */
-                        ProductFeature.AuditToTitusServer,  /*issue 14113 */
+                        ProductFeature.AuditToNordatoServer,  /*issue 14113 */
                         ProductFeature.AuditingToSyslog, /*issue 14113 */
                         ProductFeature.AuditingToMcAfee, /*issue 14113 */
                         ProductFeature.OutlookCategories, /*issue 14113 */

@@ -7,7 +7,7 @@ namespace Nordato.Domain.Types.Reporting
 	/// One audit record. The raw XML strings and the parsed sub-entries and lists sit side by side,
 	/// and the Processed flags record which of them have been filled.
 	/// </summary>
-	public class EventLogEntry
+	public partial class EventLogEntry
 	{
 		/// <summary>
 		/// Each entry gets a fresh Guid. The dictionaries start empty, but all the lists and arrays

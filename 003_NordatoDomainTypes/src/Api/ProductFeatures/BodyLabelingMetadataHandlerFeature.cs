@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Nordato.Domain.Types.Licensing;
-using NordatoDevelopment;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Nordato.Domain.Types.Licensing;
-using NordatoDevelopment;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {

@@ -15,12 +15,13 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         private readonly int _displayOrder;
         private readonly bool _configurable;
         private readonly string _parentFeatureDefinitionId;
+        private readonly bool _isAlwaysOn;
 
         /// <summary>
         /// The guid strings are stored unparsed, so a malformed value does not fail here but only
         /// when Id or ParentFeatureDefinitionId is read.
         /// </summary>
-        public ConfigurationFeatureAttribute(string guid, string internalName, string title, Type featureGroupType, int displayOrder, bool configurable, string parentFeatureDefinitionId = null)
+        public ConfigurationFeatureAttribute(string guid, string internalName, string title, Type featureGroupType, int displayOrder, bool configurable = true, string parentFeatureDefinitionId = null, bool isAlwaysOn = false)
         {
             _guid = guid;
             _internalName = internalName;
@@ -29,6 +30,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
             _displayOrder = displayOrder;
             _parentFeatureDefinitionId = parentFeatureDefinitionId;
             _configurable = configurable;
+            _isAlwaysOn = isAlwaysOn;
         }
 
         public string Title
@@ -66,6 +68,11 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 
         public bool Configurable {
             get { return _configurable; }
+        }
+
+        public bool IsAlwaysOn
+        {
+            get { return _isAlwaysOn; }
         }
 
         /// <summary>

@@ -17,8 +17,10 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         private readonly bool _editTagsIncludeTmiFields;
         private readonly bool _hasEditTags;
         private readonly bool _isReadOnly;
+        private readonly bool _valueUsedInEditor;
+        private readonly bool _allowSettingInValueToBeUsedInTemplateString = true;
 
-        public ConfigurationFeatureSettingDefaultsAttribute(string title, string description, string defaultValue, bool isReadOnly)
+        public ConfigurationFeatureSettingDefaultsAttribute(string title, string description, string defaultValue, bool isReadOnly = false)
         {
             _title = title;
             _description = description;
@@ -30,7 +32,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         /// <summary>
         /// At least one of edit tags or the Tmi fields flag is required, or the constructor throws.
         /// </summary>
-        public ConfigurationFeatureSettingDefaultsAttribute(string title, string description, string defaultValue, string editTags, bool editTagsAreMandatory, bool editTagsIncludeTmiFields, bool isReadOnly) : this(title, description, defaultValue, isReadOnly)
+        public ConfigurationFeatureSettingDefaultsAttribute(string title, string description, string defaultValue, string editTags, bool editTagsAreMandatory = false, bool editTagsIncludeTmiFields = false, bool isReadOnly = false, bool valueUsedInEditor = false, bool allowSettingInValueToBeUsedInTemplateString = true) : this(title, description, defaultValue, isReadOnly)
         {
             if (String.IsNullOrEmpty(editTags) && !editTagsIncludeTmiFields)
             {
@@ -51,6 +53,8 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 
             // Already set by the chained constructor.
             _isReadOnly = isReadOnly;
+            _valueUsedInEditor = valueUsedInEditor;
+            _allowSettingInValueToBeUsedInTemplateString = allowSettingInValueToBeUsedInTemplateString;
         }
 
         public string DefaultValue
@@ -94,6 +98,16 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         public bool EditTagsIncludeTmiFields
         {
             get { return _editTagsIncludeTmiFields; }
+        }
+
+        public bool ValueUsedInEditor
+        {
+            get { return _valueUsedInEditor; }
+        }
+
+        public bool AllowSettingInValueToBeUsedInTemplateString
+        {
+            get { return _allowSettingInValueToBeUsedInTemplateString; }
         }
     }
 }

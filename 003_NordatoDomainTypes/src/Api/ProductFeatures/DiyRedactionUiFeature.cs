@@ -1,6 +1,5 @@
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.Api.Packaging;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Licensing;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
-using Nordato.Domain.Types.Attributes;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {

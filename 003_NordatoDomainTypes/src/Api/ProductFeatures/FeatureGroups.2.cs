@@ -1,10 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Nordato.Domain.Contracts.Product;
-using Nordato.Domain.Contracts.Web.Manager;
-using Nordato.Runtime.Resources;
-using Nordato.Runtime.Resources.Exceptions;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {

@@ -23,7 +23,11 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         /// </summary>
         [EnumMember]
         [Description("Text Entry")]
-        TextEntry
+        TextEntry,
+
+        // Other names callers use; not data contract members, so never serialized.
+        Dropdown = DropdownList,
+        Text = TextEntry
     }
 
 }

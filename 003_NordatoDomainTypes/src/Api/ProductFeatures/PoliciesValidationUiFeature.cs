@@ -1,7 +1,6 @@
 using System.Linq;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.Api.Packaging;
 using System.Runtime.Serialization;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures

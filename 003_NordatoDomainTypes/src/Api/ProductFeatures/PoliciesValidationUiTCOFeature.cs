@@ -1,7 +1,6 @@
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
-    using Activation;
 
     /// <summary>
     /// Each feature is keyed by a fixed identifier and ordered within its group by the number after

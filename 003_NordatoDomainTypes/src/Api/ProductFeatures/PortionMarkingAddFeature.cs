@@ -1,7 +1,6 @@
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
-    using Activation;
     using Nordato.Domain.Types.Licensing;
 
     /// <summary>

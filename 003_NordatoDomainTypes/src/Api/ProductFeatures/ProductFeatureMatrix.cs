@@ -63,7 +63,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
         /// <summary>
         /// The array is kept as given, not copied, and null is not rejected.
         /// </summary>
-        public SupportedProductAttribute(NordatoProduct product, ConfigurationVersion[] versions)
+        public SupportedProductAttribute(NordatoProduct product, params ConfigurationVersion[] versions)
         {
             _product = product;
             _versions = versions;

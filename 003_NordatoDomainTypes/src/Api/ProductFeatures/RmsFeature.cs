@@ -1,7 +1,6 @@
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
-    using Activation;
 
     /// <summary>
     /// Sits in the custom text group and is also supported by Tcd, unlike the portion marking

@@ -2,7 +2,6 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System;
     using System.Runtime.Serialization;
-    using Activation;
 
     /// <summary>
     /// Supported by every listed product, including Excel and Tcd.

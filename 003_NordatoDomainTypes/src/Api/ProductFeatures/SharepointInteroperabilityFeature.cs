@@ -1,7 +1,6 @@
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
-    using Activation;
 
     /// <summary>
     /// Placed after Policies Validation UI at 30 in the same add-in settings group.

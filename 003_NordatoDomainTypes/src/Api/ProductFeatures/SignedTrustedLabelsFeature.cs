@@ -2,14 +2,8 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
     using System.ComponentModel.DataAnnotations;
-    using Nordato.Domain.Types.Data;
-    using Nordato.Common.Compare;
     using Nordato.Domain.Types;
-    using Nordato.Common.Xpath;
-    using Nordato.Domain.Types.Security;
     using Nordato.Domain.Types.Licensing;
-    using Nordato.Common.Reflection;
-    using Nordato.Domain.Types.Api.ProductFeatures.Configuration;
 
     [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     [ConfigurationFeature(

@@ -3,13 +3,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
     using System;
     using System.Runtime.Serialization;
     using System.ComponentModel.DataAnnotations;
-    using Nordato.Domain.Types.Data;
-    using Nordato.Common.Compare;
     using Nordato.Domain.Types;
-    using Nordato.Common.Xpath;
-    using Nordato.Domain.Types.Security;
-    using Nordato.Common.Reflection;
-    using Nordato.Domain.Types.Api.ProductFeatures.Configuration;
 
     /// <summary>
     /// Declares the event logging settings for the Office add-ins and the master feature, placed

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.Api.Packaging;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Licensing;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Api.ProductFeatures;
-using Nordato.Domain.Types.Information;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.Serialization;
 

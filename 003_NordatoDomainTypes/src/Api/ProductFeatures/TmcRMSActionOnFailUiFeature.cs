@@ -1,7 +1,6 @@
 using System;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.Api.Packaging;
 using System.Runtime.Serialization;
 using Nordato.Domain.Types.Licensing;
 

@@ -3,8 +3,6 @@ using System.Runtime.Serialization;
 
 namespace Nordato.Domain.Types.Api.ProductFeatures
 {
-    using Configuration;
-    using Security;
     using Licensing;
 
     /// <summary>

@@ -2,17 +2,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
     using System.ComponentModel.DataAnnotations;
-    using Nordato.Domain.Types.Data;
-    using Nordato.Common.Compare;
     using Nordato.Domain.Types;
-    using Nordato.Common.Xpath;
-    using Nordato.Domain.Types.Security;
-    using Nordato.Common.Reflection;
-    using Nordato.Domain.Types.Api.ProductFeatures.Configuration;
-    using Nordato.Domain.Types.Api.DataSources;
-    using Nordato.Domain.Types.ChildProcess;
-    using Nordato.Domain.Types.Api.Sources.Profilers;
-    using Nordato.Domain.Types.Api.Sources.Profilers.Criterias;
 
     /// <summary>
     /// Declares the user opt-in settings, placed first (order 10) in the user settings group, and

@@ -2,13 +2,7 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
 {
     using System.Runtime.Serialization;
     using System.ComponentModel.DataAnnotations;
-    using Nordato.Domain.Types.Data;
-    using Nordato.Common.Compare;
     using Nordato.Domain.Types;
-    using Nordato.Common.Xpath;
-    using Nordato.Domain.Types.Security;
-    using Nordato.Common.Reflection;
-    using Nordato.Domain.Types.Api.ProductFeatures.Configuration;
 
     /// <summary>
     /// Declares the button captions and title shared by prompt windows, placed third (order 30) in

@@ -60,8 +60,8 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 				var overrideSchemaItemDefinition = (OverrideSchemaItemDefinition)activity;
 				// Only literal arguments are read. A bound or computed expression fails the cast,
 				// and the reader then falls back to the OverrideBool enum property.
-				var isEnabledExpression = overrideSchemaItemDefinition.SetIsEnabled.Expression as Literal<bool?>;
-				var isVisibleExpression = overrideSchemaItemDefinition.SetIsVisible.Expression as Literal<bool?>;
+				var isEnabledExpression = overrideSchemaItemDefinition.SetIsEnabled?.Expression as Literal<bool?>;
+				var isVisibleExpression = overrideSchemaItemDefinition.SetIsVisible?.Expression as Literal<bool?>;
 				// With no literal path the node reports nothing, even if it sets flags.
 				var pathArgument = overrideSchemaItemDefinition.TargetFieldPath?.Expression as Literal<string>;
 
@@ -93,8 +93,8 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 			{
 				var overrideSchemaValueDefinition = (OverrideSchemaValueDefinition<string>)activity;
 				var targetValueExpression = overrideSchemaValueDefinition.TargetFieldValue.Expression as Literal<string>;
-				var isEnabledExpression = overrideSchemaValueDefinition.SetIsEnabled.Expression as Literal<bool?>;
-				var isVisibleExpression = overrideSchemaValueDefinition.SetIsVisible.Expression as Literal<bool?>;
+				var isEnabledExpression = overrideSchemaValueDefinition.SetIsEnabled?.Expression as Literal<bool?>;
+				var isVisibleExpression = overrideSchemaValueDefinition.SetIsVisible?.Expression as Literal<bool?>;
 				var pathArgument = overrideSchemaValueDefinition.TargetFieldPath?.Expression as Literal<string>;
 
 				// A value override is reported only when both the path and the target value are

@@ -22,6 +22,11 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
         /// <summary>
         /// Applies a date offset from the current day to a user selectable date properties
         /// </summary>
-        Years
+        Years,
+
+        /// <summary>
+        /// The base date is kept and the user may change it; no offset is applied.
+        /// </summary>
+        UserInput
     }
 }

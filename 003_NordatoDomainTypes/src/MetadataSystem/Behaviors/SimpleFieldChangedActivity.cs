@@ -58,7 +58,12 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 			[EnumMember]
 			Warn,
 			[EnumMember]
-			Prevent
+			Prevent,
+
+			// Other names callers use; not data contract members, so never serialized.
+			Warning = Warn,
+			NotAllow = Prevent,
+			DoNotAllow = Prevent
 		}
 
 		protected override void CacheMetadata(CodeActivityMetadata metadata)

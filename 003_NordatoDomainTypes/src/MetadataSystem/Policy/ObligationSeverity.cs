@@ -30,7 +30,23 @@ namespace Nordato.Domain.Types.MetadataSystem.Policy
         /// The operation produced an error with the assesment of the environment, a response to the user that the result or action must be prevented.
         /// </summary>
         [EnumMember]
-        Prevent
-      
+        Prevent,
+
+        // Severities callers name beyond the ones above, appended so existing values stay.
+        [EnumMember]
+        Alert,
+
+        [EnumMember]
+        Error,
+
+        [EnumMember]
+        Critical,
+
+        [EnumMember]
+        Accepted,
+
+        // Other names callers use; not data contract members, so never serialized.
+        Allowed = Allow,
+        Warning = Warn
     }
 }

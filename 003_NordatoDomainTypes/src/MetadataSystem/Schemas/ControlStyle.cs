@@ -18,5 +18,9 @@ namespace Nordato.Domain.Types.MetadataSystem.Schemas
         /// </summary>
         [Description("One Click")]
         OneClick = 1,
+
+        // Other names callers use for the styles above.
+        Normal = Default,
+        ToggleButtons = OneClick,
     }
 }

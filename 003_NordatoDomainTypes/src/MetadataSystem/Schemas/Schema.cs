@@ -5,9 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.MetadataSystem.Schemas.Search;
-using Nordato.Domain.Types.MetadataSystem.Schemas.Validation;
-using Nordato.Domain.Types.MetadataSystem.Nordato;
 
 namespace Nordato.Domain.Types.MetadataSystem.Schemas
 {

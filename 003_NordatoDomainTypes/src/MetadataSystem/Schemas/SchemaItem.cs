@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 
 using Nordato.Domain.Types.Api;
-using Nordato.Domain.Types.MetadataSystem.Schemas.Search;
 
 using log4net;
 
