@@ -155,7 +155,7 @@ namespace Nordato.Metadata.SDK
                 {
                     // Any single denied field triggers the rebuild below. Allowed or upgraded
                     // fields go through the first request unchanged.
-                    if (ResponseChange.Exists(res => res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.Deny))
+                    if (ResponseChange.Exists(res => res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.NotAllow))
                     {
                         // The request is rebuilt only after ResponseChange has been assigned,
                         // because SerializeMetadataFromString reads that property to drop denied
@@ -285,7 +285,7 @@ namespace Nordato.Metadata.SDK
                 {
                     // Any single denied field triggers the rebuild below. Allowed or upgraded
                     // fields go through the first request unchanged.
-                    if (ResponseChange.Exists(res => res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.Deny))
+                    if (ResponseChange.Exists(res => res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.NotAllow))
                     {
                         // The request is rebuilt only after ResponseChange has been assigned,
                         // because SerializeMetadataFromString reads that property to drop denied
@@ -442,7 +442,7 @@ namespace Nordato.Metadata.SDK
                 // Skip fields whose classification change is denied
                 if (ResponseChange?.Exists(res => 
                     res.Field.Name.Equals(value.Key, StringComparison.InvariantCultureIgnoreCase) && 
-                    res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.Deny) == true)
+                    res.ChangeLevel == Nordato.Domain.Types.MetadataSystem.Behaviors.SimpleFieldChangedActivity.AllowLevel.NotAllow) == true)
                 {
                     continue; // skip adding this to properties list to revert back to the original classification
                 }
@@ -458,13 +458,13 @@ namespace Nordato.Metadata.SDK
         {
             // The combined metadata of the first result supplies the namespace that written
             // properties must carry.
-            return ReadAllMetadataProperties(fileName)[0].CombinedMetadata.Namespace;
+            return ReadAllMetadataProperties(fileName)[0].CombinedMetadata?.Namespace;
         }
         private string GetNamespace(IntPtr fileHandle)
         {
             // The combined metadata of the first result supplies the namespace that written
             // properties must carry.
-            return ReadAllMetadataProperties(fileHandle)[0].CombinedMetadata.Namespace;
+            return ReadAllMetadataProperties(fileHandle)[0].CombinedMetadata?.Namespace;
         }
 
         private TmsConfigurationCollection GetTmsConfigurationCollection(string packageName,

@@ -8,17 +8,14 @@ using System.Linq;
 using System.Threading;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Api.ProductFeatures;
-using Nordato.Domain.Types.Common;
 using Nordato.Domain.Types.Extensions;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Behaviors;
-using Nordato.Domain.Types.MetadataSystem.Results;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
 using Nordato.Metadata.SDK.Types;
 using Nordato.Plugin.Interface;
-using ResultMessageType = Nordato.Domain.Types.MetadataSystem.Results.MessageType;
 namespace Nordato.Metadata.SDK
 {
     /// <summary>
@@ -698,7 +695,7 @@ namespace Nordato.Metadata.SDK
         public List<ResponseChangeClassification> ValidateChangeUpgradeDowngrade(ReadMetadataResultItem prevProperties, WriteMetadataRequest newProperties)
         {
             List<SchemaItem> fields = this.schema?.SchemaItems;
-            if (fields == null)
+            if (fields == null || prevProperties.CombinedMetadata == null)
                 return null;
 
             SerializableMetadata previousMetadata = prevProperties.CombinedMetadata;

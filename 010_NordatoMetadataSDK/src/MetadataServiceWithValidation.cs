@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Types.MetadataSystem;
-using Nordato.Domain.Types.MetadataSystem.Attributes;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
 using Nordato.Metadata.SDK.Types;

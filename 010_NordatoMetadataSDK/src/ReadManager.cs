@@ -190,9 +190,9 @@ namespace Nordato.Metadata.SDK
                 PluginSpecification pluginSpecification = specificationFactory.GetPluginSpecification(plugin.PluginId);
 
                 // A specification with no features passes, because All over an empty sequence is
-                // true.
+                // true. Without a licence no feature is licensed.
                 if (pluginSpecification != null &&
-                    !pluginSpecification.ProductFeatures().All(productFeature => license.IsLicensed(NordatoProducts.Tms, productFeature)))
+                    !pluginSpecification.ProductFeatures().All(productFeature => license != null && license.IsLicensed(NordatoProducts.Tms, productFeature)))
                 {
                     continue;
                 }

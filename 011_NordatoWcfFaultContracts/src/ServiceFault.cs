@@ -6,7 +6,7 @@ namespace Nordato.Wcf.FaultContracts
     /// The namespace is part of the serialized contract; changing it breaks callers bound to the
     /// existing fault schema.
     /// </summary>
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     public class ServiceFault
     {
         /// <summary>

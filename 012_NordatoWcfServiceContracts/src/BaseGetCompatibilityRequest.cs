@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts {
     /// Shared base for every service's compatibility check, where the client sends its version to
     /// be matched against the server's contract namespace.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     public abstract class BaseGetCompatibilityRequest : BaseRequest, IGetCompatibilityRequest
     {
 

@@ -4,7 +4,7 @@ namespace Nordato.Wcf.ServiceContracts {
     /// <summary>
     /// Base for the compatibility answer that CoreService.PopulateCompatibility fills in.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     public abstract class BaseGetCompatibilityResponse : IGetCompatibilityResponse
     {
         /// <summary>

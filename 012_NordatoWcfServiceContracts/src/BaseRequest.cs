@@ -9,7 +9,7 @@ namespace Nordato.Wcf.ServiceContracts {
     /// Common fields for every request. The constructor only runs on the client side, because
     /// DataContractSerializer does not call constructors during deserialization.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     public abstract class BaseRequest : IRequestContext
     {
         protected BaseRequest()

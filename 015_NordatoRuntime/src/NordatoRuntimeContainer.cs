@@ -3,7 +3,8 @@ namespace Nordato.Runtime
     using System;
     using System.Collections.Generic;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
+    using Unity.Lifetime;
 
     using Nordato.Domain.Types.Extensions;
     using Nordato.Domain.Types.Helpers;

@@ -14,6 +14,10 @@ namespace Nordato.Domain.Client
     [Serializable()]
     public class DomainClientEntityObject : BaseEntityObject
     {
-
+        // The entities convert through AutoMapper, so its maps are made before the first entity exists.
+        static DomainClientEntityObject()
+        {
+            AutoMapper.AutoMapperConfig.CreateMappings();
+        }
     }
 }

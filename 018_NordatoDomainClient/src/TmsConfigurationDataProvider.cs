@@ -8,6 +8,7 @@ using Nordato.Domain.Types.Api.ProductFeatures;
 using Nordato.Domain.Types.Helpers;
 using Nordato.Domain.Types.Licensing;
 using Nordato.Domain.Client.Entities;
+using ConfigContainer = Nordato.Domain.Client.Entities.ConfigContainer;
 
 namespace Nordato.Domain.Client
 {

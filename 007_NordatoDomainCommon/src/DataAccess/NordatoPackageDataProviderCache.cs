@@ -120,9 +120,7 @@ namespace Nordato.Domain.Common.DataAccess
         public string GetJsonPart(Guid configContainerGuid, int productId)
         {
             this.logger.DebugFormat(string.Format("Adding JSON part of type {0} to config container {1}.", productId, configContainerGuid));
-            // The node name here is built with "/" instead of GetSectionName's separator, so it is
-            // also the cache key used for this lookup.
-            string nodeName = configContainerGuid + "/" + productId;
+            string nodeName = NordatoPackageDataProvider.GetSectionName(configContainerGuid, productId);
             IList<string> parts = this.GetEntities<string>(nodeName);
             if (parts != null && parts.Count == 1)
             {

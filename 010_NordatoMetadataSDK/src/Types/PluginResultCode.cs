@@ -10,6 +10,8 @@ namespace Nordato.Metadata.SDK.Types
         LicenseError,
         PluginError,
         SignedTrustedLabelWarning,
-        SignedTrustedLabelError
+        SignedTrustedLabelError,
+        PluginTimeOut,
+        PluginSkipped
     }
 }

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Base class for read-style requests. It only changes how a request prints.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class BaseGetRequest : BaseRequest
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// Uses the ".../c" namespace, while subclasses use ".../data". Members declared here are
     /// written in this namespace.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     public abstract class BaseResponse
     {
         /// <summary>

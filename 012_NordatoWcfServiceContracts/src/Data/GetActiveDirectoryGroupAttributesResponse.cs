@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// The list of group attributes.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetActiveDirectoryGroupAttributesResponse : BaseGetResponse
     {
         /// <summary>

@@ -5,7 +5,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Lists directory user attributes.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetActiveDirectoryUserAttributesRequest : BaseGetRequest
     {
     }

@@ -4,7 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace Nordato.Wcf.ServiceContracts.Data
 {
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetActiveDirectoryUserAttributesResponse : BaseGetResponse
     {
         /// <summary>

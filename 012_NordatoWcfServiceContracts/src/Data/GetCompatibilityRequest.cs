@@ -5,7 +5,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Adds nothing to its base except this namespace, which gives it its own wire contract name.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetCompatibilityRequest : BaseGetCompatibilityRequest
     {
     }

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Asks for the global settings of one product at one configuration version.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetGlobalConfigurationRequest : BaseGetRequest
     {
         /// <summary>

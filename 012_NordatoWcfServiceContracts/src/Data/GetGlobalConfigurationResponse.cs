@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Returns the global settings together with the product name.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetGlobalConfigurationResponse : BaseGetResponse
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Request for icons. IconId is optional, so a message that omits it arrives with Guid.Empty.
     /// </summary>
-    [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetIconsRequest : BaseGetRequest
     {
         /// <summary>

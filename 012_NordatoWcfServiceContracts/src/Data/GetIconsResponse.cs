@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// This is not a BaseResponse, so it carries only Icons.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetIconsResponse
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Asks for the sync interval. It has no parameters.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetSyncIntervalRequest : BaseGetRequest
     {
     }

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// <summary>
     /// Derives from BaseResponse rather than BaseGetResponse, unlike the other Get responses here.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetSyncIntervalResponse : BaseResponse
     {
         /// <summary>

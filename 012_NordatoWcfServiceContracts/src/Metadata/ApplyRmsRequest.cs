@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// An encryption request that applies a named rights template to FilePath.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class ApplyRmsRequest : EncryptFileRequest
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Lists the value providers. It has no parameters.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class AvailableValueProvidersRequest : BaseRequest
     {
     }

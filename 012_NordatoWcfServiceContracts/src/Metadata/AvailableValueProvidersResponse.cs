@@ -8,7 +8,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// The available provider templates.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class AvailableValueProvidersResponse : BaseResponse
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Base for requests that name one file to encrypt.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public abstract class EncryptFileRequest : BaseRequest
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Metadata service variant, in the metadata namespace.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class GetCompatibilityRequest : BaseGetCompatibilityRequest
     {
         

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Metadata service variant of the compatibility response.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class GetCompatibilityResponse: BaseGetCompatibilityResponse
     {
        

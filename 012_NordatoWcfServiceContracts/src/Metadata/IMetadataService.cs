@@ -8,7 +8,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// Requires a session, so the binding must support sessions; calls on one channel share server
     /// state, and the refresh members inherited from ICoreServiceRefresh apply per session.
     /// </summary>
-    [ServiceContract(Namespace = "http://contracts.example/ent/ws/1/s/metadata", SessionMode = SessionMode.Required)]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/metadata", SessionMode = SessionMode.Required)]
     public interface IMetadataService : ICoreServiceRefresh, ICoreService
     {
         /// <summary>
@@ -16,14 +16,14 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
         /// share the namespace, so their shapes must stay aligned.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         MetadataValueSetResponse GetValueSet(MetadataValueSetRequest valueSetRequest);
 
         /// <summary>
         /// Lists the value providers the server can use for value set requests.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         AvailableValueProvidersResponse GetAvailableProviders(AvailableValueProvidersRequest valueProviderRequest);
 
         /// <summary>
@@ -31,14 +31,14 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
         /// EncryptFileResponse rather than only through a fault.
         /// </summary>
         [OperationContract]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         EncryptFileResponse ApplyRms(ApplyRmsRequest request);
 
         /// <summary>
         /// Removes rights-management protection from a file, reported through DecryptFileResponse.
         /// </summary>
         [OperationContract]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         DecryptFileResponse RemoveRms(RemoveRmsRequest request);
 
         /// <summary>
@@ -46,14 +46,14 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
         /// action.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         GetCompatibilityResponse GetCompatibility(GetCompatibilityRequest request);
         
         /// <summary>
         /// Reads the protection properties of a file without changing it.
         /// </summary>
         [OperationContract]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         RmsFilePropertiesResponse GetRmsProtectionInfo(RmsFilePropertiesRequest request);
     }
 
@@ -61,28 +61,28 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// Client-side twin of IMetadataService with only the value set, provider and compatibility
     /// calls; any name or signature change must be made in both, or messages will not match.
     /// </summary>
-    [ServiceContract(Namespace = "http://contracts.example/ent/ws/1/s/metadata", SessionMode = SessionMode.Required)]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/metadata", SessionMode = SessionMode.Required)]
     public interface IMetadataServiceAsync
     {
         /// <summary>
         /// Must match IMetadataService.GetValueSet in name and types.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         MetadataValueSetResponse GetValueSet(MetadataValueSetRequest valueSetRequest);
 
         /// <summary>
         /// Must match IMetadataService.GetAvailableProviders in name and types.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         AvailableValueProvidersResponse GetAvailableProviders(AvailableValueProvidersRequest valueProviderRequest);
 
         /// <summary>
         /// Must match IMetadataService.GetCompatibility in name and types.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://contracts.example/ent/ws/1/f/metadata/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction")]
         GetCompatibilityResponse GetCompatibility(GetCompatibilityRequest request);
 
     }

@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// Names are serialized, not numbers, so renaming a member breaks clients; the three result
     /// enums are kept member-for-member identical.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public enum DecryptionResultCode
     {
         /// <summary>
@@ -29,7 +29,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Must keep the same members as DecryptionResultCode.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public enum EncryptionResultCode
     {
         [EnumMember]
@@ -49,7 +49,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Must keep the same members as the encryption and decryption result codes.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public enum RmsFilePropertiesResultCode
     {
         [EnumMember]

@@ -10,7 +10,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Asks one value set provider, identified by ProviderId, for values.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class MetadataValueSetRequest : BaseRequest
     {
         [DataMember]
@@ -27,7 +27,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Carries the provider's values. It has no status field of its own.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class MetadataValueSetResponse : BaseResponse
     {
         [DataMember]

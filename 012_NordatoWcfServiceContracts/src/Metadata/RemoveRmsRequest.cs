@@ -6,7 +6,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Removes rights protection. It reuses the DecryptFileRequest shape as it is.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class RemoveRmsRequest : DecryptFileRequest
     {
     }

@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// <summary>
     /// Asks whether a file is rights-protected.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class RmsFilePropertiesRequest : BaseRequest
     {
         [DataMember(IsRequired = true)]

@@ -4,7 +4,7 @@ using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Metadata
 {
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/metadata")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata")]
     public class RmsFilePropertiesResponse : BaseResponse
     {
         /// <summary>

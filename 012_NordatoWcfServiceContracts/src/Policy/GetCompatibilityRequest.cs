@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// Policy service variant. It must stay in the policy namespace so that it matches that service
     /// contract.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class GetCompatibilityRequest : BaseGetCompatibilityRequest
     {
         

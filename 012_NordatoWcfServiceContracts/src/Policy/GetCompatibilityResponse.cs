@@ -5,7 +5,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// Policy service variant of the compatibility response, in the policy namespace.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class GetCompatibilityResponse : BaseGetCompatibilityResponse
     {
        

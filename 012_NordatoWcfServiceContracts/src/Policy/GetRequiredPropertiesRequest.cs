@@ -8,7 +8,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// Asks which properties the policy rules need, given the current context.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class GetRequiredPropertiesRequest : BaseRequest
     {
         /// <summary>

@@ -5,7 +5,7 @@ using Nordato.Wcf.ServiceContracts.Data;
 
 namespace Nordato.Wcf.ServiceContracts.Policy
 {
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class GetRequiredPropertiesResponse : BaseResponse
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// Asks the policy service to initialise. It carries only the base request fields.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class PolicyInitRequest : BaseGetRequest
     {
 

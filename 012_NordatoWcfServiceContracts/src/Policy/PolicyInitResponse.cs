@@ -7,7 +7,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// The result of a policy init call. ErrorMessage goes with a failure StatusCode.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class PolicyInitResponse : BaseResponse
     {
         [DataMember]

@@ -9,7 +9,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// A policy evaluation request. Properties starts as an empty list on the client, but is null
     /// after deserialization if the sender omits it.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class PolicyRequest : BaseGetRequest
     {
         public PolicyRequest()

@@ -11,7 +11,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// The result of one policy evaluation, with the actions it produced.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class PolicyResponse : BaseResponse
     {
         [DataMember]

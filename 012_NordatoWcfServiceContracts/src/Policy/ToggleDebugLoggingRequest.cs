@@ -8,7 +8,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// Asks the policy service to switch debug logging on or off.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class ToggleDebugLoggingRequest : BaseGetRequest
     {
         /// <summary>

@@ -8,12 +8,12 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// These subclasses add no fields. They only tell the enable outcome apart from the disable
     /// outcome.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class EnableDebugLoggingResponse : ToggleDebugLoggingResponse
     {
     }
 
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class DisableDebugLoggingResponse : ToggleDebugLoggingResponse
     {
     }
@@ -21,7 +21,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// <summary>
     /// Base response for both toggle outcomes. It can also be returned directly.
     /// </summary>
-    [DataContract(Namespace = "http://contracts.example/ent/ws/1/d/policy")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/policy")]
     public class ToggleDebugLoggingResponse : BaseResponse
     {
         [DataMember]

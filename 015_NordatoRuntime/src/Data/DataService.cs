@@ -13,7 +13,7 @@ namespace Nordato.Runtime.Data
     using Properties;
     using System.Diagnostics;
     using Nordato.Runtime.Logging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Nordato.Domain.Types;
     using Nordato.Domain.Types.Api.ProductFeatures;
     using Nordato.Domain.Types.Licensing;

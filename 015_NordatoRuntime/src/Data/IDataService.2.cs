@@ -4,7 +4,7 @@ namespace Nordato.Runtime.Data
     using System.Globalization;
     using Nordato.Domain.Types;
     using Nordato.Domain.Types.Api.ProductFeatures;
-    using Nordato.Domain.Types.Users;
+    using Nordato.Domain.Types.Licensing;
     using Nordato.Runtime.Monitoring;
 
     /// <summary>

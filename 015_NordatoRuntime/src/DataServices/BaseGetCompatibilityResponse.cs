@@ -10,7 +10,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     [KnownType(typeof(GetCompatibilityResponse))]
     public class BaseGetCompatibilityResponse : INotifyPropertyChanged, IExtensibleDataObject
     {

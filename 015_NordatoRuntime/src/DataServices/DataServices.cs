@@ -9,7 +9,7 @@ namespace Nordato.Runtime.DataServices {
     [global::System.Diagnostics.DebuggerStepThroughAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-    [global::System.ServiceModel.MessageContractAttribute(WrapperName="ClearCachesResponse", WrapperNamespace="http://nordato.example/ent/ws/1/s/c", IsWrapped=true)]
+    [global::System.ServiceModel.MessageContractAttribute(WrapperName="ClearCachesResponse", WrapperNamespace="http://nordato.com/ent/ws/1/s/c", IsWrapped=true)]
     public class ClearCachesResponse {
         
         public ClearCachesResponse() {

@@ -12,7 +12,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetIconsRequest : BaseGetRequest
     {
         [OptionalField]
@@ -40,7 +40,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetGlobalConfigurationRequest : BaseGetRequest
     {
         private ConfigurationVersion ConfigurationVersionField;
@@ -87,7 +87,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     [KnownType(typeof(EcaConfiguration))]
     [KnownType(typeof(AuditLogClientConfiguration))]
     [KnownType(typeof(AuditLogServerConfiguration))]
@@ -152,7 +152,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     [KnownType(typeof(GetLoggedInUserConfigurationByProductResponse))]
     [KnownType(typeof(HasConfigurationChangedResponse))]
     [KnownType(typeof(GetActiveDirectoryGroupAttributesResponse))]
@@ -168,7 +168,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     [KnownType(typeof(EcaConfiguration))]
     [KnownType(typeof(AuditLogClientConfiguration))]
     [KnownType(typeof(AuditLogServerConfiguration))]
@@ -317,7 +317,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class HasConfigurationChangedResponse : BaseGetResponse
     {
         [OptionalField]
@@ -345,7 +345,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetSyncIntervalResponse : BaseResponse
     {
         [OptionalField]
@@ -373,7 +373,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetUserSettingRequest : BaseGetRequest
     {
         [OptionalField]
@@ -421,7 +421,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetUserSettingResponse : BaseGetResponse
     {
         [OptionalField]
@@ -449,7 +449,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class SetUserSettingRequest : BaseGetRequest
     {
         private string SettingNameField;
@@ -516,7 +516,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class DeleteUserSettingRequest : BaseGetRequest
     {
         [OptionalField]
@@ -564,7 +564,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/data")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetIconsResponse : INotifyPropertyChanged, IExtensibleDataObject
     {
         [NonSerialized]
@@ -624,7 +624,7 @@ namespace Nordato.Runtime.DataServices
     [Serializable]
     [DebuggerStepThrough]
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://services.example/ent/ws/1/d/c")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/c")]
     [KnownType(typeof(GetSyncIntervalResponse))]
     [KnownType(typeof(BaseGetResponse))]
     [KnownType(typeof(GetLoggedInUserConfigurationByProductResponse))]

@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.Serialization;
 using System.Security.Claims;
+using props = Nordato.Domain.Types.MetadataSystem.Serialization.Data.SerializableMetadataPropertyCollection;
+using vals = Nordato.Domain.Types.MetadataSystem.Serialization.Data.SerializableMetadataValueCollection;
 
 namespace Nordato.Runtime.MetadataServices
 {

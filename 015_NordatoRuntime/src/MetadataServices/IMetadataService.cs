@@ -2,8 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Microsoft.Practices.Unity;
-using Nordato.EventSource;
+using Unity;
 using Nordato.Common;
 
 namespace Nordato.Runtime.MetadataServices 
@@ -13,7 +12,7 @@ namespace Nordato.Runtime.MetadataServices
     /// values for plug-in operations result codes.
     /// </summary>
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://nordato.example/ent/ws/1/d/metadata", Name = "PluginResultCode")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata", Name = "PluginResultCode")]
     public enum PluginResultCode
     {
         /// <summary>Success of the query</summary>
@@ -37,7 +36,7 @@ namespace Nordato.Runtime.MetadataServices
     /// Rights Management Protection Info Result Codes.
     /// </summary>
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
-    [DataContract(Namespace = "http://nordato.example/ent/ws/1/d/metadata", Name = "RmsFilePropertiesResultCode")]
+    [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/metadata", Name = "RmsFilePropertiesResultCode")]
     public enum RmsFilePropertiesResultCode
     {
         /// <summary>Success of the query</summary>
@@ -64,7 +63,7 @@ namespace Nordato.Runtime.MetadataServices
     /// The Metadata Service Contract.
     /// </summary>
     [GeneratedCode("System.ServiceModel", "4.0.0.0")]
-    [ServiceContract(Namespace = "http://nordato.example/ent/ws/1/s/metadata",
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/metadata",
                      ConfigurationName = "MetadataServices.IMetadataService",
                      SessionMode = SessionMode.Required)]
     public interface IMetadataService
@@ -75,10 +74,10 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Ping request includes a boolean to report binary size.</param>
         /// <returns>Response contains the version information plus the core service binary files size if requested.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/c/ICoreService/Ping",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/c/ICoreService/PingResponse"
+            Action = "http://nordato.com/ent/ws/1/s/c/ICoreService/Ping",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/c/ICoreService/PingResponse"
         )]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/c/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         PingResponse Ping(PingRequest request);
         
         /// <summary>
@@ -87,10 +86,10 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Request for Clear Cache Operation.</param>
         /// <returns>Response for Clear Cache Operation.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/c/ICoreServiceRefresh/ClearCaches",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/c/ICoreServiceRefresh/ClearCachesResponse"
+            Action = "http://nordato.com/ent/ws/1/s/c/ICoreServiceRefresh/ClearCaches",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/c/ICoreServiceRefresh/ClearCachesResponse"
         )]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/c/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         ClearCachesResponse ClearCaches(ClearCachesRequest request);
 
         /// <summary>
@@ -99,9 +98,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="valueSetRequest">The request to get a value set.</param>
         /// <returns>The response object that contains the value set.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetValueSet",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetValueSetResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetValueSet",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetValueSetResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         MetadataValueSetResponse GetValueSet(MetadataValueSetRequest valueSetRequest);
 
         /// <summary>
@@ -110,9 +109,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="valueProviderRequest">The request for the available value providers.</param>
         /// <returns>The response with the list of available value providers.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetAvailableProviders",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetAvailableProvidersResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetAvailableProviders",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetAvailableProvidersResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         AvailableValueProvidersResponse GetAvailableProviders(AvailableValueProvidersRequest valueProviderRequest);
         
         /// <summary>
@@ -121,9 +120,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">The request structure.</param>
         /// <returns>The response containing metadata.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ReadMetadata",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ReadMetadataResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ReadMetadata",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ReadMetadataResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         ReadMetadataResponse ReadMetadata(ReadMetadataRequest request);
 
 
@@ -133,9 +132,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">The request structure.</param>
         /// <returns>The response containing metadata.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ReadMetadataAsync",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ReadMetadataAsyncResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ReadMetadataAsync",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ReadMetadataAsyncResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         ReadMetadataResponse ReadMetadataAsync(ReadMetadataRequest request);
 
         /// <summary>
@@ -145,9 +144,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">The request structure.</param>
         /// <returns>The response containing result of metadata write.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/WriteMetadata",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/WriteMetadataResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/WriteMetadata",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/WriteMetadataResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         WriteMetadataResponse WriteMetadata(WriteMetadataRequest request);
 
         /// <summary>
@@ -156,9 +155,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">The request structure.</param>
         /// <returns>The response containing result of metadata write.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/WriteMetadataAsync",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/WriteMetadataAsyncResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/WriteMetadataAsync",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/WriteMetadataAsyncResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         WriteMetadataResponse WriteMetadataAsync(WriteMetadataRequest request);
 
         /// <summary>
@@ -167,9 +166,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Wrapper request for Init Policy Request.</param>
         /// <returns>Response of the Init policy request.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/InitPolicyRequest",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/InitPolicyRequestResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/InitPolicyRequest",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/InitPolicyRequestResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         MetadataInitResponse InitPolicyRequest(MetadataInitRequest request);
 
         /// <summary>
@@ -178,9 +177,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Wrapper request for invoking the rights management protection plugin</param>
         /// <returns>A response of the plugin being used</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ApplyRms",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/ApplyRmsResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ApplyRms",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/ApplyRmsResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         EncryptFileResponse ApplyRms(ApplyRmsRequest request);
 
         /// <summary>
@@ -189,9 +188,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Wrapper request for invoking the rights management de-protection plugin</param>
         /// <returns>A response of the plugin being used</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/RemoveRms",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/RemoveRmsResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/RemoveRms",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/RemoveRmsResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         DecryptFileResponse RemoveRms(RemoveRmsRequest request);
                 
         /// <summary>
@@ -200,9 +199,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Wrapper request for Get Compatibility Request.</param>
         /// <returns>Response of the Get Compatibility Request.</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetCompatibility",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetCompatibilityResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetCompatibility",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetCompatibilityResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         GetCompatibilityResponse GetCompatibility(GetCompatibilityRequest request);
 
         /// <summary>
@@ -211,9 +210,9 @@ namespace Nordato.Runtime.MetadataServices
         /// <param name="request">Wrapper request for invoking the rights management Get File RMS Info</param>
         /// <returns>The RMS info for the file</returns>
         [OperationContract(
-            Action = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetRmsProtectionInfo",
-            ReplyAction = "http://nordato.example/ent/ws/1/s/metadata/IMetadataService/GetRmsProtectionInfoResponse")]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.example/ent/ws/1/d/c")]
+            Action = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetRmsProtectionInfo",
+            ReplyAction = "http://nordato.com/ent/ws/1/s/metadata/IMetadataService/GetRmsProtectionInfoResponse")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/metadata/FaultAction", Name = "ServiceFault", Namespace = "http://nordato.com/ent/ws/1/d/c")]
         RmsFilePropertiesResponse GetRmsProtectionInfo(RmsFilePropertiesRequest request);
     }
 }

@@ -6,18 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using System.ServiceModel;
-using Nordato.Common.Extensions;
-using Nordato.Common.Types;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Exceptions;
 using Nordato.Domain.Types.Extensions;
 using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
-using Nordato.Domain.Types.MetadataSystem.Schemas.BusinessRules;
 using Nordato.Domain.Types.MetadataSystem.Transforms;
 using Nordato.Domain.Types.RmsProtection;
-using Nordato.Domain.Types.Security;
-using Nordato.Domain.Types.Validation;
 using Nordato.Runtime.Data;
 using Nordato.Runtime.Logging;
 using Nordato.Runtime.MetadataServices;
@@ -33,7 +28,7 @@ namespace Nordato.Runtime.MetadataSystem
     /// <summary>
     /// Client for the remote metadata service.
     /// </summary>
-    public class MetadataService : DisposableServiceClient<IMetadataService>, IMetadataService, IMonitorableService, IMetadataTransformSource
+    public class MetadataService : DisposableServiceClient<MetadataServices.IMetadataService>, IMetadataService, IMonitorableService, IMetadataTransformSource
     {
         #region Fields
 
@@ -73,7 +68,7 @@ namespace Nordato.Runtime.MetadataSystem
         /// <param name="valueSetProvider">
         /// The value Set Provider.
         /// </param>
-        [Microsoft.Practices.Unity.InjectionConstructor]
+        [Unity.InjectionConstructor]
         public MetadataService(IDataService dataService, IValueSetProvider valueSetProvider = null) :
             base ("MetadataServicePort", "MetadataService", 34340)
         {
@@ -491,7 +486,7 @@ namespace Nordato.Runtime.MetadataSystem
         {
             // Rewrites the old namespace before parsing so the old XML can be read by the current
             // serializer. This expects a non-null string.
-            favoritesString = favoritesString.Replace(@"http://schemas.vendor.example/enterprise/metadata", @"http://vendor.example/ent/ws/1/d/metadata");
+            favoritesString = favoritesString.Replace(@"http://schemas.vendor.example/enterprise/metadata", @"http://metadata.example/ent/ws/1/d/metadata");
 
             var oldFavorites = FavoritesXmlSerializer.FromXmlString(favoritesString);
 

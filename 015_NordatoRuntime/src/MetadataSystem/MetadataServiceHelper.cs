@@ -4,7 +4,6 @@ using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Policy;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Runtime.Data;
-using Nordato.Runtime.Exceptions;
 using Nordato.Runtime.Logging;
 using Nordato.Runtime.MetadataSystem.Data.SchemaSources;
 using System;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 
 // ReSharper disable once CheckNamespace
 

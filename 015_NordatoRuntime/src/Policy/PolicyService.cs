@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.ServiceModel;
 
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using Nordato.Common;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Extensions;

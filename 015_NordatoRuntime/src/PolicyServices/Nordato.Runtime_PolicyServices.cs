@@ -5,7 +5,7 @@ namespace Nordato.Runtime.PolicyServices {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="BaseResponse", Namespace="http://nordato.example/ent/ws/1/d/c")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="BaseResponse", Namespace="http://nordato.com/ent/ws/1/d/c")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(Nordato.Runtime.PolicyServices.PolicyInitResponse))]
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(Nordato.Runtime.PolicyServices.GetRequiredPropertiesResponse))]
@@ -69,7 +69,7 @@ namespace Nordato.Runtime.PolicyServices {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="BaseGetCompatibilityResponse", Namespace="http://nordato.example/ent/ws/1/d/c")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="BaseGetCompatibilityResponse", Namespace="http://nordato.com/ent/ws/1/d/c")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(Nordato.Runtime.PolicyServices.GetCompatibilityResponse))]
     public class BaseGetCompatibilityResponse : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {

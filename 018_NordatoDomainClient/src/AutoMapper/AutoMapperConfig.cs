@@ -1,6 +1,6 @@
 using AutoMapper;
 using log4net;
-using Nordato.Domain.Common.AutoMapper;
+using GlobalConfigContainer = Nordato.Domain.Client.Entities.GlobalConfigContainer;
 using Nordato.Domain.Client.Entities;
 using Nordato.Domain.Types.Api;
 
@@ -32,12 +32,16 @@ namespace Nordato.Domain.Client.AutoMapper
 
             // Every mapping below is registered on the static Mapper, so each must be created only
             // once per process; the flag above makes repeat calls return early.
+            // AutoMapper 8 takes the maps inside Initialize; its parameter keeps the name the calls use.
+            Mapper.Initialize(Mapper =>
+            {
             Mapper.CreateMap<GlobalConfigContainer, ClientGlobalConfigContainer>()
                 .ForMember(dto => dto.SerializedGlobalConfigParts, options => options.Ignore())
                 .AfterMap<ClientGlobalConfigContainerAfterMapToLicense>();
 
 
-            Mapper.CreateMap<ConfigContainer, ConfigContainerSummary>();
+            Mapper.CreateMap<ConfigContainer, ConfigContainerSummary>()
+                .AfterMap<ClientConfigContainerSummaryAfterMapToLicense>();
 
             Mapper.CreateMap<ConfigContainer, ClientConfigContainer>()
                 .ForMember(dto => dto.SerializedConfigParts, options => options.Ignore())
@@ -52,13 +56,14 @@ namespace Nordato.Domain.Client.AutoMapper
             Mapper.CreateMap<Entities.SerializedConfigPart, Types.Api.SerializedConfigPart>()
                 .ForMember(dto => dto.ProductConfiguration, options => options.Ignore());
 
-            Mapper.CreateMap<Entities.Group, Types.Api.Group>();
+            Mapper.CreateMap<Entities.Group, Types.Group>();
 
-            Mapper.CreateMap<Entities.User, Types.Api.User>();
+            Mapper.CreateMap<Entities.User, Types.User>();
 
             Mapper.CreateMap<License, Nordato.Domain.Types.Licensing.License>();
 
             Mapper.CreateMap<Entities.Icon, Types.Api.Icon>();
+            });
 
             Logger.Debug("Finished creating AutoMapper mappings");
         }

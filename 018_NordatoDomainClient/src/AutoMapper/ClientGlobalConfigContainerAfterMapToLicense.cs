@@ -2,6 +2,7 @@ using AutoMapper;
 using Nordato.Domain.Client.Entities;
 using Nordato.Domain.Common.Licensing;
 using Nordato.Domain.Types.Api;
+using GlobalConfigContainer = Nordato.Domain.Client.Entities.GlobalConfigContainer;
 
 namespace Nordato.Domain.Client.AutoMapper
 {

@@ -10,8 +10,6 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Nordato.Common;
 using Nordato.Domain.Common;
-using Nordato.Domain.Common.ProtocolInterfaces;
-using Nordato.Domain.Common.TraceTool;
 using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Api.ProductFeatures;

@@ -8,8 +8,6 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Nordato.Domain.Common;
 using Nordato.Domain.Common.Licensing;
-using Nordato.Domain.Common.ProtocolInterfaces;
-using Nordato.Domain.Common.TraceTool;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Api.ProductFeatures;
 using Nordato.Domain.Types.Helpers;

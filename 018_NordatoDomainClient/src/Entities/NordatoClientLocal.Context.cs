@@ -1,7 +1,6 @@
 namespace Nordato.Domain.Client.Entities
 {
     using System.Data.Entity;
-    using System.Data.Entity.Infrastructure;
     using System.Data.Objects;
     using System.Data.Objects.DataClasses;
     using System.Data.EntityClient;

@@ -13,14 +13,14 @@ namespace Nordato.Runtime.MetadataSystem.Async
         /// Ping the service.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/c/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction")]
         Task<bool> Ping();
 
         /// <summary>
         /// Clears all caches.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(ServiceFault), Action = "http://nordato.example/ent/ws/1/f/c/FaultAction")]
+        [FaultContract(typeof(ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction")]
         Task ClearCaches();
     }
 }

@@ -280,7 +280,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 			/// <returns></returns>
 			public override string ToString()
 			{
-				return TargetField + "[=" + Value + "] VISIBLE WHEN " + String.Join(" AND ", Conditions.Select(tuple => tuple.Item1 + "==" + tuple.Item2));
+				return TargetField.ToString() + "[=" + Value + "] VISIBLE WHEN " + String.Join(" AND ", Conditions.Select(tuple => tuple.Item1 + "==" + tuple.Item2));
 			}
 
 			/// <summary>

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
+using Nordato.Runtime.Events.Metadata;
 using Nordato.Runtime.MetadataSystem.Data;
+using Nordato.Runtime.MetadataSystem.Data.Nodes;
 
 namespace Nordato.Runtime.MetadataSystem.Controllers
 {
@@ -70,6 +72,35 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 
 		internal override void RecalculateDateOffsets(MetadataContainer metadataContainer)
 		{
+		}
+
+		/// <summary>
+		/// There are no fields to load, so the load reports none affected.
+		/// </summary>
+		internal override MetadataOperation<LoadRequest, LoadResponse> StartLoad(MetadataContainer destination, IMetadataContainer source, bool isIncremental = false, bool isTriggeredByUser = true)
+		{
+			return new MetadataOperation<LoadRequest, LoadResponse>(new LoadRequest(), req => new LoadResponse(init => init.MetadataPropertyEvents = new List<MetadataPropertyEventArgs>()));
+		}
+
+		internal override MetadataOperation<LoadRequest, LoadResponse> StartLoad(MetadataContainer destination, MultipleMetadataTargetContext multipleMetadataTarget)
+		{
+			return this.StartLoad(destination, multipleMetadataTarget.CommonMetadata, false, true);
+		}
+
+		/// <summary>
+		/// The container itself is the edit target; with nothing to change the commit always succeeds.
+		/// </summary>
+		internal override MetadataOperation<EditRequest, EditResponse> StartEdit(MetadataContainer container)
+		{
+			return new MetadataOperation<EditRequest, EditResponse>(new EditRequest(container), req => new EditResponse { Success = true });
+		}
+
+		/// <summary>
+		/// No node exists without a schema.
+		/// </summary>
+		internal override MetaNode CreateNode(MetadataContainer metadataContainer, MetaNode parentNode, FieldValue value, string name)
+		{
+			return null;
 		}
 	}
 }

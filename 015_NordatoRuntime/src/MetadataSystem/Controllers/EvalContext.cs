@@ -55,7 +55,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 			{
 				// Null until some evaluation has run, so "not yet checked" stays distinct from "no
 				// errors".
-				return this.HasProcessed ? this.CollectedObligations.Any(n => n.Severity == ObligationSeverity.Error) : (bool?)null;
+				return this.HasProcessed ? this.CollectedObligations.Any(n => n.Severity == ObligationSeverity.Prevent) : (bool?)null;
 			}
 		}
 
@@ -63,7 +63,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 		{
 			get
 			{
-				return this.HasProcessed ? this.CollectedObligations.Any(n => n.Severity == ObligationSeverity.Warning) : (bool?)null;
+				return this.HasProcessed ? this.CollectedObligations.Any(n => n.Severity == ObligationSeverity.Warn) : (bool?)null;
 			}
 		}
 

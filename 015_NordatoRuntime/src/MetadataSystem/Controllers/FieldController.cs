@@ -2,7 +2,6 @@ using Nordato.Domain.Types.MetadataSystem;
 using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.MetadataSystem.Schemas.Extensions;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
-using Nordato.Domain.Types.MetadataSystem.Serialization.Data.Extensions;
 using Nordato.Domain.Types.Extensions;
 using Nordato.Runtime.MetadataSystem.Data.Nodes;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Nordato.Domain.Types.Events;
 using Nordato.Runtime.Events.Metadata;
 using Nordato.Domain.Types.Extensions;
 

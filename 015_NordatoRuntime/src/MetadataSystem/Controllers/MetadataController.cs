@@ -183,11 +183,11 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
                 {
                     var message = string.Empty;
 
-                    // Only Error and Critical alerts feed the message text. An alert with a blank
+                    // Only Warn and Prevent alerts feed the message text. An alert with a blank
                     // message adds nothing, so the dialog body can be empty even when an alert is
                     // present.
-                    obligations.Where(obligation => (obligation.Severity == ObligationSeverity.Error) ||
-                                                    (obligation.Severity == ObligationSeverity.Critical)).ForEach(
+                    obligations.Where(obligation => (obligation.Severity == ObligationSeverity.Warn) ||
+                                                    (obligation.Severity == ObligationSeverity.Prevent)).ForEach(
                                                         obligation =>
                                                         {
                                                             // Each message is wrapped in a paragraph tag and
@@ -199,7 +199,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
                                                         });
 
                     // Dialog
-                    if (obligations.Any(o => o.Severity == ObligationSeverity.Critical))
+                    if (obligations.Any(o => o.Severity == ObligationSeverity.Prevent))
                     {
                         uiService.Prompt(new UserPrompt
                         {
@@ -208,13 +208,13 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
                             Message = message
                         }.AddCommand(MetadataSystemConfiguration.UpgradeDowngradeAlertDialogOkButtonText,
                                      true));
-                        // A critical alert always cancels the edit. The dialog offers only an OK
+                        // A Prevent alert always cancels the edit. The dialog offers only an OK
                         // button, so the user can read the reason but cannot override it.
                         wasCancelled = true;
                     }
-                    else if (obligations.Any(o => o.Severity == ObligationSeverity.Error))
+                    else if (obligations.Any(o => o.Severity == ObligationSeverity.Warn))
                     {
-                        // With errors but no critical alert, the user chooses. Only the No command
+                        // With Warn but no Prevent alert, the user chooses. Only the No command
                         // sets wasCancelled, so Yes, or closing the prompt without picking a
                         // command, lets the edit go on.
                         uiService.Prompt(new UserPrompt

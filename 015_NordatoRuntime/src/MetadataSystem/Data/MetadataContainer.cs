@@ -421,14 +421,14 @@ namespace Nordato.Runtime.MetadataSystem.Data
         }
 
         /// <summary>
-        /// Only Alert-severity obligations are recorded. Others in the input are ignored.
+        /// Only Warn-severity obligations are recorded. Others in the input are ignored.
         /// Duplicates are not added twice.
         /// </summary>
         public void DismissWarnings(IEnumerable<PolicyObligation> obligationsToDismiss)
         {
             obligationsToDismiss.Where(
                 (obligation) => (
-                    obligation.Severity == ObligationSeverity.Alert
+                    obligation.Severity == ObligationSeverity.Warn
                     )
                 )
                 .ForEach(
@@ -708,9 +708,9 @@ namespace Nordato.Runtime.MetadataSystem.Data
         public bool ShowPreambleTextBox => !ShowJustificationOnly && ShowPreamble;
         public bool ShouldShowJustification => IsSendAnyway || RequiresJustificationFromSchema || RequiresJustificationFromPolicy || IsFromFlyout;
         
-        public Boolean ShowPolicyReasons => ShowReasonFromPolicy && JustificationFieldsAvailable.Any(i => i == JustificationUiSelectionTypes.Dropdown);
+        public Boolean ShowPolicyReasons => ShowReasonFromPolicy && JustificationFieldsAvailable.Any(i => i == JustificationUiSelectionTypes.DropdownList);
 
-        public Boolean ShowSchemaReasons => !ShowReasonFromPolicy && JustificationFieldsAvailable.Any(i => i == JustificationUiSelectionTypes.Dropdown);
+        public Boolean ShowSchemaReasons => !ShowReasonFromPolicy && JustificationFieldsAvailable.Any(i => i == JustificationUiSelectionTypes.DropdownList);
 
         /// <summary>
         /// The selected reason needs detail text only when it is a configured key that is flagged
@@ -724,8 +724,8 @@ namespace Nordato.Runtime.MetadataSystem.Data
         /// <summary>
         /// Any() guards against All returning true for an empty set.
         /// </summary>
-        private Boolean OnlyTextEntryIsSelected => JustificationFieldsAvailable.Any() && JustificationFieldsAvailable.All(i => i == JustificationUiSelectionTypes.Text);
-        private Boolean DropDownListAndTextEntryAreSelected => JustificationFieldsAvailable.Contains(JustificationUiSelectionTypes.Text) && JustificationFieldsAvailable.Contains(JustificationUiSelectionTypes.Dropdown);
+        private Boolean OnlyTextEntryIsSelected => JustificationFieldsAvailable.Any() && JustificationFieldsAvailable.All(i => i == JustificationUiSelectionTypes.TextEntry);
+        private Boolean DropDownListAndTextEntryAreSelected => JustificationFieldsAvailable.Contains(JustificationUiSelectionTypes.TextEntry) && JustificationFieldsAvailable.Contains(JustificationUiSelectionTypes.DropdownList);
         
         /// <summary>
         /// Free text is required either when text is the only input type, or when both types are
@@ -975,7 +975,7 @@ namespace Nordato.Runtime.MetadataSystem.Data
         private void UpdateObligations(IList<PolicyObligation> sourceObligations)
         {
             AllObligations = sourceObligations;
-            isPreventedByPolicy = Obligations.Any((po) => po.Severity == ObligationSeverity.Error);
+            isPreventedByPolicy = Obligations.Any((po) => po.Severity == ObligationSeverity.Prevent);
             HasWarnings = Obligations.Any((po) => po.Severity == ObligationSeverity.Warn);
             HasAllowedChanges = Obligations.Any((po) => po.Severity == ObligationSeverity.Info);
 
@@ -991,12 +991,12 @@ namespace Nordato.Runtime.MetadataSystem.Data
         }
 
         /// <summary>
-        /// Error-severity obligations can never be dismissed, either one by one or by type. A type
+        /// Prevent-severity obligations can never be dismissed, either one by one or by type. A type
         /// dismissal also covers subclasses, because it uses IsInstanceOfType.
         /// </summary>
         private bool IsDismissed(PolicyObligation obligation)
         {
-            return obligation.Severity != ObligationSeverity.Error && 
+            return obligation.Severity != ObligationSeverity.Prevent && 
                 (dismissedWarnings.Contains(obligation) || dismissedWarningTypes.Any(dismissedType => dismissedType.IsInstanceOfType(obligation)));
         }
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Nordato.Domain.Types.MetadataSystem;
-using Nordato.Domain.Types.MetadataSystem.Runtime;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
-using Nordato.Domain.Types.MetadataSystem.Types.Serialization;
 
 namespace Nordato.Runtime.MetadataSystem.Data
 {

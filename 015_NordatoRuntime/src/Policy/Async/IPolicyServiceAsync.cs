@@ -7,7 +7,7 @@ namespace Nordato.Runtime.Policy.Async
     /// <summary>
     /// Defines a policy request service.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.example/ent/ws/1/s/policy")]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/policy")]
     public interface IPolicyServiceAsync
     {
         /// <summary>
@@ -15,14 +15,14 @@ namespace Nordato.Runtime.Policy.Async
         /// </summary>
         /// <param name="request">The inbound policy request.</param>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.example/ent/ws/1/f/policy/FaultAction")]
+        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.com/ent/ws/1/f/policy/FaultAction")]
         Task<PolicyResponse> EvaluatePolicyRequestAsync(PolicyRequest request);
 
         /// <summary>
         /// Obsolete.  Please use EvaluatePolicyRequestAsync.
         /// </summary>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.example/ent/ws/1/f/policy/FaultAction")]
+        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.com/ent/ws/1/f/policy/FaultAction")]
         Task<PolicyResponse> EvaluatePoliciesAsync(PolicyRequest request);
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Nordato.Runtime.Policy.Async
         /// </summary>
         /// <param name="request">The inbound policy request.</param>
         [OperationContract(IsOneWay = false)]
-        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.example/ent/ws/1/f/policy/FaultAction")]
+        [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.com/ent/ws/1/f/policy/FaultAction")]
         Task<GetRequiredPropertiesResponse> GetRequiredPropertiesAsync(GetRequiredPropertiesRequest request);
     }
 }

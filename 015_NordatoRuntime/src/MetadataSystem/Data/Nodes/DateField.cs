@@ -177,7 +177,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
             {
                 if (value == null)
                 {
-                    this.Controller.SetValuesAndProcessState(this, null, wasChangedInUi: false, fireMetaDataChanges: false);
+                    this.Controller.SetValuesAndProcessState(this, null, false, false);
                     return;
                 }
                 if (SerializableMetadataValue.IsAllowedValue(value))
@@ -190,12 +190,12 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                     prefix = string.IsNullOrEmpty(prefix) ? this.DatePrefix : prefix;
                     if (HasAvailableValues)
                     {
-                        this.Controller.SetValuesAndProcessState(this, new object[] { Combine(prefix, date) }, wasChangedInUi: false, fireMetaDataChanges: false);
+                        this.Controller.SetValuesAndProcessState(this, new object[] { Combine(prefix, date) }, false, false);
                         return;
                     }
                     // Without available values only the date is stored, with the time of day cut
                     // off; a value that is not a date is dropped by StripTime.
-                    this.Controller.SetValuesAndProcessState(this, StripTime(new object[] {date}).ToArray(), wasChangedInUi: false, fireMetaDataChanges: false);
+                    this.Controller.SetValuesAndProcessState(this, StripTime(new object[] {date}).ToArray(), false, false);
                 }
             }
         }
@@ -220,7 +220,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
             }
             set
             {
-                if (value != null) { this.Controller.SetValuesAndProcessState(this, value, wasChangedInUi: true, fireMetaDataChanges: false); } else { this.ClearSelections(); }
+                if (value != null) { this.Controller.SetValuesAndProcessState(this, value, true, false); } else { this.ClearSelections(); }
             }
         }
         /// <summary>

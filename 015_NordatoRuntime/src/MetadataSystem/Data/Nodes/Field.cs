@@ -9,7 +9,6 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
     using Domain.Types.Extensions;
     using Domain.Types.MetadataSystem;
     using Domain.Types.MetadataSystem.Behaviors;
-    using Domain.Types.MetadataSystem.Extensions;
     using Domain.Types.MetadataSystem.Policy;
     using Domain.Types.MetadataSystem.Schemas;
     using Domain.Types.MetadataSystem.Serialization.Data;
@@ -370,7 +369,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
             get
             {
                 return this.UserVisibleObligations.Any(
-                    obligation => obligation.Severity == ObligationSeverity.Error);
+                    obligation => obligation.Severity == ObligationSeverity.Prevent);
             }
         }
 
@@ -381,7 +380,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
         {
             get
             {
-                return this.UserVisibleObligations.Any(obligation => obligation.Severity == ObligationSeverity.Allowed);
+                return this.UserVisibleObligations.Any(obligation => obligation.Severity == ObligationSeverity.Allow);
             }
         }
 
@@ -639,20 +638,20 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
         {
             get
             {
-                if (!MetadataSystemConfiguration.AllowControlStyles)
+                if (!Runtime.MetadataSystem.MetadataSystemConfiguration.AllowControlStyles)
                 {
-                    return ControlStyle.Normal;
+                    return ControlStyle.Default;
                 }
 
-                ControlStyle result = this.Definition.IfNotNull(n => n.VisualSettings).IfNotNull(n => n.ControlStyle, () => ControlStyle.Normal);
+                ControlStyle result = this.Definition.IfNotNull(n => n.VisualSettings).IfNotNull(n => n.ControlStyle, () => ControlStyle.Default);
 
-                if (result == ControlStyle.ToggleButtons)
+                if (result == ControlStyle.OneClick)
                 {
                     // Toggle buttons need a fixed list. With no listed values, or when free values
                     // can be typed, the field falls back to the normal style.
                     if (!this.HasAvailableValues || this.AllowUnknownValues)
                     {
-                        result = ControlStyle.Normal;
+                        result = ControlStyle.Default;
                     }
                 }
 
@@ -1142,13 +1141,13 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
             this.UserVisibleObligations.Clear();
 
             // Some obligations are kept out of the field's visible messages: required objections,
-            // error-level conflict objections, and accepted ones. Only obligations whose target
+            // Prevent-level conflict objections, and Info ones. Only obligations whose target
             // path equals this field are kept.
             FieldObligation[] fieldObligations =
                 obligations.OfType<FieldObligation>().Where(
                 n => !(n is FieldValueIsRequiredObjection)
-                     && (!(n is FieldConflictedObjection) || n.Severity != ObligationSeverity.Error)
-                     && n.Severity != ObligationSeverity.Accepted
+                     && (!(n is FieldConflictedObjection) || n.Severity != ObligationSeverity.Prevent)
+                     && n.Severity != ObligationSeverity.Info
                      && this.Path.Equals(new MetaPath(n.TargetField))).ToArray();
 
             if (fieldObligations.Any())
@@ -1415,7 +1414,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
 
                             if (!fieldValue.InternalIsEnabled)
                             {
-                                this.values.RemoveFieldValues(fieldValue);
+                                this.values.RemoveFieldValues(new[] { fieldValue });
                             }
 
                             hasEnabledValues |= fieldValue.IsEnabled;
@@ -1491,7 +1490,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
         /// </param>
         protected virtual void AddUserValue(object unknownValue)
         {
-            this.values.AddFieldValues(new UserFieldValue(this, unknownValue, true));
+            this.values.AddFieldValues(new[] { new UserFieldValue(this, unknownValue, true) });
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 using Nordato.Domain.Types.Extensions;
 

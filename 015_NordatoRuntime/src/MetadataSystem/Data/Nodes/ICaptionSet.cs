@@ -1,4 +1,5 @@
 using Nordato.Domain.Types.MetadataSystem.Schemas;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 
 namespace Nordato.Runtime.MetadataSystem.Data.Nodes

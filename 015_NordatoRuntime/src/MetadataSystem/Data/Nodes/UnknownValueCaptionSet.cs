@@ -1,3 +1,4 @@
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.Api;
 
 namespace Nordato.Runtime.MetadataSystem.Data.Nodes

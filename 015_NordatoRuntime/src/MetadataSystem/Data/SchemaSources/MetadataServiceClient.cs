@@ -10,7 +10,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.SchemaSources
     /// <summary>
     /// Immutable WCF client for the metadata service.
     /// </summary>
-    internal class MetadataServiceClient : DisposableServiceClient<IMetadataService>
+    internal class MetadataServiceClient : DisposableServiceClient<MetadataServices.IMetadataService>
     {
         public MetadataServiceClient()
             : base("MetadataServicePort", "MetadataService", 34340)

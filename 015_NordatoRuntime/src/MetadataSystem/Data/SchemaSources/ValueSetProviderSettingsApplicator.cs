@@ -148,7 +148,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.SchemaSources
 
                     if (providerValueSet.HasCaptions && providerValue.Caption != null)
                     {
-                        schemaValue.CaptionMultilingual = new Nordato.Domain.Types.Api.Multilingual { DefaultValue = providerValue.Caption };
+                        schemaValue.CaptionMultilingual = new Nordato.Domain.Types.Multilingual { DefaultValue = providerValue.Caption };
                     }
                     //NOTE! by adding this code the union policy "union first" has no effect, since all provider values will allways overrite the base policy. 
                     if (providerValueSet.HasRanks)

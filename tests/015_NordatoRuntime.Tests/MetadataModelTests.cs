@@ -1,0 +1,132 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Nordato.Domain.Types.MetadataSystem.Policy;
+using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
+using Nordato.Runtime.MetadataSystem.Data;
+using Nordato.Runtime.MetadataSystem.Data.Nodes;
+using Nordato.Runtime.MetadataSystem.Favorites;
+using Xunit;
+
+namespace Nordato.Runtime.Tests
+{
+    public class MetadataModelTests
+    {
+        private static MetadataContainer NewContainer()
+        {
+            return new MetadataContainer(TestSchema.Create().SafeDefaultView);
+        }
+
+        private static SerializableMetadata Metadata(string classification)
+        {
+            var metadata = new SerializableMetadata { Namespace = TestSchema.NamespaceUri };
+            metadata.Properties.Add(new SerializableMetadataProperty("Classification", new SerializableMetadataValue(classification)));
+            return metadata;
+        }
+
+        [Fact]
+        public void Container_LoadsMetadataIntoItsFields()
+        {
+            var container = NewContainer();
+
+            container.Load(Metadata("Confidential"));
+
+            Assert.True(container.WasLoaded);
+            Assert.Equal("Confidential", container.GetValue("Classification"));
+        }
+
+        [Fact]
+        public void Container_ExportsTheSelectedValuesUnderTheSchemaNamespace()
+        {
+            var container = NewContainer();
+            container.SetValue("Classification", "Internal");
+
+            var exported = container.Export();
+
+            Assert.Equal(TestSchema.NamespaceUri, exported.Namespace);
+            var property = exported.Properties.Single(p => p.Name == "Classification");
+            Assert.Equal("Internal", property.Values.Single().Value);
+        }
+
+        [Fact]
+        public void Edit_IsAppliedOnCommitOnly()
+        {
+            var container = NewContainer();
+            container.SetValue("Classification", "Public");
+
+            using (var edit = container.StartEdit())
+            {
+                edit.Request.Container.SetValue("Classification", "Confidential");
+                Assert.Equal("Public", container.GetValue("Classification"));
+                edit.Commit();
+            }
+
+            Assert.Equal("Confidential", container.GetValue("Classification"));
+
+            using (var edit = container.StartEdit())
+            {
+                edit.Request.Container.SetValue("Classification", "Internal");
+                edit.Cancel();
+            }
+
+            Assert.Equal("Confidential", container.GetValue("Classification"));
+        }
+
+        [Fact]
+        public void RequiredFieldWithoutValue_IsAnObligationUntilSet()
+        {
+            var container = NewContainer();
+
+            Assert.True(container.HasRequiredFieldError);
+            Assert.Contains(container.Obligations, o => o is FieldValueIsRequiredObjection && o.Severity == ObligationSeverity.Prevent);
+
+            container.SetValue("Classification", "Public");
+
+            Assert.False(container.HasRequiredFieldError);
+        }
+
+        [Fact]
+        public void Field_AcceptsOnlyItsListedValuesUnlessUnknownValuesAreAllowed()
+        {
+            var container = NewContainer();
+            var classification = container.Field("Classification");
+            var comment = container.Field("Comment");
+
+            classification.Value = "Secret";
+            comment.Value = "free text";
+
+            Assert.Null(classification.Value);
+            Assert.Equal("free text", comment.Value);
+            Assert.Equal(new[] { "Public", "Internal", "Confidential" }, classification.FieldValues.Select(v => v.Value).Where(v => v != null).ToArray());
+        }
+
+        [Fact]
+        public void CaptionSets_ComeFromTheSchemaLabelSetsOrTheUserCaption()
+        {
+            var container = NewContainer();
+            container.SetValue("Classification", "Confidential");
+            var value = container.Field("Classification").FieldValue;
+
+            Assert.Equal("C", value.Captions[" short "].DefaultValue);
+            Assert.Null(value.Captions["Long"]);
+            Assert.Equal("typed", new UnknownValueCaptionSet("typed")["any"].DefaultValue);
+        }
+
+        [Fact]
+        public void Favorites_AreSerializedAndReadBack()
+        {
+            var favorites = new FavoritesCollection();
+            var favorite = new Favorite { Caption = "Usual", FieldValues = new ObservableCollection<FieldPathAndValue> { new FieldPathAndValue { Path = "Classification", ValueAsText = "Internal", ValueAsCaptions = "I" } } };
+            favorites.Add(favorite);
+
+            var read = FavoritesXmlSerializer.FromXmlString(FavoritesXmlSerializer.ToXmlString(favorites));
+
+            var readFavorite = Assert.Single(read);
+            Assert.Equal("Usual", readFavorite.Caption);
+            Assert.Equal(favorite.Id, readFavorite.Id);
+            var pair = Assert.Single(readFavorite.FieldValues);
+            Assert.Equal("Classification", pair.Path.ToString());
+            Assert.Equal("Internal", pair.ValueAsText);
+            Assert.Equal("I", pair.ValueAsCaptions);
+        }
+    }
+}

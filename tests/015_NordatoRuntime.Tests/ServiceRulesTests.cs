@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.ServiceModel;
+using Nordato.Runtime.Data;
+using Nordato.Runtime.DataServices;
+using Nordato.Runtime.Monitoring;
+using Xunit;
+
+namespace Nordato.Runtime.Tests
+{
+    [Collection("ClientServicePorts")]
+    public class ServiceRulesTests
+    {
+        [Theory]
+        [InlineData(0, 10)]
+        [InlineData(59999, 10)]
+        [InlineData(60000, 60)]
+        [InlineData(599999, 60)]
+        public void ReadinessPolling_EveryTenSecondsForAMinuteThenEveryMinute(long elapsedMs, int expectedSeconds)
+        {
+            using (var services = new NordatoServices())
+            {
+                Assert.Equal(TimeSpan.FromSeconds(expectedSeconds), services.Get<IPollingStrategy>().GetDelay(elapsedMs));
+            }
+        }
+
+        [Fact]
+        public void ReadinessPolling_StopsAfterTenMinutes()
+        {
+            using (var services = new NordatoServices())
+            {
+                Assert.Null(services.Get<IPollingStrategy>().GetDelay(600000));
+            }
+        }
+
+        [Fact]
+        public void ServiceFault_IsResolvedIntoTheRuntimeException()
+        {
+            var fault = new FaultException<ServiceFault>(new ServiceFault { ErrorMessage = "setting store offline", ExceptionType = "System.IO.IOException" }, "failed");
+            var service = new DataService(ThrowingProxy<IClientDataService>.Create(fault), new ChannelInformation());
+
+            var ex = Assert.Throws<RuntimeServiceException>(() => service.GetUserSetting("Colour"));
+
+            Assert.Contains("Message=setting store offline", ex.Message);
+            Assert.Contains("ExceptionType=System.IO.IOException", ex.Message);
+            Assert.Same(fault, ex.InnerException);
+            Assert.True(service.IsReady);
+        }
+
+        [Fact]
+        public void FaultResolver_IgnoresExceptionsWithoutAServiceFault()
+        {
+            Assert.Null(new DataServiceFaultExceptionResolver().GetServiceFaultDetail(new FaultException("plain")));
+            Assert.Null(new Nordato.Runtime.Policy.PolicyFaultExceptionResolver().GetServiceFaultDetail(new FaultException<ServiceFault>(new ServiceFault())));
+        }
+
+        [Fact]
+        public void UnavailableServiceException_MarksTheServiceNotReady()
+        {
+            var info = new ChannelInformation { PotentialServiceUnavailableExceptions = new List<Type> { typeof(TimeoutException) } };
+            var service = new DataService(ThrowingProxy<IClientDataService>.Create(new TimeoutException()), info);
+            int changes = 0;
+            service.IsReadyChanged += (s, e) => changes++;
+
+            Assert.Throws<RuntimeServiceException>(() => service.UpdateUserSetting("Colour", "red"));
+
+            Assert.False(service.IsReady);
+            Assert.Equal(1, changes);
+        }
+
+        [Fact]
+        public void UnreachableService_FailsReadinessAndCallsWithTheRuntimeException()
+        {
+            using (var services = new NordatoServices())
+            {
+                services.Lock();
+                var data = services.DataService;
+
+                Assert.Throws<RuntimeServiceException>(() => ClientServiceTests.Within(() => data.VerifyIsReady()));
+                Assert.False(data.IsReady);
+
+                // Mono reports a refused connection as a SocketException rather than
+                // EndpointNotFoundException, so only the wrapping is checked for calls.
+                var call = Assert.Throws<RuntimeServiceException>(() => ClientServiceTests.Within(() => data.GetUserSetting("Colour")));
+                Assert.Equal(new Uri("net.tcp://localhost:34310/DataService"), call.ServiceUri);
+            }
+        }
+
+        private sealed class ChannelInformation : IChannelInformation
+        {
+            public Uri ServiceUri { get; set; }
+
+            public ICollection<Type> PotentialServiceUnavailableExceptions { get; set; }
+        }
+
+        /// <summary>
+        /// A service proxy whose every operation throws the given exception.
+        /// </summary>
+        private sealed class ThrowingProxy<T> : RealProxy
+        {
+            private readonly Exception exception;
+
+            private ThrowingProxy(Exception exception)
+                : base(typeof(T))
+            {
+                this.exception = exception;
+            }
+
+            public static T Create(Exception exception)
+            {
+                return (T)new ThrowingProxy<T>(exception).GetTransparentProxy();
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                return new ReturnMessage(this.exception, (IMethodCallMessage)msg);
+            }
+        }
+    }
+}
