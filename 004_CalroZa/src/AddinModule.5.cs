@@ -737,7 +737,7 @@ namespace CalroZa
                     {
                         if (pres != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(pres);
+                            Marshal.ReleaseComObject(pres);
                         }
                     }
                 }
@@ -893,7 +893,7 @@ namespace CalroZa
                     }
                     if (pres != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(pres);
+                        Marshal.ReleaseComObject(pres);
                     }
                     mOnProcessingBackstageEvent = false;
                 }

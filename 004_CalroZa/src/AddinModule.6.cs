@@ -174,7 +174,7 @@ namespace CalroZa
                     // Runs in finally so the event is reported even if UpdateVisuals throws, but
                     // only when the label was actually written.
                     if (mSettingsRaw.forceUser.eventReport && done)
-                        SendUserClassificationEvent(pptDoc, String.Empty, String.Empty, mSettingsRaw.customPropName, attrXml, String.Empty);
+                        SendUserClassificationEvent(pptDoc, String.Empty, String.Empty, mSettingsRaw.customPropName, attrXml, String.Empty, false);
                 }
             }
             // Only a save that goes ahead is handed to after-save processing; a cancelled one

@@ -80,7 +80,7 @@ namespace CalroZa
                     {
                         if (prop != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(prop);
+                            Marshal.ReleaseComObject(prop);
                         }
 
                         prop = null;
@@ -102,7 +102,7 @@ namespace CalroZa
                 // objects this method fetched are released; doc belongs to the caller.
                 if (docProps != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(docProps);
+                    Marshal.ReleaseComObject(docProps);
                 }
             }
 

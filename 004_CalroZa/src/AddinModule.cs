@@ -83,7 +83,7 @@ namespace CalroZa
                                             // extension, but the foreground title does not. The
                                             // last extension is cut off so that StartsWith can
                                             // match. For example, "Deck.pptx" becomes "Deck".
-                                            if (mHostVersion < HOST_VERSION.PP_2013_365)
+                                            if (mHostVersion < HOST_VERSION.V15)
                                             {
                                                 int dotLastIndex = caption.LastIndexOf('.');
                                                 if (dotLastIndex != -1)

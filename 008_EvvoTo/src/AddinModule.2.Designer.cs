@@ -34,7 +34,7 @@ namespace EvvoTo
             this.adxRibbonTab1.Controls.Add(this.adxRibbonGroup1);
             this.adxRibbonTab1.Id = "adxRibbonTab_cadc19ddb8704340805784dd74d156c6";
             this.adxRibbonTab1.IdMso = "TabHome";
-            this.adxRibbonTab1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonTab1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             // 
             // adxRibbonGroup1
             // 
@@ -43,7 +43,7 @@ namespace EvvoTo
             this.adxRibbonGroup1.Id = "adxRibbonGroup_6420201b64524a6bba69b074ba7c4de4";
             this.adxRibbonGroup1.ImageTransparentColor = System.Drawing.Color.Transparent;
             this.adxRibbonGroup1.InsertBeforeIdMso = "GroupClipboard";
-            this.adxRibbonGroup1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonGroup1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonGroup1.PropertyChanging += new AddinExpress.MSO.ADXRibbonPropertyChanging_EventHandler(this.adxRibbonGroup1_PropertyChanging);
             // 
             // adxRibbonMenu1
@@ -54,7 +54,7 @@ namespace EvvoTo
             this.adxRibbonMenu1.Image = 0;
             this.adxRibbonMenu1.ImageList = this.imageList32;
             this.adxRibbonMenu1.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.adxRibbonMenu1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonMenu1.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonMenu1.ScreenTip = "Classify current workbook";
             this.adxRibbonMenu1.Size = AddinExpress.MSO.ADXRibbonXControlSize.Large;
             this.adxRibbonMenu1.SuperTip = "Select classification level from the drop down list.";
@@ -104,35 +104,35 @@ namespace EvvoTo
             // 
             this.adxRibbonCommand_FileSaveAsPdfOrXps.Id = "adxRibbonCommand_adf538912f7f43af844066f97cf5bf90";
             this.adxRibbonCommand_FileSaveAsPdfOrXps.IdMso = "FileSaveAsPdfOrXps";
-            this.adxRibbonCommand_FileSaveAsPdfOrXps.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonCommand_FileSaveAsPdfOrXps.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonCommand_FileSaveAsPdfOrXps.OnAction += new AddinExpress.MSO.ADXRibbonCommand_EventHandler(this.adxRibbonCommand_FileSaveAsPdfOrXps_OnAction);
             // 
             // adxRibbonCommand_FileSendAsAttachment
             // 
             this.adxRibbonCommand_FileSendAsAttachment.Id = "adxRibbonCommand_51819143e02948148a47fb2cc0db912f";
             this.adxRibbonCommand_FileSendAsAttachment.IdMso = "FileSendAsAttachment";
-            this.adxRibbonCommand_FileSendAsAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonCommand_FileSendAsAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonCommand_FileSendAsAttachment.OnAction += new AddinExpress.MSO.ADXRibbonCommand_EventHandler(this.adxRibbonCommand_FileSendAsAttachment_OnAction);
             // 
             // adxRibbonCommand_FileEmailAsPdfEmailAttachment
             // 
             this.adxRibbonCommand_FileEmailAsPdfEmailAttachment.Id = "adxRibbonCommand_852d081c757e4cfab40da5171f05deb3";
             this.adxRibbonCommand_FileEmailAsPdfEmailAttachment.IdMso = "FileEmailAsPdfEmailAttachment";
-            this.adxRibbonCommand_FileEmailAsPdfEmailAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonCommand_FileEmailAsPdfEmailAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonCommand_FileEmailAsPdfEmailAttachment.OnAction += new AddinExpress.MSO.ADXRibbonCommand_EventHandler(this.adxRibbonCommand_FileEmailAsPdfEmailAttachment_OnAction);
             // 
             // adxRibbonCommand_FileEmailAsXpsEmailAttachment
             // 
             this.adxRibbonCommand_FileEmailAsXpsEmailAttachment.Id = "adxRibbonCommand_64c1fd9324ef4ff2a7919d08b1b5cc01";
             this.adxRibbonCommand_FileEmailAsXpsEmailAttachment.IdMso = "FileEmailAsXpsEmailAttachment";
-            this.adxRibbonCommand_FileEmailAsXpsEmailAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonCommand_FileEmailAsXpsEmailAttachment.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonCommand_FileEmailAsXpsEmailAttachment.OnAction += new AddinExpress.MSO.ADXRibbonCommand_EventHandler(this.adxRibbonCommand_FileEmailAsXpsEmailAttachment_OnAction);
             // 
             // adxRibbonCommand_FileInternetFax
             // 
             this.adxRibbonCommand_FileInternetFax.Id = "adxRibbonCommand_0f453ce85b4340cca415139e8b0ab34f";
             this.adxRibbonCommand_FileInternetFax.IdMso = "FileInternetFax";
-            this.adxRibbonCommand_FileInternetFax.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbWordDocument;
+            this.adxRibbonCommand_FileInternetFax.Ribbons = AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook;
             this.adxRibbonCommand_FileInternetFax.OnAction += new AddinExpress.MSO.ADXRibbonCommand_EventHandler(this.adxRibbonCommand_FileInternetFax_OnAction);
             // 
             // AddinModule

@@ -54,7 +54,7 @@ namespace EvvoTo
 						System.Windows.Forms.SendKeys.Flush();
 						System.Windows.Forms.SendKeys.SendWait("{ENTER}");
 						rng.Select();
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+						Marshal.ReleaseComObject(rng);
 						rng = null;
 
 						// ENTER does not leave edit mode when several sheets are grouped, so the
@@ -164,7 +164,7 @@ namespace EvvoTo
 					if (mAllowOverrideClassification == false ||
 						mAllowOverrideClassificationOpt == 1 ||
 						mAllowOverrideClassificationOpt == 2 ||
-						(mOwnerOnly && !IsOwnerOfClassification(userName, computerName)))
+						(mOwnerOnly && !IsOwnerOfClassification(computerName, userName)))
 					{
 						FileClassificationBlockedMessageBox(file);
 						return;
@@ -208,7 +208,7 @@ namespace EvvoTo
 						// because the value did not change.
 						if (captionToApply == labelValue)
 						{
-							if (mOwnerOnly && !IsOwnerOfClassification(userName, computerName))
+							if (mOwnerOnly && !IsOwnerOfClassification(computerName, userName))
 							{
 								FileClassificationBlockedMessageBox(file);
 								return;
@@ -221,7 +221,7 @@ namespace EvvoTo
 							// Override option 1 blocks downgrades only. Upgrades still go through
 							// the justification rules.
 							if (mAllowOverrideClassification == false ||
-								(mOwnerOnly && !IsOwnerOfClassification(userName, computerName)) ||
+								(mOwnerOnly && !IsOwnerOfClassification(computerName, userName)) ||
 								mAllowOverrideClassificationOpt == 1 && isDowngrading == true)
 							{
 								FileClassificationBlockedMessageBox(file);
@@ -359,9 +359,9 @@ namespace EvvoTo
 		/// Visuals are hidden unless classification is active, ad hoc labelling is on and the
 		/// integration is ELVEDOR.
 		/// </summary>
-		bool HideVisuals()
+		internal bool HideVisuals()
 		{
-			return (mClassificationStatus == CLASSIFICATION_STATUS.NONE ||
+			return (mClassificationStatus == CLASSIFICATION_STATUS.OFF ||
 					mAdhoc == false ||
 					mIntegration != INTEGRATION_TYPE.ELVEDOR);
 		}
@@ -488,7 +488,7 @@ namespace EvvoTo
 		/// </summary>
 		bool HideForm()
 		{
-			return (mClassificationStatus == CLASSIFICATION_STATUS.NONE ||
+			return (mClassificationStatus == CLASSIFICATION_STATUS.OFF ||
 					mAdhoc == false ||
 					mIntegration != INTEGRATION_TYPE.ELVEDOR);
 		}

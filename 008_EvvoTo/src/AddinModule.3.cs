@@ -360,7 +360,7 @@ namespace EvvoTo
                 // The Nordato path returns here and skips generic registration.
                 return;
             }
-            if (classificationStatus != CLASSIFICATION_STATUS.NONE)
+            if (classificationStatus != CLASSIFICATION_STATUS.OFF)
             {
                 Excel.Workbook doc = hostObj as Excel.Workbook;
                 RegisterInClassifiedDocs(doc);
@@ -389,7 +389,7 @@ namespace EvvoTo
         {
             // This check reads mIntegration without the lock, only as an early exit. The locked
             // snapshot below is what decides the behaviour.
-            if ((mPluginState == PLUGIN_STATUS.OFF) || (mIntegration == INTEGRATION_TYPE.NONE)) return;
+            if ((mPluginState == PLUGIN_STATUS.OFF) || (mIntegration == INTEGRATION_TYPE.UNDEFINED)) return;
 
             Excel.Workbook doc = e.HostObject as Excel.Workbook;
             if (doc == null) return;

@@ -70,7 +70,7 @@ namespace EvvoTo
             r += s
             + fieldtarminator;
             if (tmp != null) {
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
+              Marshal.ReleaseComObject(tmp);
             }
           }
         }
@@ -90,7 +90,7 @@ namespace EvvoTo
           r += sF
           + fieldtarminator;
           if (tmpSdF != null) {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(tmpSdF);
+            Marshal.ReleaseComObject(tmpSdF);
           }
         }
       }
@@ -104,7 +104,7 @@ namespace EvvoTo
       }
       finally {
         if (builtInProperties != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(builtInProperties);
+          Marshal.ReleaseComObject(builtInProperties);
       }
 
       return r;
@@ -450,8 +450,8 @@ namespace EvvoTo
     {
       // Switching to disabled only clears the classification when the previous settings were not
       // already disabled.
-      if (settingsNew.type == Settings.Status.disabled) {
-        if (settingsOld.type != Settings.Status.disabled) {
+      if (settingsNew.type == CLASSIFICATION_TYPE.CustomPropertyOnly) {
+        if (settingsOld.type != CLASSIFICATION_TYPE.CustomPropertyOnly) {
           ClassifyXLSX(book, settingsOld, null); // Classify - pass in null for new to disable the buttons
         }
         return;

@@ -97,7 +97,7 @@ namespace EvvoTo
       if (mOnSaveInspectionEnabled == true)
       {
         CLASSIFICATION_STATUS currClassificationStatus = mClassificationStatus;
-        if (currClassificationStatus == CLASSIFICATION_STATUS.NONE ||
+        if (currClassificationStatus == CLASSIFICATION_STATUS.OFF ||
             currClassificationStatus == CLASSIFICATION_STATUS.ADHOC_ONLY)
         {
           return;

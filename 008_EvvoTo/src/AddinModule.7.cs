@@ -77,7 +77,7 @@ namespace EvvoTo
                             {
                                 // Releasing here rather than after the loop keeps only one
                                 // property reference alive per iteration.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(docPropertyFromWorkbook);
+                                Marshal.ReleaseComObject(docPropertyFromWorkbook);
                             }
                             docPropertyFromWorkbook = null;
                         }
@@ -99,7 +99,7 @@ namespace EvvoTo
                 // has already been released.
                 if (dPropsFromWorkbook != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(dPropsFromWorkbook);
+                    Marshal.ReleaseComObject(dPropsFromWorkbook);
                 }
             }
 

@@ -4,8 +4,6 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Security.Principal;		//WindowsIdentity
 
-using CoreTypes;
-
 namespace EvvoTo {
     public partial class AddinModule : AddinExpress.MSO.ADXAddinModule {
         #region Watermark on activate Excel window
@@ -664,7 +662,7 @@ namespace EvvoTo {
         Settings GetNewSettings(string propValue, out string settingsXml, Originator origin, bool limited = false) {
             Settings newSettings = new Settings();
             if (!limited) {
-                if (origin == Originator.Ribbon) {
+                if (origin == Originator.Adhoc) {
                     newSettings.header = mSettingsRaw.adhoc.header.Clone();
                     newSettings.footer = mSettingsRaw.adhoc.footer.Clone();
                 }

@@ -11,7 +11,6 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;
 using Marshal = System.Runtime.InteropServices.Marshal;
 using Comparers = System.StringComparison;
-using ErrorLog = CyreVel.Logger;
 using System.Threading;
 using System.IO;
 using System.Net.Http;

@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Linq;
 using AddinExpress.OL;
-using Winapi = CyreVel.Classifier_Winapi;
 using System.Threading.Tasks;
 
 namespace CyreVel

@@ -652,7 +652,10 @@ namespace CyreVel
             NORDATO,
             BJ,
             MSIP,
-            DISABLED
+            DISABLED,
+            // ApplySettings' name for 3 (treated as DISABLED); ItemSend's name for no integration.
+            DUMMY = BJ,
+            NONE = UNDEFINED
         }
     }
 }

@@ -6,7 +6,7 @@ namespace CyreVel
   /// </summary>
   internal enum LogLevel
   {
-    DISABLED = 0, EXCEPTION = 1, SMTPADDRESS = 2, INFO = 4, DEBUG = 8
+    DISABLED = 0, EXCEPTION = 1, SMTPADDRESS = 2, INFO = 4, DEBUG = 8, EVENT = 16
   }
 
   internal enum Callee
@@ -21,7 +21,12 @@ namespace CyreVel
 
   internal enum DLPScannedHeaderState
   {
-    Disabled, Success, Fail
+    Disabled, Success, Fail,
+    // Names the meeting and calendar code uses for the same three results.
+    Scanned = Success, No_need = Disabled,
+    DlpPass_ClassificationOff = Success, DlpFail_ClassificationOff = Fail,
+    DlpPass_ClassificationAdhoc = Success, DlpFail_ClassificationAdhoc = Fail,
+    DlpPass_ForceUser = Success, DlpFail_ForceUser = Fail
   }
 
   /// <summary>
@@ -36,7 +41,11 @@ namespace CyreVel
     AGENT = 1,
     FORCEUSER = 2,
     FORCEUSER_AND_AGENT = 3,
-    ADHOC_ONLY = 4
+    ADHOC_ONLY = 4,
+    // Names some handlers test for "no classification active".
+    NONE = OFF,
+    NOT_READY = OFF,
+    CLASSIFICATION__NONE = OFF
   };
 
   internal enum HostType

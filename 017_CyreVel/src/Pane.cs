@@ -68,6 +68,7 @@ namespace CyreVel
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "ELVEDOR Pane";
             this.ADXBeforeFormShow += new ADXOlForm.BeforeFormShow_EventHandler(this.Pane_ADXBeforeFormShow);
+            this.ClientSizeChanged += new System.EventHandler(this.Pane_ClientSizeChanged);
             this.ResumeLayout(false);
         }
 
@@ -177,7 +178,7 @@ namespace CyreVel
                     // placeholder the whole run is appended once.
                     while (idx < run.text_raw.Length)
                     {
-                        int cidx = run.text_raw.IndexOf(AddinModule.CLASSIFICATION_LABEL, idx);
+                        int cidx = run.text_raw.IndexOf(CyreVel.AddinModule.CLASSIFICATION_LABEL, idx);
                         if (cidx == -1)
                         {
                             richTextBox.SelectionColor = runColor;
@@ -196,7 +197,7 @@ namespace CyreVel
                             // Steps past the placeholder itself so the next search starts after
                             // it; a placeholder at the end of the run ends the loop without
                             // appending an empty tail.
-                            idx = cidx + AddinModule.CLASSIFICATION_LABEL.Length;
+                            idx = cidx + CyreVel.AddinModule.CLASSIFICATION_LABEL.Length;
                         }
                     }
                 }
@@ -205,7 +206,7 @@ namespace CyreVel
                     richTextBox.SelectionColor = runColor;
                     // With no classification color, every placeholder is replaced in one pass and
                     // the whole run takes the run color.
-                    string text = run.text_raw.Replace(AddinModule.CLASSIFICATION_LABEL, displayedLabelValue);
+                    string text = run.text_raw.Replace(CyreVel.AddinModule.CLASSIFICATION_LABEL, displayedLabelValue);
                     richTextBox.AppendText(text);
                 }
 

@@ -521,6 +521,23 @@ namespace LorreRex
 			base.Dispose( disposing );
 		}
 
+        private System.ComponentModel.IContainer components;
+        private AddinExpress.MSO.ADXRibbonTab adxRibbonTab1;
+        private AddinExpress.MSO.ADXRibbonGroup adxRibbonGroup1;
+        private AddinExpress.MSO.ADXRibbonMenu adxRibbonMenu1;
+        private System.Windows.Forms.ImageList imageList32;
+        private System.Windows.Forms.ImageList imageList16;
+        private AddinExpress.WD.ADXWordTaskPanesManager adxWordTaskPanesManager1;
+        private AddinExpress.WD.ADXWordTaskPanesCollectionItem adxWordTaskPanesCollectionItem1;
+        private AddinExpress.MSO.ADXWordAppEvents adxWordAppEvents1;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileSaveAsPdfOrXps;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileAddDigitalSignature;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileMarkAsFinal;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileSendAsAttachment;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileEmailAsPdfEmailAttachment;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileEmailAsXpsEmailAttachment;
+        private AddinExpress.MSO.ADXRibbonCommand adxRibbonCommand_FileInternetFax;
+
 		#region Component Designer generated code
 		/// <summary>
 		/// Required method for Designer support - do not modify

@@ -13,7 +13,8 @@ namespace LorreRex
         Watermark,
         HeaderAndWatermark,
         FooterAndWatermark,
-        HeaderFooterAndWatermark
+        HeaderFooterAndWatermark,
+        NONE = CustomPropertyOnly
     }
 
     /// <summary>

@@ -66,6 +66,8 @@ namespace LorreRex
             this.Name = "Pane";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "ELVEDOR Pane";
+            this.ClientSizeChanged += new System.EventHandler(this.Pane_ClientSizeChanged);
+            this.ADXBeforeTaskPaneShow += new AddinExpress.WD.ADXBeforeTaskPaneShowEventHandler(this.Pane_ADXBeforeTaskPaneShow);
             this.ResumeLayout(false);
         }
         #endregion
@@ -258,7 +260,7 @@ namespace LorreRex
                 {
                     // Releases the RCW for ActiveDocument so Word is not held by a stray
                     // reference.
-                    if (doc != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
+                    if (doc != null) Marshal.ReleaseComObject(doc);
                 }
 
                 if (value.Length > 0)

@@ -15,7 +15,8 @@ namespace LorreRex
         AGENT,
         FORCEUSER,
         FORCEUSER_AND_AGENT,
-        ADHOC_ONLY
+        ADHOC_ONLY,
+        UNCLASSIFIED = OFF
     }
 
     // settings used internally by this DLL

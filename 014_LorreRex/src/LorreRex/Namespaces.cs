@@ -1,0 +1,7 @@
+// Namespaces that 014's files import (AddinModule.2.cs, AddinModule.4.cs) but from which they use no
+// type; nothing in the repository fills them. Declared empty so that the using lines resolve.
+namespace Belrorix.Classifier.Core.Settings { }
+namespace Belrorix.Classifier.ELVEDORClassifier { }
+namespace ELVEDORSettings { }
+namespace Util { }
+namespace LorreRex.ErrorHandling { }
