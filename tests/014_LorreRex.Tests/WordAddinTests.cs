@@ -30,7 +30,7 @@ namespace LorreRex.Tests
                 Assert.Contains("WordArt \"CONFIDENTIAL\"", w.Line("section 1 header wdHeaderFooterPrimary shape ELVEDORClassification"));
                 Assert.Equal("ribbon menu: Confidential", w.Line("ribbon menu:"));
                 Assert.Contains("\"This document is Confidential\"", w.Line("pane:"));
-                Assert.True(w.Received("event", r => r.Fields[1] == "FCE" && r.Fields[4] == "Classification:Confidential"));
+                Assert.True(w.EventSent(f => f[1] == "FCE" && f[4] == "Classification:Confidential"));
             }
         }
 
@@ -137,7 +137,7 @@ namespace LorreRex.Tests
 
                 w.Run("header SECRET", "property Classification Internal", "answer label was wrong", "save");
                 Assert.Contains(w.Dialogs, d => d.Function == "GetOverrideClassifyJustification" && d.Fields(0).Contains("Classification:Secret"));
-                Assert.True(w.Received("event", r => r.Fields[3] == "Classification:Secret" && r.Fields[4] == "Classification:Internal" && r.Fields[5] == "label was wrong"));
+                Assert.True(w.EventSent(f => f[3] == "Classification:Secret" && f[4] == "Classification:Internal" && f[5] == "label was wrong"));
                 Assert.Contains("the save was cancelled", w.Out.ToString());
             }
         }
@@ -153,7 +153,7 @@ namespace LorreRex.Tests
             {
                 Assert.Single(w.Dialogs, d => d.Function == "GetOverrideClassifyJustification");
                 Assert.True(w.Has("custom property: Classification = Public"));
-                Assert.True(w.Received("event", r => r.Fields[5] == "press release" && r.Fields[6] == "0"));
+                Assert.True(w.EventSent(f => f[5] == "press release" && f[6] == "0"));
 
                 w.Run("click Secret");
                 Assert.Single(w.Dialogs, d => d.Function == "GetOverrideClassifyJustification");
@@ -196,7 +196,7 @@ namespace LorreRex.Tests
             using (WordRun w = new WordRun("word.policy.xml", "-dlp").Run("new", "click Secret", "answer cancel", "click Remove"))
             {
                 Assert.True(w.Has("custom property: Classification = Secret"));
-                Assert.True(w.Received("event", r => r.Fields[3] == "Classification:Secret" && r.Fields[4] == "" && r.Fields[6] == "1"));
+                Assert.True(w.EventSent(f => f[3] == "Classification:Secret" && f[4] == "" && f[6] == "1"));
 
                 w.Run("answer not secret any more", "click Remove");
                 Assert.False(w.Has("custom property: Classification"));

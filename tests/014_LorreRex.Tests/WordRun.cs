@@ -21,6 +21,8 @@ namespace LorreRex.Tests
         public readonly WordDriver Driver = new WordDriver();
         public readonly StringWriter Out = new StringWriter();
         private readonly int dialogsBefore;
+        private readonly string log;
+        private readonly long logStart;
         private static int runs;
 
         /// <summary>fields: "name=value" for uint32 fields, or "-element" to drop a settings element (e.g. "-dlp").</summary>
@@ -50,6 +52,10 @@ namespace LorreRex.Tests
             ctx.WorkDirectory = Path.Combine(Path.GetTempPath(), "lorrerex-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ctx.WorkDirectory);
             lock (UserDialogs.Asked) dialogsBefore = UserDialogs.Asked.Count;
+            // The DEBUG marker makes the add-in log each event parcel it writes (it deletes the parcel at once).
+            System.IO.File.WriteAllText(Path.Combine(baseDir, "DEBUG"), "");
+            log = Path.Combine(baseDir, "LorreRex.log");
+            logStart = System.IO.File.Exists(log) ? new FileInfo(log).Length : 0;
             // Office runs one module per process; the module's Dispose disposes its process-wide
             // HttpClient. Each run here starts as a fresh process would: with a new client.
             if (runs > 1)
@@ -117,6 +123,19 @@ namespace LorreRex.Tests
                 if (DateTime.Now > end) return false;
                 System.Threading.Thread.Sleep(50);
             }
+        }
+
+        /// <summary>Whether the add-in wrote, during this run, an event parcel whose NUL-separated fields match.</summary>
+        public bool EventSent(Func<string[], bool> match)
+        {
+            const string marker = "SendClassificationEvent: event sent '";
+            string written;
+            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                fs.Seek(logStart, SeekOrigin.Begin);
+                written = new StreamReader(fs).ReadToEnd();
+            }
+            return written.Split(new[] { marker }, StringSplitOptions.None).Skip(1).Any(p => match(p.Split('\0')));
         }
 
         public string File(string name) { return Path.Combine(Ctx.WorkDirectory, name); }

@@ -534,10 +534,13 @@ namespace LorreRex
             catch (Exception x)
             {
                 WriteLog(LogLevel.EXCEPTION, "SendClassificationEvent: " + x.Message);
+            }
+            finally
+            {
                 try
                 {
-                    // Only a parcel that could not be written whole is deleted; a written one is
-                    // left for the agent, which reads and removes it.
+                    // The parcel file is deleted even on success, so it exists only while this
+                    // method runs; a reader must pick it up during that window.
                     File.Delete(parcelFileName);
                 }
                 catch
