@@ -28,14 +28,18 @@
  *   bool   IsOPCMislabeled(string path, string cfgXml, out string reason)
  *   bool   IsCompoundMislabeled(string path, string cfgXml, out string reason)
  *
- * user32's foreground-window calls, for the screen watermark (an add-in maps user32.dll here with
- * a mono dllmap in its <assembly>.dll.config): the foreground window is the one the host made
- * active with ClassifierDialogs_SetForegroundWindow(title) (UserDialogs.SetForegroundWindow);
- * NULL/empty title = no foreground window.
- *   IntPtr GetForegroundWindow()                               1 when a title is set, else 0
- *   int    GetWindowTextLength[W](IntPtr hWnd)                 the title's length
+ * user32's window calls, for the screen watermark and 008's cell-edit exit (an add-in maps
+ * user32.dll here with a mono dllmap in its <assembly>.dll.config). The hosts own the windows: a
+ * host registers each window's handle and title and says which one the user brought to the front
+ * (ClassifierDialogs_SetWindow / ClassifierDialogs_SetForeground, Excel's OfficeStandIn.Desktop),
+ * or, without handles of its own, only names the title in front
+ * (ClassifierDialogs_SetForegroundWindow(title), UserDialogs.SetForegroundWindow: window 1;
+ * NULL/empty title = no foreground window).
+ *   IntPtr GetForegroundWindow()                               0 when no window is in front
+ *   bool   SetForegroundWindow(int hWnd)                       true when hWnd is a window
+ *   int    GetWindowTextLength[W](IntPtr hWnd)                 the title's length, 0 for no window
  *   int    GetWindowText[W](IntPtr hWnd, StringBuilder text, int count)   copies the title
- *   bool   EnumWindows(EnumWindowsProc cb, IntPtr lParam)      calls cb(hWnd, lParam) for that window
+ *   bool   EnumWindows(EnumWindowsProc cb, IntPtr lParam)      calls cb(hWnd, lParam) for each window
  *
  * List and pattern arguments are NUL-separated fields ending in an empty field (a double NUL);
  * other strings end at their first NUL.
@@ -349,37 +353,76 @@ static int mislabeled(const uint16_t *path, const uint16_t *cfgXml, uint16_t **r
 int IsOPCMislabeled(const uint16_t *path, const uint16_t *cfgXml, uint16_t **reason) { return mislabeled(path, cfgXml, reason); }
 int IsCompoundMislabeled(const uint16_t *path, const uint16_t *cfgXml, uint16_t **reason) { return mislabeled(path, cfgXml, reason); }
 
-/* ------------------------------------------------------------------------------ foreground window */
-static uint16_t g_foreground[1024];
+/* ------------------------------------------------------------------------------------- windows */
+#define MAX_WINDOWS 64
+#define MAX_TITLE 1024
+
+static struct { intptr_t hwnd; uint16_t title[MAX_TITLE]; } g_windows[MAX_WINDOWS];
+static int g_window_count = 0;
+static intptr_t g_foreground = 0;
+
+static int find_window(intptr_t hwnd)
+{
+    int i;
+    for (i = 0; i < g_window_count; i++)
+        if (g_windows[i].hwnd == hwnd) return i;
+    return -1;
+}
+
+/* Registers a window or changes its title; a NULL title removes it. */
+void ClassifierDialogs_SetWindow(intptr_t hwnd, const uint16_t *title)
+{
+    int i = find_window(hwnd), n = 0;
+    if (title == NULL) {
+        if (i >= 0) g_windows[i] = g_windows[--g_window_count];
+        if (g_foreground == hwnd) g_foreground = 0;
+        return;
+    }
+    if (i < 0) {
+        if (g_window_count == MAX_WINDOWS) return;
+        i = g_window_count++;
+        g_windows[i].hwnd = hwnd;
+    }
+    while (title[n] && n < MAX_TITLE - 1) { g_windows[i].title[n] = title[n]; n++; }
+    g_windows[i].title[n] = 0;
+}
+
+void ClassifierDialogs_SetForeground(intptr_t hwnd) { g_foreground = hwnd; }
 
 void ClassifierDialogs_SetForegroundWindow(const uint16_t *title)
 {
-    size_t n = 0;
-    if (title != NULL)
-        while (title[n] && n < 1023) { g_foreground[n] = title[n]; n++; }
-    g_foreground[n] = 0;
+    if (title == NULL || title[0] == 0) {
+        ClassifierDialogs_SetWindow(1, NULL);
+        return;
+    }
+    ClassifierDialogs_SetWindow(1, title);
+    g_foreground = 1;
 }
 
-void *GetForegroundWindow(void)
+void *GetForegroundWindow(void) { return (void *)g_foreground; }
+
+int SetForegroundWindow(int hwnd)
 {
-    return g_foreground[0] ? (void *)1 : NULL;
+    if (find_window((intptr_t)hwnd) < 0) return 0;
+    g_foreground = (intptr_t)hwnd;
+    return 1;
 }
 
 int GetWindowTextLengthW(void *hwnd)
 {
-    int n = 0;
-    if (hwnd != (void *)1) return 0;
-    while (g_foreground[n]) n++;
+    int i = find_window((intptr_t)hwnd), n = 0;
+    if (i < 0) return 0;
+    while (g_windows[i].title[n]) n++;
     return n;
 }
 int GetWindowTextLength(void *hwnd) { return GetWindowTextLengthW(hwnd); }
 
 int GetWindowTextW(void *hwnd, uint16_t *text, int count)
 {
-    int n = 0;
+    int i = find_window((intptr_t)hwnd), n = 0;
     if (text == NULL || count <= 0) return 0;
-    if (hwnd == (void *)1)
-        while (g_foreground[n] && n < count - 1) { text[n] = g_foreground[n]; n++; }
+    if (i >= 0)
+        while (g_windows[i].title[n] && n < count - 1) { text[n] = g_windows[i].title[n]; n++; }
     text[n] = 0;
     return n;
 }
@@ -389,7 +432,9 @@ typedef int (*EnumWindowsProc)(void *hwnd, void *lParam);
 
 int EnumWindows(EnumWindowsProc cb, void *lParam)
 {
-    if (cb != NULL && g_foreground[0])
-        cb((void *)1, lParam);
+    int i;
+    if (cb != NULL)
+        for (i = 0; i < g_window_count; i++)
+            if (!cb((void *)g_windows[i].hwnd, lParam)) break;
     return 1;
 }
