@@ -1,3 +1,4 @@
+using OfficeHost.Tests;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace CalroZa.Tests
         {
             Directory.CreateDirectory(Dir);
             XElement sample = XElement.Load(Path.Combine(Path.GetDirectoryName(typeof(PowerPointRun).Assembly.Location), "powerpoint.policy.xml"));
-            Field(sample, "serverPort", (uint)FreePort());
+            Field(sample, "serverPort", (uint)UiThread.FreePort());
             if (policy != null) policy(sample);
             Driver.PolicySample = Path.Combine(Dir, "policy.xml");
             sample.Save(Driver.PolicySample);
@@ -123,15 +124,6 @@ namespace CalroZa.Tests
             return policy.Descendants("ELVEDORClassification").First();
         }
 
-        private static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         public void Dispose()
         {
             Ui(() =>
@@ -148,32 +140,11 @@ namespace CalroZa.Tests
         }
 
         // ---------------------------------------------------------------- the UI thread
-        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
-        private static Thread uiThread;
+        private static readonly UiThread uiThread = new UiThread("PowerPoint", TimeSpan.FromSeconds(40));
 
         public static void Ui(Action action)
         {
-            lock (work)
-            {
-                if (uiThread == null)
-                {
-                    uiThread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true, Name = "PowerPoint UI" };
-                    uiThread.SetApartmentState(ApartmentState.STA);
-                    uiThread.Start();
-                }
-            }
-            Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                work.Add(() =>
-                {
-                    try { action(); }
-                    catch (Exception ex) { error = ex; }
-                    finally { done.Set(); }
-                });
-                if (!done.Wait(TimeSpan.FromSeconds(40))) throw new TimeoutException("the PowerPoint UI thread did not finish");
-            }
-            if (error != null) throw new Exception("on the UI thread: " + error.Message, error);
+            uiThread.Run(action);
         }
     }
 }

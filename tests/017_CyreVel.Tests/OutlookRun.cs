@@ -1,3 +1,4 @@
+using OfficeHost.Tests;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -34,7 +35,7 @@ namespace CyreVel.Tests
             ClassifierAgent.Agent.LocalhostCertificate();
             Directory.CreateDirectory(Dir);
             XElement sample = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "outlook.policy.xml"));
-            Field(sample, "serverPort", (uint)FreePort());
+            Field(sample, "serverPort", (uint)UiThread.FreePort());
             if (policy != null) policy(sample);
             Driver.PolicySample = Path.Combine(Dir, "policy.xml");
             sample.Save(Driver.PolicySample);
@@ -130,15 +131,6 @@ namespace CyreVel.Tests
             return policy.Descendants("ELVEDORClassification").First();
         }
 
-        private static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         public void Dispose()
         {
             Ui(() =>
@@ -154,32 +146,11 @@ namespace CyreVel.Tests
         }
 
         // ---------------------------------------------------------------- the UI thread
-        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
-        private static Thread uiThread;
+        private static readonly UiThread uiThread = new UiThread("Outlook", TimeSpan.FromSeconds(60));
 
         public static void Ui(Action action)
         {
-            lock (work)
-            {
-                if (uiThread == null)
-                {
-                    uiThread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true, Name = "Outlook UI" };
-                    uiThread.SetApartmentState(ApartmentState.STA);
-                    uiThread.Start();
-                }
-            }
-            Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                work.Add(() =>
-                {
-                    try { action(); }
-                    catch (Exception ex) { error = ex; }
-                    finally { done.Set(); }
-                });
-                if (!done.Wait(TimeSpan.FromSeconds(60))) throw new TimeoutException("the Outlook UI thread did not finish");
-            }
-            if (error != null) throw new Exception("on the UI thread: " + error.Message, error);
+            uiThread.Run(action);
         }
     }
 }
