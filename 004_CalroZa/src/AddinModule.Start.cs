@@ -36,6 +36,8 @@ namespace CalroZa
 
         // Posted through SendMessage when a save has finished (CommandBarsUpdate sees it pending).
         private const int WM_RiseAfterSaveEvent = 0x0400 + 100;
+        // Posted to the module when the policy file changes.
+        private const int WM_ApplySettings = 0x0400 + 101;
 
         // Custom properties written beside the label, each only when its ShouldBe flag is set.
         private const string ClassifiedBy = "ClassifiedBy";
@@ -140,6 +142,9 @@ namespace CalroZa
         // Checks the screen watermark; shows the mislabel popup once an open has finished.
         private readonly System.Windows.Forms.Timer mScreenWatermarkTimer = new System.Windows.Forms.Timer() { Interval = 1000 };
         private readonly System.Windows.Forms.Timer mDocumentOpenMislabeledTimer = new System.Windows.Forms.Timer() { Interval = 500 };
+
+        // Tells the module (through SendMessage) that the agent rewrote the policy file.
+        private FileSystemWatcher mConfigFileWatcher;
         #endregion
 
         internal PowerPoint.Application PowerPointApp
@@ -168,6 +173,22 @@ namespace CalroZa
             WriteLog(LogLevel.DEBUG, "AddinStartupComplete");
             DefineLanguage();
             ApplySettings();
+            try
+            {
+                // The file ApplySettings reads; its name is compared, as a watcher's filter
+                // takes wildcards.
+                string pathname = mAddinsRootDirectory + "\\" + mConfigFileName;
+                string configName = Path.GetFileName(pathname);
+                mConfigFileWatcher = new FileSystemWatcher(Path.GetDirectoryName(pathname));
+                FileSystemEventHandler changed = (s, args) => { if (args.Name == configName) SendMessage(WM_ApplySettings); };
+                mConfigFileWatcher.Changed += changed;
+                mConfigFileWatcher.Created += changed;
+                mConfigFileWatcher.EnableRaisingEvents = true;
+            }
+            catch (Exception ex)
+            {
+                WriteLog(LogLevel.EXCEPTION, "AddinStartupComplete: " + ex.Message);
+            }
         }
 
         private void AddinModule_OnError(object sender, AddinExpress.MSO.ADXErrorEventArgs e)
@@ -187,6 +208,10 @@ namespace CalroZa
             if (e.Message == WM_RiseAfterSaveEvent)
             {
                 ProcessAfterSave();
+            }
+            else if (e.Message == WM_ApplySettings)
+            {
+                ApplySettings();
             }
         }
 

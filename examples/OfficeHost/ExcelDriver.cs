@@ -143,12 +143,8 @@ namespace OfficeHost
                     ((Excel.Sheets)Active.Worksheets[args]).Select();
                     return true;
                 case "policy":
-                    {
-                        string sample = File.Exists(ctx.FullPath(args[0])) ? ctx.FullPath(args[0]) : Path.Combine(ctx.HostDirectory, args[0]);
-                        Policy.Write(sample, PolicyPath);
-                        ctx.Out.WriteLine("  the agent wrote a new policy (" + Path.GetFileName(sample) + ")");
-                        return true;
-                    }
+                    Policy.Rewrite(ctx, args[0], PolicyPath);
+                    return true;
                 case "final":
                     Active.Final = args.Length == 0 || args[0] == "on";
                     return true;

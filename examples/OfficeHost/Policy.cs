@@ -6,7 +6,8 @@
 // so a sample for another layout (Outlook's) needs no code, only its fields in order. In the XML
 // blocks {USER} becomes this machine's "DOMAIN\user" (Environment.UserDomainName\UserName) and
 // {COMPUTER} its name, as the agent would write them. A driver calls
-// Policy.Write(samplePath, policyPath) in Prepare; ReadUInt32 gives a field's value (e.g. the port).
+// Policy.Write(samplePath, policyPath) in Prepare; ReadUInt32 gives a field's value (e.g. the port);
+// Rewrite is the hosts' "policy <sample>" command.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,15 @@ namespace OfficeHost
         public static void Write(string samplePath, string policyPath)
         {
             File.WriteAllBytes(policyPath, Build(XElement.Load(samplePath)));
+        }
+
+        /// <summary>The agent rewrites the add-in's policy during a run, from a sample in the work folder
+        /// or beside OfficeHost.exe (the add-ins that watch the file read it again).</summary>
+        public static void Rewrite(HostContext ctx, string name, string policyPath)
+        {
+            string sample = File.Exists(ctx.FullPath(name)) ? ctx.FullPath(name) : Path.Combine(ctx.HostDirectory, name);
+            Write(sample, policyPath);
+            ctx.Out.WriteLine("  the agent wrote a new policy (" + Path.GetFileName(sample) + ")");
         }
 
         public static byte[] Build(XElement sample)

@@ -5,6 +5,7 @@
 //   printmark on|off  the agent's print-watermark signal file (PresentationPrint posts then)
 //   debug on|off      the add-in's DEBUG marker (read when the policy is applied) | log (the add-in's log)
 //   inspector         Document Inspector's "remove custom XML data": deletes the presentation's own XML parts
+//   policy <sample>   the agent rewrites the policy (e.g. powerpoint-nordato.policy.xml)
 // The sample policy is powerpoint.policy.xml next to OfficeHost.exe (see Policy.cs).
 using System;
 using System.Collections.Generic;
@@ -72,7 +73,7 @@ namespace OfficeHost
                 return new[]
                 {
                     "new | open <file> | save | saveas <file> | close | print | switch <name> | slide",
-                    "screen on|off | printmark on|off | debug on|off | log | inspector"
+                    "screen on|off | printmark on|off | debug on|off | log | inspector | policy <sample>"
                 };
             }
         }
@@ -121,6 +122,9 @@ namespace OfficeHost
                 case "inspector":
                     foreach (CustomXMLPart part in app.ActivePresentation.CustomXMLParts.Cast<CustomXMLPart>().Where(x => !x.BuiltIn).ToList())
                         part.Delete();
+                    return true;
+                case "policy":
+                    Policy.Rewrite(ctx, args[0], PolicyFile);
                     return true;
                 case "log":
                     if (File.Exists(LogFile)) foreach (string l in File.ReadAllLines(LogFile)) ctx.Out.WriteLine("  " + l);

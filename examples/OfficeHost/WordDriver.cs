@@ -10,6 +10,7 @@
 //   screen on|off          the agent's screen-watermark signal file (the add-in's timer posts the title's label)
 //   printsignal on|off     the agent's print-watermark signal file (printing posts PrintWatermarkInfo)
 //   pane                   show the task pane for the active window and print its text
+//   policy <sample>        the agent rewrites the policy (e.g. word-nordato.policy.xml)
 // The state printed after each command: documents, the active one's custom properties, keywords,
 // label XML part, headers, footers (content controls in [[...]]), watermark shapes, ribbon, pane.
 using System;
@@ -45,7 +46,7 @@ namespace OfficeHost
                 {
                     "new | open <file> | save | saveas <file> | close | print | activate <name> | resize",
                     "type <text> | header <text> | footer <text> | property <name> [value] | final on|off",
-                    "export <file> | send | autosave | screen on|off | printsignal on|off | pane"
+                    "export <file> | send | autosave | screen on|off | printsignal on|off | pane | policy <sample>"
                 };
             }
         }
@@ -67,7 +68,7 @@ namespace OfficeHost
             // The add-in reads its policy from its own folder ("<folder>\ClassifierWord.cfg").
             addinDirectory = Path.GetDirectoryName(typeof(LorreRex.AddinModule).Assembly.Location);
             string sample = Path.Combine(ctx.HostDirectory, PolicySample ?? Environment.GetEnvironmentVariable("OFFICEHOST_WORD_POLICY") ?? "word.policy.xml");
-            Policy.Write(sample, addinDirectory + "\\ClassifierWord.cfg");
+            Policy.Write(sample, PolicyFile);
             ctx.RequestsDirectory = Path.Combine(addinDirectory, "Requests");
             Directory.CreateDirectory(ctx.RequestsDirectory);
             ctx.AgentPort = (int)Policy.ReadUInt32(sample, "serverPort");
@@ -76,6 +77,9 @@ namespace OfficeHost
         }
 
         public ADXAddinModule CreateModule() { return new LorreRex.AddinModule(); }
+
+        /// <summary>Where the add-in reads its policy: its folder, a backslash, the file name.</summary>
+        private string PolicyFile { get { return addinDirectory + "\\ClassifierWord.cfg"; } }
 
         private Word.Document Active { get { return app.Documents.Count > 0 ? app.ActiveDocument : null; } }
 
@@ -164,6 +168,9 @@ namespace OfficeHost
                     return true;
                 case "printsignal":
                     SetSignal("PrintWatermark.signal", rest == "on");
+                    return true;
+                case "policy":
+                    Policy.Rewrite(ctx, rest, PolicyFile);
                     return true;
                 case "pane":
                     ShowPanes();

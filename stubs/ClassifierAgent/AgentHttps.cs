@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -23,6 +24,9 @@ namespace ClassifierAgent
         private Thread httpsThread;
         private X509Certificate2 certificate;
 
+        // The request the agent makes to itself at start; it is answered but not recorded.
+        private const string WarmUpPath = "/warm-up";
+
         private void StartHttps()
         {
             certificate = LocalhostCertificate();
@@ -31,6 +35,15 @@ namespace ClassifierAgent
             listener.Start();
             httpsThread = new Thread(Serve) { IsBackground = true, Name = "ClassifierAgent https" };
             httpsThread.Start();
+            // The real agent answers at once, and the add-ins give a post 200 ms. Mono's TLS code takes
+            // longer than that on a process's first connection, so the agent makes one request to itself
+            // through HttpClient (the same certificate and trust as the add-ins' posts) before they post.
+            try
+            {
+                using (HttpClient client = new HttpClient())
+                    client.GetAsync("https://localhost:" + HttpsPort + WarmUpPath).Wait(10000);
+            }
+            catch (Exception) { }   // the add-ins' posts still reach the listener, only slower
         }
 
         private void StopHttps()
@@ -82,7 +95,7 @@ namespace ClassifierAgent
                     AgentRecord r = new AgentRecord { Kind = "https", Name = rl.Length > 1 ? rl[1] : requestLine };
                     string type;
                     if (headers.TryGetValue("Content-Type", out type)) ParseMultipart(type, body, r.Parts);
-                    Record(r);
+                    if (r.Name != WarmUpPath) Record(r);
                     byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
                     ssl.Write(reply, 0, reply.Length);
                     ssl.Flush();

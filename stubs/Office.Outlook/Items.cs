@@ -239,6 +239,8 @@ namespace Microsoft.Office.Interop.Outlook
             if (EntryID == null)
                 EntryID = (sNextId++).ToString("X8") + Guid.NewGuid().ToString("N").ToUpperInvariant();
             Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Store(this);
+            // It has gone out: Outlook clears the submit flag of the copy in Sent Items.
+            Submitted = false;
             Saved = true;
             return true;
         }

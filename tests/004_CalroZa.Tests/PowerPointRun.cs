@@ -40,24 +40,6 @@ namespace CalroZa.Tests
             HostContext ctx = new HostContext { Out = Out, Scripted = true, WorkDirectory = Dir };
             Session = new Session(Driver, ctx);
             Ui(() => Session.Start());
-            WarmUp();
-        }
-
-        private static bool warm;
-
-        /// <summary>
-        /// The add-in gives a post 200 ms; the process's first TLS connection (code compiled on first
-        /// use) can take longer, so one post to the agent is made before the first test's.
-        /// </summary>
-        private void WarmUp()
-        {
-            if (warm) return;
-            warm = true;
-            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
-            {
-                try { client.PostAsync("https://localhost:" + Session.Ctx.AgentPort + "/warmup", new System.Net.Http.StringContent("")).Wait(10000); }
-                catch (Exception) { }
-            }
         }
 
         /// <summary>Runs OfficeHost commands, one a line.</summary>

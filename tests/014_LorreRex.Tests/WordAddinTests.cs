@@ -121,6 +121,7 @@ namespace LorreRex.Tests
                 Assert.Contains("(saved), format 0", w.Line("active:"));
                 Assert.True(w.Has("custom property: Classification = Confidential"));
                 Assert.DoesNotContain("CONFIDENTIAL", w.Line("section 1 header wdHeaderFooterPrimary:"));
+                Assert.DoesNotContain("Classified by", w.Line("section 1 footer wdHeaderFooterPrimary:"));
                 Assert.False(w.Has("section 1 header wdHeaderFooterPrimary shape"));
             }
         }
@@ -230,6 +231,17 @@ namespace LorreRex.Tests
                 w.Run("click Secret");
                 Assert.Single(w.State, l => l.StartsWith("section 1 header wdHeaderFooterPrimary shape"));
                 Assert.Contains("WordArt \"SECRET\"", w.Line("section 1 header wdHeaderFooterPrimary shape ELVEDORClassification"));
+            }
+        }
+
+        [Fact]
+        public void RewrittenPolicy_IsReadAgainWhileRunning()
+        {
+            // ApplySettings takes a new policy once 5 s have passed since the last.
+            using (WordRun w = new WordRun().Run("wait 5.2", "policy word-nordato.policy.xml"))
+            {
+                for (int i = 0; i < 50 && w.Line("ribbon group:") == "ribbon group: Classification"; i++) w.Run("wait 0.2");
+                Assert.Equal("ribbon group: Classification [hidden]", w.Line("ribbon group:"));
             }
         }
 

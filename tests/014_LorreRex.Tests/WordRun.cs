@@ -71,22 +71,6 @@ namespace LorreRex.Tests
                 Session.Stop();
                 throw;
             }
-            WarmUpHttps(ctx.AgentPort);
-        }
-
-        /// <summary>
-        /// The add-in gives each post 200 ms; mono's first TLS connection to an endpoint (JIT, key
-        /// exchange) can take longer, so the run opens one before the add-in does.
-        /// </summary>
-        private static void WarmUpHttps(int port)
-        {
-            if (port == 0) return;
-            try
-            {
-                using (HttpClient client = new HttpClient())
-                    client.PostAsync("https://localhost:" + port + "/api/v1/general/warmup", new StringContent("")).Wait(10000);
-            }
-            catch (Exception) { }
         }
 
         public HostContext Ctx { get { return Session.Ctx; } }

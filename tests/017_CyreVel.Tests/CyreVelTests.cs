@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using ClassifierDialogs;
 using Xunit;
@@ -83,6 +84,9 @@ namespace CyreVel.Tests
                 run.Do("reply", "type Thanks", "send");
                 Assert.Equal("RE: [SECRET] Plan", run.LastSent.Subject);
                 Assert.Equal("Secret", OutlookRun.HeaderLabel(run.LastSent));
+                // A reply to the sent mail in Sent Items carries its label too.
+                run.Do("folder sent", "select 1", "reply");
+                Assert.Equal("Secret", OutlookRun.Label(run.Open));
                 Assert.Empty(run.Dialogs);
             }
         }
@@ -186,10 +190,12 @@ namespace CyreVel.Tests
                 Outlook.AppointmentItem appointment = (Outlook.AppointmentItem)run.Last(Outlook.OlDefaultFolders.olFolderCalendar);
                 Assert.Equal(Outlook.OlResponseStatus.olResponseNotResponded, appointment.ResponseStatus);
                 Assert.Null(OutlookRun.Label(appointment));
-                // Selecting the request copies the label too; take it off again before the right click.
+                // Selecting the request copies the label too; give the entry another one before the right click.
                 run.Do("folder inbox", "select 1");
                 Assert.Equal("Secret", OutlookRun.Label(appointment));
-                appointment.UserProperties.Find("Classification").Delete();
+                Outlook.UserProperty label = appointment.UserProperties.Find("Classification");
+                label.Value = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(Convert.FromBase64String((string)label.Value)).Replace("Secret", "Public")));
+                Assert.Equal("Public", OutlookRun.Label(appointment));
 
                 run.Do("rightclick");
                 Assert.Equal("Secret", OutlookRun.Label(appointment));

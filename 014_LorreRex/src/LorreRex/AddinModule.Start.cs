@@ -37,6 +37,7 @@ namespace LorreRex
         private const int DefaultMaxWaitingTime = 60;
 
         // Messages posted to the module through SendMessage (above WM_USER).
+        private const int WM_ApplySettings = 0x0400 + 100;
         private const int WM_SaveAsEvent = 0x0400 + 101;
         private const int WM_ShowMislabeledPopupOnDocumentOpen = 0x0400 + 102;
 
@@ -125,6 +126,9 @@ namespace LorreRex
         // Shows the mislabel popup once the open has finished; checks the screen watermark.
         private readonly System.Windows.Forms.Timer mDocumentOpenMislabeledTimer = new System.Windows.Forms.Timer() { Interval = 500 };
         private readonly System.Windows.Forms.Timer mScreenWatermarkTimer = new System.Windows.Forms.Timer() { Interval = 1000 };
+
+        // Tells the module (through SendMessage) that the agent rewrote the policy file.
+        private FileSystemWatcher mConfigFileWatcher;
         #endregion
 
         internal Microsoft.Office.Interop.Word.Application WordApp
@@ -152,6 +156,22 @@ namespace LorreRex
             WriteLog(LogLevel.DEBUG, "AddinStartupComplete");
             DefineLanguage();
             ApplySettings();
+            try
+            {
+                // The file ApplySettings reads; its name is compared, as a watcher's filter
+                // takes wildcards.
+                string pathname = mAddinsRootDirectory + "\\" + mConfigFileName;
+                string configName = Path.GetFileName(pathname);
+                mConfigFileWatcher = new FileSystemWatcher(Path.GetDirectoryName(pathname));
+                FileSystemEventHandler changed = (s, args) => { if (args.Name == configName) SendMessage(WM_ApplySettings); };
+                mConfigFileWatcher.Changed += changed;
+                mConfigFileWatcher.Created += changed;
+                mConfigFileWatcher.EnableRaisingEvents = true;
+            }
+            catch (Exception ex)
+            {
+                WriteLog(LogLevel.EXCEPTION, "AddinStartupComplete: " + ex.Message);
+            }
         }
 
         private void AddinModule_OnError(object sender, ADXErrorEventArgs e)
@@ -169,6 +189,10 @@ namespace LorreRex
             else if (e.Message == WM_ShowMislabeledPopupOnDocumentOpen)
             {
                 ShowMislabeledPopup(mDocumentOpenName, mMislabelReason);
+            }
+            else if (e.Message == WM_ApplySettings)
+            {
+                ApplySettings();
             }
         }
 
@@ -372,7 +396,7 @@ namespace LorreRex
 
         /// <summary>
         /// Deletes every custom XML part whose root is mAttributeInternal; the header and footer
-        /// texts of the newest one go into settingsPrev.
+        /// texts of the newest one go into settingsPrev as stamped ("\n" as 0x0B, timestamp resolved).
         /// </summary>
         private void DeleteAttributeParts(Microsoft.Office.Interop.Word.Document doc, SettingsCurrent settingsPrev)
         {
@@ -393,13 +417,13 @@ namespace LorreRex
                             xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal + "/hdr");
                             if (xmlNode != null)
                             {
-                                settingsPrev.headerText = GetHeaderFooterText(xmlNode);
+                                settingsPrev.headerText = GetHeaderFooterText(xmlNode).Replace("\n", ((char)0x0B).ToString()).Replace(TIMESTAMP, settingsPrev.timestamp);
                                 Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                             }
                             xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal + "/ftr");
                             if (xmlNode != null)
                             {
-                                settingsPrev.footerText = GetHeaderFooterText(xmlNode);
+                                settingsPrev.footerText = GetHeaderFooterText(xmlNode).Replace("\n", ((char)0x0B).ToString()).Replace(TIMESTAMP, settingsPrev.timestamp);
                                 Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                             }
                             textsRead = true;
