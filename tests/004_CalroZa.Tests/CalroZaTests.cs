@@ -162,7 +162,7 @@ namespace CalroZa.Tests
                 AddinExpress.MSO.ADXRibbonCustomControl group = run.Session.Ctx.Module.GetComponents<AddinExpress.MSO.ADXRibbonMenu>().Single().Parent;
                 Assert.True(group.Visible);
                 // ApplySettings takes a new policy once 5 s have passed since the last.
-                run.Do("wait 5.2", "policy " + Path.Combine(Path.GetDirectoryName(typeof(PowerPointRun).Assembly.Location), "powerpoint-nordato.policy.xml"));
+                run.Do("wait 5.2", "policy powerpoint-nordato.policy.xml");
                 for (int i = 0; i < 50 && group.Visible; i++) run.Do("wait 0.2");
 
                 Assert.False(group.Visible);

@@ -31,13 +31,14 @@ namespace CalroZa.Tests
         public PowerPointRun(Action<XElement> policy = null)
         {
             Directory.CreateDirectory(Dir);
-            XElement sample = XElement.Load(Path.Combine(Path.GetDirectoryName(typeof(PowerPointRun).Assembly.Location), "powerpoint.policy.xml"));
+            string baseDir = Path.GetDirectoryName(typeof(PowerPointRun).Assembly.Location);
+            XElement sample = XElement.Load(Path.Combine(baseDir, "powerpoint.policy.xml"));
             Field(sample, "serverPort", (uint)UiThread.FreePort());
             if (policy != null) policy(sample);
             Driver.PolicySample = Path.Combine(Dir, "policy.xml");
             sample.Save(Driver.PolicySample);
             lock (UserDialogs.Asked) dialogsBefore = UserDialogs.Asked.Count;
-            HostContext ctx = new HostContext { Out = Out, Scripted = true, WorkDirectory = Dir };
+            HostContext ctx = new HostContext { Out = Out, Scripted = true, WorkDirectory = Dir, HostDirectory = baseDir };
             Session = new Session(Driver, ctx);
             Ui(() => Session.Start());
         }

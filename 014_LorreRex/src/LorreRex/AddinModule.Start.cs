@@ -396,7 +396,7 @@ namespace LorreRex
 
         /// <summary>
         /// Deletes every custom XML part whose root is mAttributeInternal; the header and footer
-        /// texts of the newest one go into settingsPrev as stamped ("\n" as 0x0B, timestamp resolved).
+        /// texts of the newest one go into settingsPrev as stamped.
         /// </summary>
         private void DeleteAttributeParts(Microsoft.Office.Interop.Word.Document doc, SettingsCurrent settingsPrev)
         {
@@ -417,13 +417,13 @@ namespace LorreRex
                             xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal + "/hdr");
                             if (xmlNode != null)
                             {
-                                settingsPrev.headerText = GetHeaderFooterText(xmlNode).Replace("\n", ((char)0x0B).ToString()).Replace(TIMESTAMP, settingsPrev.timestamp);
+                                settingsPrev.headerText = RenderedHeaderFooterText(GetHeaderFooterText(xmlNode), settingsPrev);
                                 Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                             }
                             xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal + "/ftr");
                             if (xmlNode != null)
                             {
-                                settingsPrev.footerText = GetHeaderFooterText(xmlNode).Replace("\n", ((char)0x0B).ToString()).Replace(TIMESTAMP, settingsPrev.timestamp);
+                                settingsPrev.footerText = RenderedHeaderFooterText(GetHeaderFooterText(xmlNode), settingsPrev);
                                 Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                             }
                             textsRead = true;
@@ -807,6 +807,13 @@ namespace LorreRex
             if (s.Length > 199)
                 s = s.Remove(199);
             return s;
+        }
+
+        /// <summary>A header or footer text of the label's part as HeaderFooterToXml stamped it: "\n" as
+        /// Word's manual line break (0x0B), timestamp resolved.</summary>
+        private static string RenderedHeaderFooterText(string text, SettingsCurrent settings)
+        {
+            return text.Replace("\n", ((char)0x0B).ToString()).Replace(TIMESTAMP, settings.timestamp);
         }
 
         private bool IsWatermarkText(Microsoft.Office.Interop.Word.Shape shape, string watermarkText)
