@@ -135,7 +135,9 @@ namespace CalroZa.Tests
             {
                 run.Do("new", "click Secret", "printmark on", "print", "printmark off");
 
-                var post = run.AgentRecords.Single(r => r.Kind == "https" && r.Name.EndsWith("/PrintWatermarkInfo"));
+                Func<ClassifierAgent.AgentRecord, bool> printPost = r => r.Kind == "https" && r.Name.EndsWith("/PrintWatermarkInfo");
+                run.AwaitAgent(records => records.Any(printPost));
+                var post = run.AgentRecords.Single(printPost);
                 Assert.Contains("\"labelText\":\"SECRET\"", post.Parts["JsonContent"]);
                 Assert.Contains("\"title\":\"Presentation", post.Parts["JsonContent"]);
             }
@@ -148,7 +150,9 @@ namespace CalroZa.Tests
             {
                 run.Do("new", "click Public", "screen on", "wait 2.5", "screen off");
 
-                var post = run.AgentRecords.First(r => r.Kind == "https" && r.Name.EndsWith("/ActiveWindowInfo"));
+                Func<ClassifierAgent.AgentRecord, bool> windowPost = r => r.Kind == "https" && r.Name.EndsWith("/ActiveWindowInfo");
+                run.AwaitAgent(records => records.Any(windowPost));
+                var post = run.AgentRecords.First(windowPost);
                 Assert.Equal("pp", post.Parts["AppId"]);
                 Assert.Contains("\"labelText\":\"PUBLIC\"", post.Parts["JsonContent"]);
             }
@@ -212,7 +216,9 @@ namespace CalroZa.Tests
                     Assert.Contains("'ppt\0FCE\0Presentation", sent);
                     Assert.Contains("\0\0Classification:Internal\0\00\0", sent);
                     // The parcel is deleted right after it is written; the agent saw it appear.
-                    Assert.Contains(run.AgentRecords, r => r.Kind == "vanished" || r.Kind == "event");
+                    Func<ClassifierAgent.AgentRecord, bool> parcel = r => r.Kind == "vanished" || r.Kind == "event";
+                    run.AwaitAgent(records => records.Any(parcel));
+                    Assert.Contains(run.AgentRecords, r => parcel(r));
                 }
             }
             finally

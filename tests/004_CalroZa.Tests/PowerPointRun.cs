@@ -64,6 +64,16 @@ namespace CalroZa.Tests
             get { lock (Session.Ctx.Agent.Records) return Session.Ctx.Agent.Records.ToList(); }
         }
 
+        /// <summary>
+        /// Waits up to 5 s for the agent's records to satisfy <paramref name="done"/>: the agent learns of
+        /// event parcels, and of posts that the add-in stopped waiting for, on its own threads.
+        /// </summary>
+        public void AwaitAgent(Func<List<ClassifierAgent.AgentRecord>, bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done(AgentRecords) && DateTime.Now < end) Thread.Sleep(50);
+        }
+
         /// <summary>The label stored in the presentation's XML part (attrValue), or null.</summary>
         public static string XmlLabel(PowerPoint.Presentation p)
         {

@@ -139,13 +139,18 @@ namespace CyreVel.Tests
             using (OutlookRun run = new OutlookRun())
             {
                 run.Do("screen on", "printsignal on", "new", "subject Watermarks", "click Secret", "wait 1.5", "print");
-                Assert.Contains(run.AgentRecords, r => r.Kind == "https" && r.Name.EndsWith("/ActiveWindowInfo") && r.Parts["JsonContent"] == "{\"labelText\":\"SECRET\"}");
-                ClassifierAgent.AgentRecord print = run.AgentRecords.Single(r => r.Kind == "https" && r.Name.EndsWith("/PrintWatermarkInfo"));
+                Func<ClassifierAgent.AgentRecord, bool> screenPost = r => r.Kind == "https" && r.Name.EndsWith("/ActiveWindowInfo") && r.Parts["JsonContent"] == "{\"labelText\":\"SECRET\"}";
+                Func<ClassifierAgent.AgentRecord, bool> printPost = r => r.Kind == "https" && r.Name.EndsWith("/PrintWatermarkInfo");
+                run.AwaitAgent(records => records.Any(screenPost) && records.Any(printPost));
+                Assert.Contains(run.AgentRecords, r => screenPost(r));
+                ClassifierAgent.AgentRecord print = run.AgentRecords.Single(printPost);
                 Assert.Equal("ol", print.Parts["AppId"]);
                 Assert.Equal("{\"labelText\":\"SECRET\"}", print.Parts["JsonContent"]);
 
                 // The main window in front: the watermark is cleared.
+                int before = run.AgentRecords.Count;
                 run.Do("explorer", "wait 1.5");
+                run.AwaitAgent(records => records.Skip(before).Any(r => r.Kind == "https"));
                 Assert.Equal("ol", run.AgentRecords.Last(r => r.Kind == "https").Parts["AppId"]);
                 Assert.False(run.AgentRecords.Last(r => r.Kind == "https").Parts.ContainsKey("JsonContent"));
             }

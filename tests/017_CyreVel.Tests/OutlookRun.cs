@@ -95,6 +95,16 @@ namespace CyreVel.Tests
             get { lock (Session.Ctx.Agent.Records) return Session.Ctx.Agent.Records.ToList(); }
         }
 
+        /// <summary>
+        /// Waits up to 5 s for the agent's records to satisfy <paramref name="done"/>: the agent learns of
+        /// event parcels, and of posts that the add-in stopped waiting for, on its own threads.
+        /// </summary>
+        public void AwaitAgent(Func<List<ClassifierAgent.AgentRecord>, bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done(AgentRecords) && DateTime.Now < end) Thread.Sleep(50);
+        }
+
         public void Answer(params string[] answers)
         {
             foreach (string a in answers) Session.Ctx.Answers.Enqueue(a);
