@@ -35,9 +35,9 @@ namespace Nordato.Domain.Types.Api
         public string Description { get; set; }
 
         /// <summary>
-        /// Not marked DataMember, so Parameters is never serialized and arrives null on the
-        /// receiving side.
+        /// Parameter definitions of the event action.
         /// </summary>
+        [DataMember]
         public IEnumerable<EventActionParameterDto> Parameters { get; set; }
     }
 }
