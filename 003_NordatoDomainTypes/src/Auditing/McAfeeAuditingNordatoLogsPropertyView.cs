@@ -535,8 +535,7 @@ namespace Nordato.Domain.Types.Auditing
 
         /// <summary>
         /// Reads match names case-insensitively and take the first hit. Writes match
-        /// case-sensitively, so a differently cased name appends a second parameter instead of
-        /// updating.
+        /// case-insensitively too and update that same first match.
         /// </summary>
         protected virtual string this[string key]
         {
@@ -547,9 +546,9 @@ namespace Nordato.Domain.Types.Auditing
             }
             set
             {
-                if (data.Exists(item => item.Name == key))
+                if (data.Exists(item => string.Equals(item.Name, key, StringComparison.OrdinalIgnoreCase)))
                 {
-                    data.First(item => item.Name == key).Value = value;
+                    data.First(item => string.Equals(item.Name, key, StringComparison.OrdinalIgnoreCase)).Value = value;
                 }
                 else
                 {
