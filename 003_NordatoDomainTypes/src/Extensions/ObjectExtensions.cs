@@ -30,8 +30,8 @@ namespace Nordato.Domain.Types.Extensions
 				action(instance);
 			}
 
-			// Always returns null, whether or not the action ran.
-			return default(TIn);
+			// Returns the instance, whether or not the action ran.
+			return instance;
 		}
 
 		/// <summary>
