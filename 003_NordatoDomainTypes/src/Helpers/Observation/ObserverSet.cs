@@ -60,7 +60,7 @@ namespace Nordato.Domain.Types.Helpers.Observation
 
 			lock (syncLock)
 			{
-				foreach (var observer in observers)
+				foreach (var observer in observers.ToArray())
 				{
 					observer.OnNext(message);
 				}
@@ -76,7 +76,7 @@ namespace Nordato.Domain.Types.Helpers.Observation
 
 			lock (syncLock)
 			{
-				foreach (var observer in observers)
+				foreach (var observer in observers.ToArray())
 				{
 					observer.OnError(exception);
 				}
@@ -157,7 +157,7 @@ namespace Nordato.Domain.Types.Helpers.Observation
 					return;
 				}
 
-				foreach (var observer in observers)
+				foreach (var observer in observers.ToArray())
 				{
 					observer.OnCompleted();
 				}
