@@ -148,6 +148,7 @@ namespace Nordato.Domain.Types.MetadataSystem
                     case '\\':
                         if (isEscaping)
                         {
+                            isEscaping = false;
                             if (hasForcedWhitespace)
                             {
                                 break;
