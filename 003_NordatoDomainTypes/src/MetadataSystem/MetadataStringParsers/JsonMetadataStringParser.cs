@@ -26,8 +26,8 @@ namespace Nordato.Domain.Types.MetadataSystem.MetadataStringParsers
             try
             {
                 XDocument xmldoc = null;
-                // The text is encoded as ASCII, so non-ASCII characters become '?' before parsing.
-                using (MemoryStream stream = new MemoryStream(Encoding.ASCII.GetBytes(content)))
+                // The text is encoded as UTF-8, which the JSON reader detects when parsing.
+                using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(content)))
                 {
                     XmlDictionaryReaderQuotas myReaderQuotas = new XmlDictionaryReaderQuotas();
                     // The JSON reader exposes the JSON as XML: objects become elements, and array
