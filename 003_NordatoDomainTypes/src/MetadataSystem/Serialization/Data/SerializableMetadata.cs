@@ -71,14 +71,12 @@ namespace Nordato.Domain.Types.MetadataSystem.Serialization.Data
             }
             set
             {
-                // Copies into a fresh collection. Properties only accepts a value when none exists
-                // yet, so this assignment is ignored if the collection was already created.
-                var tmp = new SerializableMetadataPropertyCollection();
+                // Copies into the existing collection. Properties only accepts a value when none exists
+                // yet, so the items are added to the collection rather than assigning a new one.
                 foreach (SerializableMetadataProperty p in value)
                 {
-                    tmp.Add(p);
+                    Properties.Add(p);
                 }
-                Properties = tmp;
             }
         }
     }
