@@ -133,8 +133,8 @@ namespace Nordato.Domain.Types.Policy
                 for (var i = 0; i < propertyNames.Length; i++)
                 {
                     var currentPropertyName = propertyNames[i];
-                    // The loop never moves currentProperty down a level, so every segment is
-                    // looked up and created directly under the root.
+                    // Each segment is looked up and created under the property found for the
+                    // previous segment.
                     var subProperty =
                         currentProperty.SubProperties.FirstOrDefault(property => property.Name == currentPropertyName);
                     if (subProperty == null)
@@ -155,6 +155,8 @@ namespace Nordato.Domain.Types.Policy
                     {
                         targetProperty = subProperty;
                     }
+
+                    currentProperty = subProperty;
                 }
             }
 
