@@ -48,6 +48,7 @@ namespace Nordato.Domain.Types.Policy
 		{
 			if (currentObjectIsExtension)
 			{
+				currentObjectIsExtension = false;
 				return;
 			}
 
