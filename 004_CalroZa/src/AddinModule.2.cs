@@ -470,6 +470,7 @@ namespace CalroZa
                                 if (xmlPart != null)
                                 {
                                     Marshal.ReleaseComObject(xmlPart);
+                                    xmlPart = null;
                                 }
                             }
                         }
@@ -637,6 +638,7 @@ namespace CalroZa
                                 if (xmlPart != null)
                                 {
                                     Marshal.ReleaseComObject(xmlPart);
+                                    xmlPart = null;
                                 }
                             }
                         }
@@ -1023,6 +1025,7 @@ namespace CalroZa
                     fs.Write(bdata, 0, bdata.Length);
                 }
                 WriteLog(LogLevel.DEBUG, "SendClassificationEvent: event sent '" + data + "'");
+                tempReqFile = string.Empty;
             }
             catch (Exception ex)
             {
@@ -1032,7 +1035,7 @@ namespace CalroZa
             {
                 try
                 {
-                    File.Delete(tempReqFile);
+                    if (tempReqFile.Length > 0) File.Delete(tempReqFile);
                 }
                 catch { }
             }
