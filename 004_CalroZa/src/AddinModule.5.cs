@@ -812,6 +812,7 @@ namespace CalroZa
                             if (ShowClassificationMenu(out classification) < 0)
                             {
                                 e.Cancel = true;
+                                return;
                             }
                             else
                             {
