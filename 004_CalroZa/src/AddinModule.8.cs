@@ -688,8 +688,8 @@ namespace CalroZa
                         while (index != -1)
                         {
                             // If the resolved template is empty, IndexOf returns the start index
-                            // at every position and isSeparate decides the outcome, so an empty
-                            // template can loop without advancing when isSeparate fails.
+                            // at every position and isSeparate decides the outcome; a failed
+                            // empty match moves the search one position forward.
                             index = headerText.IndexOf(headerTemplateCombined, index);
                             if (index != -1)
                             {
@@ -704,7 +704,7 @@ namespace CalroZa
                                 }
                                 else
                                 {
-                                    index = end;
+                                    index = (end > index) ? end : (index < headerText.Length ? index + 1 : -1);
                                 }
                             }
                         }
@@ -756,7 +756,7 @@ namespace CalroZa
                                 }
                                 else
                                 {
-                                    index = end;
+                                    index = (end > index) ? end : (index < footerText.Length ? index + 1 : -1);
                                 }
                             }
                         }
