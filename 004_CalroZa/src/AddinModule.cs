@@ -232,7 +232,7 @@ namespace CalroZa
             // ignored, so a burst of change events reads the file once. A stamp of 0 means the
             // file has never been read.
             long timeStampCurrent = Environment.TickCount;
-            if (mTimeStampConfigFile != 0 && timeStampCurrent - mTimeStampConfigFile < 5000)
+            if (mTimeStampConfigFile != 0 && unchecked((uint)((int)timeStampCurrent - (int)mTimeStampConfigFile)) < 5000)
             {
                 return;
             }
