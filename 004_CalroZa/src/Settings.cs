@@ -55,7 +55,7 @@ namespace CalroZa
 
         public Settings Clone()
         {
-            return new Settings() { type = type, customPropName = customPropName, propValue = propValue, userName = userName, computerName = computerName, header = header.Clone(), footer = footer.Clone(), watermark = watermark.Clone() };
+            return new Settings() { type = type, customPropName = customPropName, propValue = propValue, propValueText = propValueText, propValueColor = propValueColor, timestamp = timestamp, guid = guid, user = user, domain = domain, userName = userName, computerName = computerName, header = header.Clone(), footer = footer.Clone(), watermark = watermark.Clone() };
         }
         
         /// <summary>
