@@ -26,7 +26,7 @@ namespace CalroZa
         
         public PaneCustomization Clone()
         {
-            return new PaneCustomization() { enabled = enabled, alignment = alignment, bkColor = bkColor, runs = runs };
+            return new PaneCustomization() { enabled = enabled, alignment = alignment, bkColor = bkColor, runs = new List<Run>(runs) };
         }
     }
 
@@ -51,7 +51,7 @@ namespace CalroZa
         
         public PaneSettings Clone()
         {
-            return new PaneSettings() { position = position, ifClassified = ifClassified.Clone(), ifUnclassified = ifUnclassified.Clone() };
+            return new PaneSettings() { enabled = enabled, position = position, ifClassified = ifClassified.Clone(), ifUnclassified = ifUnclassified.Clone() };
         }
     }
 
