@@ -54,7 +54,7 @@ namespace CalroZa
 
         public WatermarkSettings Clone()
         {
-            return new WatermarkSettings() { enabled = enabled, image = image, imageHash = imageHash, imageFile = imageFile, imageWidth = imageWidth, imageHeight = imageHeight, fontName = fontName, fontSize = fontSize, fontColor = fontColor, bold = bold, italic = italic, rotation = rotation, transparency = transparency, text_raw = text_raw };
+            return new WatermarkSettings() { enabled = enabled, image = image, imageHash = imageHash, imageFile = imageFile, imageWidth = imageWidth, imageHeight = imageHeight, fontName = fontName, fontSize = fontSize, fontColor = fontColor, bold = bold, italic = italic, rotation = rotation, transparency = transparency, text = text, text_raw = text_raw };
         }
     }
 }
