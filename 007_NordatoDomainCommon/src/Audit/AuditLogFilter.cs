@@ -220,7 +220,7 @@ namespace Nordato.Domain.Common.Audit
                 }
                 else
                 {
-                    foreach (AuditParameter param in output.Parameters)
+                    foreach (AuditParameter param in output.Parameters.Where(x => x.Parameters != null))
                     {
                         this.RedactParameters(param, propertyNameToRedact, ref propertiesRedacted);
                     }
