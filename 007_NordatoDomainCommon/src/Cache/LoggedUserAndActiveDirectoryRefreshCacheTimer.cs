@@ -60,27 +60,36 @@ namespace Nordato.Domain.Common.Cache
                 // between the alteration of the AutoReset of the timer in reentrancyGuard action and resetting it afterwards so flipping the mothods more natural here
                 Stop();
 
-                loggedInUserCache.RefreshActiveDirectoryLoginUsersCaches();
-
-                var adIdleTime = GlobalContextReader.GetActiveDirectoryTimeToIdle();
-                var adTimeToDie = GlobalContextReader.GetActiveDirectoryTimeToDie();
-                var adDomain = GlobalContextReader.GetActiveDirectoryDomain();
-                var adUseGlobalCatalog = GlobalContextReader.GetActiveDirectoryGlobalCatalog();
-
-                activeDirectoryCacheManager.RefreshRecipientCache(adUseGlobalCatalog, adDomain, adIdleTime, adTimeToDie, true);
-
-                var time = getTimeHandler();
-
-                // A changed positive interval is applied to the existing timer, which Start then
-                // restarts; zero or less keeps the old interval.
-                if (refreshCacheInterval != time && time > 0)
+                try
                 {
-                    refreshCacheInterval = time;
-                    Logger.DebugFormat("New logged-in user refresh cache interval: {0}", refreshCacheInterval);
-                    refreshCacheTimer.Interval = refreshCacheInterval * 60 * 1000;  // timer interval expects milliseconds
-                }
+                    loggedInUserCache.RefreshActiveDirectoryLoginUsersCaches();
 
-                Start();
+                    var adIdleTime = GlobalContextReader.GetActiveDirectoryTimeToIdle();
+                    var adTimeToDie = GlobalContextReader.GetActiveDirectoryTimeToDie();
+                    var adDomain = GlobalContextReader.GetActiveDirectoryDomain();
+                    var adUseGlobalCatalog = GlobalContextReader.GetActiveDirectoryGlobalCatalog();
+
+                    activeDirectoryCacheManager.RefreshRecipientCache(adUseGlobalCatalog, adDomain, adIdleTime, adTimeToDie, true);
+
+                    var time = getTimeHandler();
+
+                    // A changed positive interval is applied to the existing timer, which is then
+                    // restarted; zero or less keeps the old interval.
+                    if (refreshCacheInterval != time && time > 0)
+                    {
+                        refreshCacheInterval = time;
+                        Logger.DebugFormat("New logged-in user refresh cache interval: {0}", refreshCacheInterval);
+                        refreshCacheTimer.Interval = refreshCacheInterval * 60 * 1000;  // timer interval expects milliseconds
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error("Logged-in user and recipient cache refresh failed", ex);
+                }
+                finally
+                {
+                    refreshCacheTimer.Start();
+                }
             });
         }
 
