@@ -31,9 +31,9 @@ namespace Nordato.Domain.Common.Cache
         public PersistedCacheManager(ICacheManager cacheManager)
         {
             this.cacheManager = cacheManager;
-            // The pending list is static, so every new instance replaces the list that all
-            // instances share and drops any changes still queued.
-            pendingChanges = new ThreadSafeList<PendingCacheItem>();
+            // The pending list is static and shared by all instances; it is created only once so
+            // changes still queued are kept.
+            Interlocked.CompareExchange(ref pendingChanges, new ThreadSafeList<PendingCacheItem>(), null);
         }
 
         public bool LoadInProgress { get; private set; }
