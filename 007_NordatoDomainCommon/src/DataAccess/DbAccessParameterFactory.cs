@@ -26,10 +26,13 @@ namespace Nordato.Domain.Common.DataAccess
         {
             var parameter = dbCommand.CreateParameter();
             parameter.ParameterName = Name;
-            parameter.Value = Value;
-            // A null Value throws NullReferenceException here, and a type missing from
+            parameter.Value = Value ?? System.DBNull.Value;
+            // A null Value is sent as DBNull with no DbType, and a type missing from
             // DatabaseTypeMap throws KeyNotFoundException.
-            parameter.DbType = DatabaseTypeMap.GetDbTypeFor(Value.GetType());
+            if (Value != null)
+            {
+                parameter.DbType = DatabaseTypeMap.GetDbTypeFor(Value.GetType());
+            }
             parameter.Direction = ParameterDirection.Input;
             return parameter;
         }
