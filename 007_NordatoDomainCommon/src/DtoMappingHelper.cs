@@ -101,7 +101,7 @@ namespace Nordato.Domain.Common
 					theEx = theEx.InnerException;
 
 				while (theEx.InnerException != null
-						&& theEx.InnerException.GetType() == typeof(AutoMapperMappingException))
+						&& theEx.GetType() == typeof(AutoMapperMappingException))
 				{
 					theEx = theEx.InnerException;
 				}
