@@ -185,9 +185,8 @@ namespace Nordato.Domain.Common.Global
 			var targetDomainName = string.Empty;
 			if (activeDirectorySettingsFeature != null)
 			{
-				// Trim is called directly, so a feature present with a null domain name throws
-				// instead of falling back.
-				targetDomainName = configuration.ActiveDirectorySettingsFeature.UseActiveDirectoryDomain.Trim();
+				// A feature present with a null domain name is treated as blank and falls back.
+				targetDomainName = (configuration.ActiveDirectorySettingsFeature.UseActiveDirectoryDomain ?? string.Empty).Trim();
 			}
 			// A blank or whitespace-only domain resolves to the domain of the account the process
 			// runs as.
@@ -209,10 +208,10 @@ namespace Nordato.Domain.Common.Global
 				var attributesText = configuration.ActiveDirectorySettingsFeature.DisplayActiveDirectoryGroupAttributes;
 				if (attributesText != null)
 				{
-					// Entries are kept untrimmed; only empty or whitespace-only entries are
-					// dropped, so " cn" stays " cn".
+					// Entries are trimmed; empty or whitespace-only entries are dropped, so
+					// " cn" becomes "cn".
 					var items = attributesText.Split(';');
-					attributes.AddRange(items.Where(item => !string.IsNullOrEmpty(item.Trim())));
+					attributes.AddRange(items.Select(item => item.Trim()).Where(item => !string.IsNullOrEmpty(item)));
 				}
 			}
 
