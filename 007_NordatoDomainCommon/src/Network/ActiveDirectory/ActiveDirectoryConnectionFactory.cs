@@ -89,9 +89,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 						{
 							Logger.DebugFormat("Cached connection is invalid: {0}. Get a new Active Directory connection.", domain);
 
-							// Only the primary key is removed here, even when the stale entry came
-							// from an alternate key.
-							cacheManagerObject.RemoveCachedItem("ADConnection");
+							cacheManagerObject.RemoveCachedItem(isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain));
 
 							adConnection = GetActiveDirectoryConnection(globalCatalog, domain, userNameParam, passwordParam, isPrimaryLookUp, activeDirectoryTimeoutSec, directorySearchTimeoutSec);
 						}
@@ -102,7 +100,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 						// connection.
 						Logger.DebugFormat("Cannot connect to Active Directory: {0}. Error: {1}", domain, ex);
 
-						cacheManagerObject.RemoveCachedItem("ADConnection");
+						cacheManagerObject.RemoveCachedItem(isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain));
 					}
 				}
 				else
