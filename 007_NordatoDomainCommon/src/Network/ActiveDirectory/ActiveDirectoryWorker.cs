@@ -444,8 +444,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
                     {
                         searcher.Filter = @"(&(objectClass=group))";
                         searcher.PropertiesToLoad.AddRange(new[] { "objectSid", "sAMAccountName" });
-                        var searchResult = searcher.FindAll();
-
+                        using (var searchResult = searcher.FindAll())
                         foreach (SearchResult result in searchResult)
                         {
                             string groupName = string.Empty;
