@@ -35,8 +35,8 @@ namespace Nordato.Domain.Common.Security
         /// <summary>
         /// Returns false if the file is missing or any step throws; the exception is logged, not
         /// rethrown. The hash covers the content before the signature and certificate entries are
-        /// added. The return values of AddSignature and AddCertificate are not checked, so true can
-        /// come back even if a write failed.
+        /// added. True comes back only if a certificate was exported and AddSignature and
+        /// AddCertificate both succeeded.
         /// </summary>
         public bool Sign(string packagePath, string thumbprint)
         {
@@ -49,9 +49,9 @@ namespace Nordato.Domain.Common.Security
                     byte[] hash = this.ComputeHash(packagePath);
                     byte[] signature = this.SignHash(hash, thumbprint);
                     byte[] certificate = this.keyProvider.ExportPublicKey(thumbprint);
-                    this.packageWriter.AddSignature(signature, packagePath);
-                    this.packageWriter.AddCertificate(certificate, packagePath);
-                    returnValue = true;
+                    returnValue = certificate != null
+                        && this.packageWriter.AddSignature(signature, packagePath)
+                        && this.packageWriter.AddCertificate(certificate, packagePath);
                 }
             }
             catch(Exception ex)
@@ -77,14 +77,23 @@ namespace Nordato.Domain.Common.Security
 
             using (RSACryptoServiceProvider keyProv = this.keyProvider.GetPrivateKeyProvider(thumbprint))
             {
-                // First, open a new Key Provider with the private key 
-                using (RSACryptoServiceProvider verifyingRsa = new RSACryptoServiceProvider())
+                try
                 {
-                    string keyXml = keyProv.ToXmlString(true);
-                    verifyingRsa.FromXmlString(keyXml);
+                    // Sign directly with the provider that holds the private key, so that a
+                    // non-exportable key can sign
+                    returnValue = keyProv.SignHash(hash, this.HashAlgorithm);
+                }
+                catch (CryptographicException)
+                {
+                    // A key whose provider lacks SHA-256 is opened in a new Key Provider that has it
+                    using (RSACryptoServiceProvider verifyingRsa = new RSACryptoServiceProvider())
+                    {
+                        string keyXml = keyProv.ToXmlString(true);
+                        verifyingRsa.FromXmlString(keyXml);
 
-                    returnValue = verifyingRsa.SignHash(hash, this.HashAlgorithm);
-                    verifyingRsa.Clear();
+                        returnValue = verifyingRsa.SignHash(hash, this.HashAlgorithm);
+                        verifyingRsa.Clear();
+                    }
                 }
 
                 keyProv.Clear();
