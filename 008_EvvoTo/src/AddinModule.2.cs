@@ -665,16 +665,19 @@ namespace EvvoTo
 					{
 						int cnt = xmlParts.Count;
 						// The scan goes from the last part backwards and stops at the first
-						// non-built-in part, which is then registered in the cache. That part is
-						// used even if it lacks the expected nodes.
+						// non-built-in part whose root is the label element, which is then
+						// registered in the cache. That part is used even if it lacks the expected
+						// nodes.
 						for (int ix = cnt; ix > 0; ix--)
 						{
 							try
 							{
 								xmlPart = xmlParts[ix];
 
-								if (!xmlPart.BuiltIn)
+								if (!xmlPart.BuiltIn && (node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal)) != null)
 								{
+									Marshal.ReleaseComObject(node);
+									node = null;
 									string tmp = @"/" + mAttributeInternal + @"/";
 									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
 									if (node != null)
@@ -701,9 +704,9 @@ namespace EvvoTo
 							}
 							finally
 							{
-								// Released per iteration, but xmlPart is not set back to null, so
-								// the outer finally may release the same wrapper again.
-								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); }
+								// Released per iteration and set back to null, so the outer finally
+								// does not release the same wrapper again.
+								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
 							}
 						}
 					}
@@ -836,8 +839,10 @@ namespace EvvoTo
 							{
 								xmlPart = xmlParts[ix];
 
-								if (!xmlPart.BuiltIn)
+								if (!xmlPart.BuiltIn && (node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal)) != null)
 								{
+									Marshal.ReleaseComObject(node);
+									node = null;
 									string tmp = @"/" + mAttributeInternal + @"/";
 									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
 									if (node != null)
@@ -883,7 +888,7 @@ namespace EvvoTo
 							}
 							finally
 							{
-								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); }
+								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
 							}
 						}
 					}
@@ -1022,6 +1027,7 @@ namespace EvvoTo
 										node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal + @"/ftr");
 										if (node != null)
 										{
+											need = false;
 											ret.footer.enabled = true;
 											Marshal.ReleaseComObject(node);
 											node = null;
@@ -1049,8 +1055,10 @@ namespace EvvoTo
 							{
 								xmlPart = xmlParts[ix];
 
-								if (!xmlPart.BuiltIn)
+								if (!xmlPart.BuiltIn && (node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal)) != null)
 								{
+									Marshal.ReleaseComObject(node);
+									node = null;
 									node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal + @"/attrValue");
 									if (node != null)
 									{
@@ -1127,6 +1135,7 @@ namespace EvvoTo
 										node = xmlPart.SelectSingleNode(@"/" + mAttributeInternal + @"/ftr");
 										if (node != null)
 										{
+											need = false;
 											ret.footer.enabled = true;
 											Marshal.ReleaseComObject(node);
 											node = null;
@@ -1147,7 +1156,7 @@ namespace EvvoTo
 							}
 							finally
 							{
-								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); }
+								if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
 							}
 						}
 					}
