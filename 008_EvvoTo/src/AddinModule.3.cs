@@ -485,8 +485,8 @@ namespace EvvoTo
         }
 
         /// <summary>
-        /// Builds the watermark JSON by hand. Backslashes are escaped in label text, dependent
-        /// label text, timestamp, file name and labels. The title and mislabel reason are inserted
+        /// Builds the watermark JSON by hand. Backslashes and double quotes are escaped in label
+        /// text, dependent label text, timestamp, file name and labels. The title and mislabel reason are inserted
         /// without escaping. With block set, only title and block are written. mislabelReason is
         /// written only when at least one label exists. Example: title "Book1", one label "L:V"
         /// gives {"title":"Book1","labels":["L:V"]}.
@@ -502,22 +502,22 @@ namespace EvvoTo
             {
                 if (labelTextToShow.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (dependentLabelTextToShow.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (timestamp.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (fullFileName.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (labels.Count > 0)
@@ -531,7 +531,7 @@ namespace EvvoTo
                     {
                         if (x > 0)
                             stringToEmbed = stringToEmbed + ",";
-                        stringToEmbed = stringToEmbed + "\"" + labels[x].Replace("\\", "\\\\") + "\"";
+                        stringToEmbed = stringToEmbed + "\"" + labels[x].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                     }
                     stringToEmbed = stringToEmbed + "]";
                 }
@@ -782,11 +782,8 @@ namespace EvvoTo
             catch (Exception e)
             {
                 WriteLog(LogLevel.EXCEPTION, "SendClassificationEvent: " + e.Message);
-            }
-            finally
-            {
-                // The parcel file is deleted in finally even after a successful write, so it
-                // exists only for the short window in which the companion can pick it up.
+                // The parcel file is deleted only when writing it failed, so a complete parcel
+                // stays for the companion to pick up.
                 try { File.Delete(tmpfilename); } catch { }
             }
         }
@@ -872,22 +869,23 @@ namespace EvvoTo
                 }
                 else
                 {
+                    bool save_display_alerts = ExcelApp.DisplayAlerts;
                     try
                     {
-                        bool save_display_alerts = ExcelApp.DisplayAlerts;
-
-                        // Alerts are suppressed so that Save does not prompt. If Save throws, the
-                        // previous DisplayAlerts value is not restored.
+                        // Alerts are suppressed so that Save does not prompt. The previous
+                        // DisplayAlerts value is restored in finally, also if Save throws.
                         ExcelApp.DisplayAlerts = false;
                         doc.Save();
                         saved = true;
-
-                        ExcelApp.DisplayAlerts = save_display_alerts;
                     }
                     catch (Exception)
                     {
                         // A failed plain save is still reported as saved.
                         saved = true;   // XLTM cannot handle 3 parts. JANUS-1105
+                    }
+                    finally
+                    {
+                        ExcelApp.DisplayAlerts = save_display_alerts;
                     }
                 }
 
