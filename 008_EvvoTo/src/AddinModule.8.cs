@@ -614,7 +614,7 @@ namespace EvvoTo
                                     break;
                                 }
                                 else
-                                    offset = end;
+                                    offset = (end > offset) ? end : (offset < headerText.Length ? offset + 1 : -1);
                             }
                         }
                         if (found)
@@ -669,7 +669,7 @@ namespace EvvoTo
                                     break;
                                 }
                                 else
-                                    offset = end;
+                                    offset = (end > offset) ? end : (offset < footerText.Length ? offset + 1 : -1);
                             }
                         }
                         if (found)
@@ -915,7 +915,7 @@ namespace EvvoTo
                                 break;
                             }
                             else
-                                offset = end;
+                                offset = (end > offset) ? end : (offset < headerText.Length ? offset + 1 : -1);
                         }
                     }
                     if (!found)
@@ -954,7 +954,7 @@ namespace EvvoTo
                                 break;
                             }
                             else
-                                offset = end;
+                                offset = (end > offset) ? end : (offset < footerText.Length ? offset + 1 : -1);
                         }
                     }
                     if (!found)
