@@ -1034,7 +1034,11 @@ namespace EvvoTo
                         }
                         if (IsDigit(ch))
                         {
-                            j = j + 2;
+                            j = j + 1;
+                            if (j < partlen && IsDigit(part[j]))
+                            {
+                                j = j + 1;
+                            }
                             run.formattings += part.Substring(i, j - i);
                             i = j;
                             continue;
@@ -1148,8 +1152,9 @@ namespace EvvoTo
                         }
                         if (IsDigit(ch))
                         {
-                            props.fontSize = formattings.Substring(j, 2); // reading of two digits is considered as valid
-                            i = j + 2;
+                            int sizeLen = (j + 1 < formatLen && IsDigit(formattings[j + 1])) ? 2 : 1;
+                            props.fontSize = formattings.Substring(j, sizeLen); // reading of one or two digits is considered as valid
+                            i = j + sizeLen;
                             continue; // continue feed the run
                         }
                         if (ch == '\"')
