@@ -208,7 +208,7 @@ namespace EvvoTo {
             long newTimeStamp = Environment.TickCount;
             // Repeat calls within 5000 ms of the last accepted read are ignored. A stamp of 0
             // means nothing has been read yet, so the first call always goes through.
-            if (mTimeStampConfigFile != 0 && (newTimeStamp - mTimeStampConfigFile) < 5000) {
+            if (mTimeStampConfigFile != 0 && unchecked((uint)((int)newTimeStamp - (int)mTimeStampConfigFile)) < 5000) {
                 return;
             }
             mTimeStampConfigFile = newTimeStamp;
