@@ -62,8 +62,8 @@ namespace EvvoTo
         public List<RunPane> runs;
 
         /// <summary>
-        /// runs is assigned by reference, so the clone and the source share one list; editing runs
-        /// in either changes both.
+        /// The runs list is duplicated for the copy, so adding or removing runs on a clone does
+        /// not change the source.
         /// </summary>
         public PaneCustomization Clone()
         {
@@ -72,7 +72,7 @@ namespace EvvoTo
                 enabled = this.enabled,
                 alignment = this.alignment,
                 bkColor = this.bkColor,
-                runs = this.runs
+                runs = new List<RunPane>(this.runs)
             };
         }
     }
@@ -99,12 +99,13 @@ namespace EvvoTo
         public PaneCustomization ifUnclassified;
 
         /// <summary>
-        /// enabled is not copied, so a clone always starts disabled.
+        /// enabled is copied, so a clone keeps the source's enabled state.
         /// </summary>
         public PaneSettings Clone()
         {
             return new PaneSettings()
             {
+                enabled = this.enabled,
                 position = this.position,
                 ifClassified = this.ifClassified.Clone(),
                 ifUnclassified = this.ifUnclassified.Clone()
