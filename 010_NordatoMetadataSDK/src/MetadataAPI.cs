@@ -146,6 +146,7 @@ namespace Nordato.Metadata.SDK
                 // This performs a second read of the file to take the namespace of its combined
                 // metadata.
                 var _nameSpace = GetNamespace(fileName);
+                ResponseChange = null;
                 var Request = CreateWriteMetadataRequest(targetCollection, _nameSpace, valuesDictionaryString);
                 // The result is kept on the public ResponseChange property so callers can inspect
                 // it after the call. The request serializer also reads it.
@@ -276,6 +277,7 @@ namespace Nordato.Metadata.SDK
             {
                 var targetCollection = CreateMetadataTargetCollection(fileHandle);
                 var _nameSpace = GetNamespace(fileHandle);
+                ResponseChange = null;
                 var Request = CreateWriteMetadataRequest(targetCollection, _nameSpace, valuesDictionaryString);
                 // The result is kept on the public ResponseChange property so callers can inspect
                 // it after the call. The request serializer also reads it.
