@@ -449,7 +449,7 @@ namespace Nordato.Metadata.SDK
 
                                         //if conflicting fields is greater than or equal to the # of schemaItems in schema then that
                                         //means that the common metadata does not have any metadata in it, so exit
-                                        if (conflictingFieldIds.Count >= schema.SchemaItems.Count)
+                                        if (conflictingFieldIds.Distinct().Count() >= schema.SchemaItems.Count)
                                             return;
                                     }
                                 }
