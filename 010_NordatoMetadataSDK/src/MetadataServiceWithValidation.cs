@@ -148,7 +148,7 @@ namespace Nordato.Metadata.SDK
 
         /// <summary>
         /// Collects, for each property, the tree nodes its value selects that have sub-nodes; two
-        /// properties hitting the same node make Add throw on the duplicate key.
+        /// properties hitting the same node share one entry.
         /// </summary>
         private void GetCurrentNodeAndChildren(SerializableMetadata validMetadata,
            DirectSelectionTree dst, Dictionary<DirectSelectionNode, IList<DirectSelectionNode>> children)
@@ -159,7 +159,7 @@ namespace Nordato.Metadata.SDK
                 {
                     DirectSelectionNode startingNode = GetStartingNode(node, property);
                     if (startingNode != null)
-                        children.Add(startingNode, startingNode.Nodes);
+                        children[startingNode] = startingNode.Nodes;
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace Nordato.Metadata.SDK
     sealed class AllowAllAssemblyVersionsDeserializationBinder : SerializationBinder
     {
         /// <summary>
-        /// Shared across all binders and unsynchronised; null results are cached too, so a lookup
+        /// Shared across all binders and guarded by a lock; null results are cached too, so a lookup
         /// that failed once keeps failing for the process lifetime.
         /// </summary>
         static Dictionary<string, Type> typeBindings = new Dictionary<string, Type>();
@@ -332,9 +332,12 @@ namespace Nordato.Metadata.SDK
             string typeWithAssemblyName = $"{typeName}, {assemblyName}";
             // Saving this typeBindings Dictionary just so that we don't have to lookup the type info from the assembly metadata every time
             // performance optimization
-            if (typeBindings.TryGetValue(typeWithAssemblyName, out typeToDeserialize))
+            lock (typeBindings)
             {
-                return typeToDeserialize;
+                if (typeBindings.TryGetValue(typeWithAssemblyName, out typeToDeserialize))
+                {
+                    return typeToDeserialize;
+                }
             }
             try
             {
@@ -394,7 +397,10 @@ namespace Nordato.Metadata.SDK
                     typeToDeserialize = null;
                 }
             }
-            typeBindings[typeWithAssemblyName] = typeToDeserialize;
+            lock (typeBindings)
+            {
+                typeBindings[typeWithAssemblyName] = typeToDeserialize;
+            }
             return typeToDeserialize;
         }
     }
