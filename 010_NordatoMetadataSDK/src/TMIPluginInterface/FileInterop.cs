@@ -30,7 +30,7 @@ namespace TMIPluginInterface
         public const uint FileShareWrite = 2;
 
         [
-            DllImport("kernel32.dll", SetLastError = true)
+            DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)
         ]
 
         public static extern IntPtr CreateFile(
