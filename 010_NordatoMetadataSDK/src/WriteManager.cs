@@ -326,15 +326,15 @@ namespace Nordato.Metadata.SDK
 
             foreach (var plugin in plugins)
             {
-                // This reads plugin.Item3.PluginId, so a null runtime setting throws here, before
-                // Write could report the missing settings.
-                PluginSpecification spec = pluginSpecificationFactory.GetPluginSpecification(plugin.Item3.PluginId);
+                // A null runtime setting has no specification here, so Write can report the
+                // missing settings.
+                PluginSpecification spec = plugin.Item3 != null ? pluginSpecificationFactory.GetPluginSpecification(plugin.Item3.PluginId) : null;
                 // A plugin with no specification gets priority 0 and so sorts ahead of any plugin
                 // with a positive priority.
                 var writePriority = spec != null ? spec.WritePriority: 0;
                 pluginsWithPriority.Add(new KeyValuePair<int, Tuple<IFileMetadataAdapter, IMetadataPluginInformation, PluginRuntimeSetting>>(writePriority, plugin));
             }
-            return pluginsWithPriority.OrderBy(pluginKeyValuePair => pluginKeyValuePair.Key).ThenBy(pluginKeyValuePair => pluginKeyValuePair.Value.Item3.PluginId).Select(pluginKeyValuePair => pluginKeyValuePair.Value);
+            return pluginsWithPriority.OrderBy(pluginKeyValuePair => pluginKeyValuePair.Key).ThenBy(pluginKeyValuePair => pluginKeyValuePair.Value.Item3?.PluginId).Select(pluginKeyValuePair => pluginKeyValuePair.Value);
         }
 
         /// <summary>
