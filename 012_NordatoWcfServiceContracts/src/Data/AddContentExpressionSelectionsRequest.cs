@@ -10,6 +10,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     [DataContract(Namespace = "http://schemas.example/ent/ws/1/d/data")]
     public class AddContentExpressionSelectionsRequest : BaseRequest
     {
+        [DataMember]
         public List<ContentExpressionSelection> Selections { get; set; }
     }
 }
