@@ -70,7 +70,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
     /// Task-returning operations map to the same wire operations as the synchronous ones, letting
     /// callers await them.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/data")]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/data", Name = "IClientDataService")]
     public interface IClientDataServiceAsync : ICoreServiceRefresh
     {
         [OperationContract(IsOneWay = false)]
