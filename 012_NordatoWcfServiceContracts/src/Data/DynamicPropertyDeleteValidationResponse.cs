@@ -9,8 +9,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class DynamicPropertyDeleteValidationResponse : BaseRequest
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not serialized.
+        /// Has a DataMember attribute, so it is serialized.
         /// </summary>
+        [DataMember]
         public bool Success { get; set; }
     }
 }
