@@ -11,8 +11,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetActiveDirectoryGroupAttributesResponse : BaseGetResponse
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not serialized.
+        /// The group attributes.
         /// </summary>
+        [DataMember]
         public IEnumerable<string> GroupAttributes { get; set; }
     }
 }
