@@ -12,8 +12,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetAuditEventTypesResponse : BaseGetResponse
     {
         /// <summary>
-        /// Has no DataMember attribute, so DataContractSerializer does not send it.
+        /// The audit event types returned to the client.
         /// </summary>
+        [DataMember]
         public IEnumerable<AuditEventType> AuditEventTypes { get; set; }
     }
 }
