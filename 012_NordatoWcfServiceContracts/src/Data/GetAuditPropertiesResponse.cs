@@ -12,8 +12,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetAuditPropertiesResponse : BaseGetResponse
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not serialized.
+        /// The audit properties.
         /// </summary>
+        [DataMember]
         public IEnumerable<AuditProperty> AuditProperties { get; set; }
     }
 }
