@@ -12,8 +12,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetConfigurationFeaturesAndSettingsResponse : BaseGetResponse
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not serialized.
+        /// Has a DataMember attribute, so it is serialized.
         /// </summary>
+        [DataMember]
         public IList<Feature> Features { get; set; }
     }
 }
