@@ -13,6 +13,7 @@ namespace Nordato.Wcf.ServiceContracts.Data
         /// <summary>
         /// Gets or sets a value indicating whether [success].
         /// </summary>
+        [DataMember]
         public bool Success { get; set; }
     }
 }
