@@ -125,14 +125,14 @@ namespace Nordato.EventSource
         private const String TcoParametersFormatString = "Host product = {9}\nHost product version = {10}\nItem type = {14}\nItem ID = {15}\nConfiguration = {13}\nProduct Edition = {12}\nPath = {16}\nFileName = {17}";
         private const String TcdParametersFormatString = "Item type = {14}\nItem ID = {15}\nConfiguration = {13}\nProduct Edition = {12}";
 
-        private const String TmcTcoParametersFormatString = "Source = {4}\nSubject = {16}\nSender = {17}\nItem type = {14}\nItem ID = {15}\nHost product = {9}\nHost product version = {10}\nConfiguration = {13}\nProduct Edition = {12}\nPath = {16}\nFileName = {17}";
+        private const String TmcTcoParametersFormatString = "Source = {4}\nSubject = {16}\nSender = {17}\nItem type = {14}\nItem ID = {15}\nHost product = {9}\nHost product version = {10}\nConfiguration = {13}\nProduct Edition = {12}\nPath = {20}\nFileName = {21}";
         /// <summary>
         /// The two pieces are joined with + at compile time into one constant, so the result is
         /// still usable in an attribute. In the 27-parameter methods that use it, {23}, {24} and
         /// {25} land on FieldName, OldValue and NewValue. The trailing Message parameter at index
         /// 26 stays in the payload only.
         /// </summary>
-        private const String GenericPepParametersFormatString = "Source = {4}\nSubject = {16}\nSender = {17}\nItem type = {14}\nItem ID = {15}\nHost product = {9}\nHost product version = {10}\nConfiguration = {13}\nProduct Edition = {12}\nPath = {16}\nFileName = {17}" +
+        private const String GenericPepParametersFormatString = "Source = {4}\nSubject = {16}\nSender = {17}\nItem type = {14}\nItem ID = {15}\nHost product = {9}\nHost product version = {10}\nConfiguration = {13}\nProduct Edition = {12}\nPath = {20}\nFileName = {21}\n" +
             "Field name = {23}\nOld value = {24}\nNew value = {25}";
 
         //Services
@@ -4318,7 +4318,7 @@ namespace Nordato.EventSource
         /// This has 26 fields, with ActionDescription at 24 and Transaction at 25. It is logged at
         /// Informational under Acknowledgement.
         /// </summary>
-        [Event(2410, Level = EventLevel.Informational, Keywords = Keywords.Acknowledgement, Message = TcoParametersFormatString, Channel = EventChannel.Operational)]
+        [Event(2410, Level = EventLevel.Informational, Keywords = Keywords.Acknowledgement, Message = TmcParametersFormatString, Channel = EventChannel.Operational)]
         public void TaskPaneAlert(
             String Date,
             String EventId,
@@ -4380,7 +4380,7 @@ namespace Nordato.EventSource
         }
 
         //TCO Events
-        [Event(5001, Level = EventLevel.Warning, Keywords = Keywords.Acknowledgement, Message = TcoParametersFormatString, Channel = EventChannel.Operational)]
+        [Event(5001, Level = EventLevel.Warning, Keywords = Keywords.Acknowledgement, Message = TmcTcoParametersFormatString, Channel = EventChannel.Operational)]
         public void FolderDeleted(
             String Date,
             String EventId,
@@ -4440,7 +4440,7 @@ namespace Nordato.EventSource
         /// This is declared with no Keywords, so its mask is 0. It passes any keyword filter for
         /// listeners enabled at Warning or a more verbose level.
         /// </summary>
-        [Event(5002, Level = EventLevel.Warning, Message = "Item type = {14}\nItem ID = {15}\nConfiguration = {13}\nProduct Edition = {12}\nTransaction = {19}", Channel = EventChannel.Operational)]
+        [Event(5002, Level = EventLevel.Warning, Message = TcdParametersFormatString, Channel = EventChannel.Operational)]
         public void FileNotProcessed(
             String Date,
             String EventId,
@@ -4876,7 +4876,7 @@ namespace Nordato.EventSource
         /// This list has no ItemType, ItemId, Path or FileName; Metadata sits at 14 and PolicyName
         /// to Transaction at 15–18.
         /// </summary>
-        [Event(2460, Level = EventLevel.Informational, Keywords = Keywords.ExternalProcessing, Message = TcoParametersFormatString, Channel = EventChannel.Operational)]
+        [Event(2460, Level = EventLevel.Informational, Keywords = Keywords.ExternalProcessing, Message = "Host product = {9}\nHost product version = {10}\nConfiguration = {13}\nProduct Edition = {12}", Channel = EventChannel.Operational)]
         public void ExternalProcessingAppliedOnSave(
             String Date,
             String EventId,
@@ -4927,7 +4927,7 @@ namespace Nordato.EventSource
         /// <summary>
         /// This is at Warning level. Error follows Transaction at index 19.
         /// </summary>
-        [Event(2461, Level = EventLevel.Warning, Keywords = Keywords.ExternalProcessing, Message = TmcParametersFormatString, Channel = EventChannel.Operational)]
+        [Event(2461, Level = EventLevel.Warning, Keywords = Keywords.ExternalProcessing, Message = "Source = {4}\nConfiguration = {13}\nProduct Edition = {12}", Channel = EventChannel.Operational)]
         public void ExternalProcessingOnSaveFailed(
             String Date,
             String EventId,
