@@ -399,17 +399,18 @@ namespace LorreRex
                     if (!found)
                     {
                         // Custom XML parts are indexed from 1, and the scan runs from the newest
-                        // part backwards, taking the first non-built-in part; its values are read
-                        // even when the label nodes are missing, in which case the results stay
-                        // empty.
+                        // part backwards, taking the first non-built-in part whose root is the
+                        // label element; its values are read even when the label nodes are
+                        // missing, in which case the results stay empty.
                         for (int c = xmlParts.Count; c > 0; c--)
                         {
                             try
                             {
                                 xmlPart = xmlParts[c];
 
-                                if (!xmlPart.BuiltIn)
+                                if (!xmlPart.BuiltIn && (xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal)) != null)
                                 {
+                                    Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                                     string schema = "/" + mAttributeInternal + "/";
 
                                     xmlNode = xmlPart.SelectSingleNode(schema + "attrValue");
@@ -436,9 +437,9 @@ namespace LorreRex
                             finally
                             {
                                 // Each part from the indexer is released as the loop moves on;
-                                // after a break the finally still releases it, and the outer
-                                // finally may see the same reference again.
-                                if (xmlPart != null) Marshal.ReleaseComObject(xmlPart);
+                                // after a break the finally still releases it, and the reference
+                                // is cleared so the outer finally does not release it again.
+                                if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
                             }
                         }
                     }
@@ -553,8 +554,9 @@ namespace LorreRex
                             {
                                 xmlPart = xmlParts[c];
 
-                                if (!xmlPart.BuiltIn)
+                                if (!xmlPart.BuiltIn && (xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal)) != null)
                                 {
+                                    Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                                     string schema = "/" + mAttributeInternal + "/";
 
                                     xmlNode = xmlPart.SelectSingleNode(schema + "attrValue");
@@ -596,7 +598,7 @@ namespace LorreRex
                             catch (Exception) { }
                             finally
                             {
-                                if (xmlPart != null) Marshal.ReleaseComObject(xmlPart);
+                                if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
                             }
                         }
                     }
@@ -750,8 +752,9 @@ namespace LorreRex
                             {
                                 xmlPart = xmlParts[c];
 
-                                if (!xmlPart.BuiltIn)
+                                if (!xmlPart.BuiltIn && (xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal)) != null)
                                 {
+                                    Marshal.ReleaseComObject(xmlNode); xmlNode = null;
                                     xmlNode = xmlPart.SelectSingleNode("/" + mAttributeInternal + "/attrValue");
                                     if (xmlNode != null)
                                     {
@@ -839,7 +842,7 @@ namespace LorreRex
                             catch (Exception) { }
                             finally
                             {
-                                if (xmlPart != null) Marshal.ReleaseComObject(xmlPart);
+                                if (xmlPart != null) { Marshal.ReleaseComObject(xmlPart); xmlPart = null; }
                             }
                         }
                     }
