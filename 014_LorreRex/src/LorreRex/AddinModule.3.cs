@@ -185,15 +185,15 @@ namespace LorreRex
             }
             else
             {
-                // Only backslashes are escaped; fields are added only when non-empty.
+                // Backslashes and double quotes are escaped; fields are added only when non-empty.
                 if (labelTextToShow.Length > 0)
-                    parcel += ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\") + "\"";
+                    parcel += ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 if (dependentLabelTextToShow.Length > 0)
-                    parcel += ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\") + "\"";
+                    parcel += ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 if (timestamp.Length > 0)
-                    parcel += ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\") + "\"";
+                    parcel += ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 if (fullFileName.Length > 0)
-                    parcel += ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\") + "\"";
+                    parcel += ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 if (labels.Count > 0)
                 {
                     // Reason and labels are written only when at least one label exists, so an
@@ -207,7 +207,7 @@ namespace LorreRex
                     for (int i = 0; i < labels.Count; ++i)
                     {
                         if (count > 0) parcel += ",";
-                        parcel += "\"" + labels[i].Replace("\\", "\\\\") + "\"";
+                        parcel += "\"" + labels[i].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                         count++;
                     }
                     parcel += ']';
@@ -534,13 +534,10 @@ namespace LorreRex
             catch (Exception x)
             {
                 WriteLog(LogLevel.EXCEPTION, "SendClassificationEvent: " + x.Message);
-            }
-            finally
-            {
                 try
                 {
-                    // The parcel file is deleted even on success, so it exists only while this
-                    // method runs; a reader must pick it up during that window.
+                    // The parcel file is deleted only when writing it failed, so a complete
+                    // parcel stays for the agent to pick up.
                     File.Delete(parcelFileName);
                 }
                 catch
