@@ -403,7 +403,7 @@ namespace LorreRex
                 }
                 else
                 {
-                  pos = endPos;
+                  pos = endPos < headerText.Length ? Math.Max(endPos, pos + 1) : -1;
                 }
               }
             }
@@ -466,7 +466,7 @@ namespace LorreRex
                 }
                 else
                 {
-                  pos = endPos;
+                  pos = endPos < footerText.Length ? Math.Max(endPos, pos + 1) : -1;
                 }
               }
             }
