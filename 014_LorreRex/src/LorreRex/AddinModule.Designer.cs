@@ -435,17 +435,29 @@ namespace LorreRex
 
                      waitDialog.Shown += new EventHandler((object x, EventArgs y) =>
                      {
-                         // workaround: make a dialog load delay using sleep
+                         // wait for the signal file, at most 20 seconds, then close the dialog
                          new Thread(
                              () =>
                              {
-                                 Thread.Sleep(20000);
+                                 WaitFor(20, signalFileFullName);
                                  dialogLoadedFlag.Set();
+                                 try
+                                 {
+                                     waitDialog.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                                     {
+                                         waitDialog.Close();
+                                     }));
+                                 }
+                                 catch (Exception e)
+                                 {
+                                     WriteLog(LogLevel.EXCEPTION, "ShowWaitDialog1: " + e.Message);
+                                 }
                              }
                              ).Start();
                      });
 
                      waitDialog.ShowDialog();
+                     waitDialog.Dispose();
                  }
                 ).Start();
 
