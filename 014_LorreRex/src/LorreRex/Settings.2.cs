@@ -132,8 +132,8 @@ namespace LorreRex
             runs = new List<Run>();
         }
         /// <summary>
-        /// The runs list is shared with the copy, not duplicated, so editing runs on a clone also
-        /// changes the source.
+        /// The runs list is duplicated for the copy, so adding or removing runs on a clone does
+        /// not change the source.
         /// </summary>
         public PaneCustomization Clone()
         {
@@ -142,7 +142,7 @@ namespace LorreRex
                 enabled = this.enabled,
                 alignment = this.alignment,
                 bkColor = this.bkColor,
-                runs = this.runs,
+                runs = new List<Run>(this.runs),
             };
         }
 
@@ -167,12 +167,13 @@ namespace LorreRex
             ifUnclassified = new PaneCustomization();
         }
         /// <summary>
-        /// enabled is not copied and stays false in the clone.
+        /// enabled is copied to the clone.
         /// </summary>
         public PaneSettings Clone()
         {
             return new PaneSettings
             {
+                enabled = this.enabled,
                 position = this.position,
                 ifClassified = this.ifClassified.Clone(),
                 ifUnclassified = this.ifUnclassified.Clone(),
@@ -195,7 +196,7 @@ namespace LorreRex
             footer = new HeaderFooterSettings();
         }
         /// <summary>
-        /// header and footer are assigned by reference, so the clone shares them with the source.
+        /// header and footer are cloned, so the clone does not share them with the source.
         /// </summary>
         public CustomizationTop Clone()
         {
@@ -203,8 +204,8 @@ namespace LorreRex
             {
                 enabled=enabled,
                 eventReport=eventReport,
-                header = header,
-                footer = footer
+                header = header.Clone(),
+                footer = footer.Clone()
             };
         }
     }
