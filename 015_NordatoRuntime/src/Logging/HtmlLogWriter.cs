@@ -96,6 +96,9 @@ namespace Nordato.Runtime.Logging
             if (isDisposed)
                 throw new ObjectDisposedException("Resource was disposed.");
 
+            if (writer == null)
+                return;
+
             writer.WriteLine(messageHtml);
             writer.Flush();
         }
