@@ -47,7 +47,10 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 				
 				// The top list is appended again with duplicates filtered, so a pair never appears
 				// twice in the result.
-				allConditions.AddRange(CurrentConditionList.Where(condition => !allConditions.Any(tuple => tuple.Item1.Equals(condition.Item1) && tuple.Item2.Equals(condition.Item2))));
+				if (CurrentConditionList != null)
+				{
+					allConditions.AddRange(CurrentConditionList.Where(condition => !allConditions.Any(tuple => tuple.Item1.Equals(condition.Item1) && tuple.Item2.Equals(condition.Item2))));
+				}
 				return allConditions;
 			}
 		}
