@@ -108,9 +108,9 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 		{
 			if (this.field.HasAvailableValues)
 			{
-				// Date values are compared only on the part before the first comma; the original
-				// value must then also be a non-null string.
-				if (this.field is DateField && currentValue != null)
+				// Date values are compared only on the part before the first comma; a null original
+				// value counts as a difference.
+				if (this.field is DateField && currentValue != null && originalValue != null)
 				{
 					String[] origParts = ((String)originalValue).Split(',');
 					String[] currentParts = ((String)currentValue).Split(',');
