@@ -410,7 +410,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
                 // if there are any values that we doesn't match my field values, create fieldvalues from them
                 if (lastSetValues.Count > 0)
                 {
-                    IList<object> adjustedValues = new List<object>();
+                    IList<object> adjustedValues = field.AllowUnknownValues ? new List<object>(lastSetValues) : new List<object>();
                     bool isSameAsLastValues;
                     if (field.AllowUnknownValues || // if field accepts unknown values, no need to check accepted values
                         AcceptsValues(field, lastSetValues, adjustedValues, out isSameAsLastValues))
