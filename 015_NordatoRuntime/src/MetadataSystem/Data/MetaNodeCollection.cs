@@ -85,12 +85,12 @@ namespace Nordato.Runtime.MetadataSystem.Data
         }
 
         /// <summary>
-        /// Gets a value indicating whether this collection has any child nodes.
+        /// Gets a value indicating whether this collection has no child nodes.
         /// </summary>
         public bool IsEmpty
         {
             // Asks the controller rather than counting, so it reflects nodes not yet materialized.
-            get { return container.Controller.HasChildNodes(container, metaNode); }
+            get { return isEmptyCollection || !container.Controller.HasChildNodes(container, metaNode); }
         }
 
         /// <summary>
