@@ -31,6 +31,7 @@ namespace Nordato.Runtime.MetadataSystem.Data
         private bool isPreventedByPolicy;
         private bool isUpdating;
         private bool isPermanentlyInvalid;
+        private bool isRestoringSnapshot;
         private string policyAlertJustification;
         private string schemaObligationJustification;
         private string justificationText;
@@ -955,15 +956,33 @@ namespace Nordato.Runtime.MetadataSystem.Data
 
                 // Resetting here keeps IsUpdating from staying true after a failure.
                 IsUpdating = false;
+
+                // The reload updates this container again; a failure there is not reloaded once
+                // more but counts as a failed reload.
+                if (isRestoringSnapshot)
+                {
+                    isPermanentlyInvalid = true;
+                    return;
+                }
+
+                isRestoringSnapshot = true;
                 try
                 {
-                    Controller.StartLoad(this, currentMetadataContainer, false, true);
+                    using (MetadataOperation<LoadRequest, LoadResponse> op =
+                        Controller.StartLoad(this, currentMetadataContainer, false, true))
+                    {
+                        op.Commit();
+                    }
                 }
                 catch (Exception)
                 {
                     // After this, IsValid stays false while HasErrors and
                     // ShouldAskForJustification stay false. No reset is shown.
                     isPermanentlyInvalid = true;
+                }
+                finally
+                {
+                    isRestoringSnapshot = false;
                 }
             }
         }
