@@ -160,8 +160,8 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                 {
                     return false;
                 }
-                // This throws if the definition has no multilingual description.
-                return !string.IsNullOrWhiteSpace(this.Definition.DescriptionMultilingual.GetText());
+                // A missing multilingual description counts as no description.
+                return !string.IsNullOrWhiteSpace(this.Definition.DescriptionMultilingual?.GetText());
             }
         }
 
@@ -187,7 +187,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                 {
                     return false;
                 }
-                return !string.IsNullOrWhiteSpace(this.Definition.ToolTipMultilingual.GetText());
+                return !string.IsNullOrWhiteSpace(this.Definition.ToolTipMultilingual?.GetText());
             }
         }
 
