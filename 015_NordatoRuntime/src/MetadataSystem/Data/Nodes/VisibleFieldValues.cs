@@ -70,7 +70,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                     // is the position within the visible list at this moment.
                     index++;
                 }
-                else if ((!fieldValue.IsEnabled && !fieldValue.IsVisible) && previousVisibilityState)
+                else if ((!fieldValue.IsEnabled || !fieldValue.IsVisible) && previousVisibilityState)
                 {
                     this.OnCollectionChanged(
                         this,
