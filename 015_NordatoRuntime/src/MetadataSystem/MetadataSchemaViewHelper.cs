@@ -164,9 +164,8 @@ namespace Nordato.Runtime.MetadataSystem
                 {
                     // Remove viewnode
                     DisableViewNode(view, node);
-                    // Stops the whole walk at the first disabled node, so nodes after it keep
-                    // their disabled and alternate values.
-                    break;
+                    // Skips the rest of this node; the walk goes on with the following nodes.
+                    continue;
                 }
 
                 SchemaValueSet svs = node.SchemaItem.SchemaValueSet;
