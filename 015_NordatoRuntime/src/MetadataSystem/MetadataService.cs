@@ -53,6 +53,7 @@ namespace Nordato.Runtime.MetadataSystem
         private readonly IValueSetProvider valueSetProvider;
 
         private FavoritesCollection favorites;
+        private bool favoritesLoaded;
         private MetadataServiceHelper metadataServiceHelper;
 
         #endregion
@@ -253,6 +254,11 @@ namespace Nordato.Runtime.MetadataSystem
                 // Reading Favorites first triggers the lazy load. Saving before anything was
                 // loaded writes back what is stored, not an empty list.
                 var key = FavoritesXmlSerializer.ToXmlString(this.Favorites);
+                if (!this.favoritesLoaded)
+                {
+                    throw new InvalidOperationException("Stored favorites could not be read, so they were not overwritten.");
+                }
+
                 this.dataService.UpdateUserSetting(UserSettingKeyFavorites, key);
             }
             catch (Exception e)
@@ -427,19 +433,23 @@ namespace Nordato.Runtime.MetadataSystem
         }
 
         /// <summary>
-        /// This loads only once. The collection is assigned before the remote read, so if the read
-        /// or parse fails, the empty collection stays in place and is never reloaded for this
-        /// instance.
+        /// This loads until a read succeeds. The collection is assigned before the remote read, so
+        /// if the read fails, the empty collection is returned and the load is retried on the next
+        /// access. Stored data that cannot be parsed counts as read.
         /// </summary>
         private void EnsureFavoritesLoaded()
         {
             try
             {
-                if (this.favorites == null)
+                if (!this.favoritesLoaded)
                 {
-                    this.favorites = new FavoritesCollection();
+                    if (this.favorites == null)
+                    {
+                        this.favorites = new FavoritesCollection();
+                    }
 
                     string favoritesString = this.dataService.GetUserSetting(UserSettingKeyFavorites);
+                    this.favoritesLoaded = true;
 
                     FavoritesCollection favoritesCollection = null;
                     try
@@ -1277,9 +1287,9 @@ namespace Nordato.Runtime.MetadataSystem
 
                 var process = new Process { StartInfo = startInfo };
                 process.Start();
-                // Standard output is redirected but never read, so a downloader that writes more
-                // than the pipe buffer can block here and WaitForExit would not return. There is
-                // no timeout on this wait.
+                // Standard output is redirected and drained before waiting, so a downloader that
+                // writes more than the pipe buffer does not block. There is no timeout on this wait.
+                process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
             }
             catch (Exception ex)
