@@ -99,7 +99,7 @@ namespace Nordato.Common
                     return false;
                 }
             }
-            subBytes = new Byte[decrypted.Length - WatermarkLength];
+            subBytes = new Byte[index];
             System.Buffer.BlockCopy(decrypted, 0, subBytes, 0, index);
             return true;
         }
