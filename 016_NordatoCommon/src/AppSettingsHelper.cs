@@ -38,7 +38,7 @@ namespace Nordato.Common
             {
                 LogMissingOrEmptyValue(settingKey, defaultValue.ToString(CultureInfo.InvariantCulture));
             }
-            else if (!Double.TryParse(settingValue, out returnValue))
+            else if (!Double.TryParse(settingValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out returnValue))
             {
                 returnValue = defaultValue;
                 LogBadParse(settingKey, settingValue, returnValue.ToString(CultureInfo.InvariantCulture));
@@ -92,7 +92,11 @@ namespace Nordato.Common
             {
                 // .NET 3.5 seems to have a bug (see http://forums.asp.net/p/1154037/1800302.aspx) that causes Uri constructor to fail if
                 // scheme is not lower case...it's probably fixed now, but lower it here just in case it's unexpectedly capitalized.
-                settingValue = settingValue.ToLower();
+                int schemeEnd = settingValue.IndexOf(':');
+                if (schemeEnd > 0)
+                {
+                    settingValue = settingValue.Substring(0, schemeEnd).ToLowerInvariant() + settingValue.Substring(schemeEnd);
+                }
 
                 // Relative or malformed values fall back to the default.
                 if (Uri.IsWellFormedUriString(settingValue, UriKind.Absolute))
