@@ -39,7 +39,7 @@ namespace Nordato.Common
             {
                 var thumbPrint = new byte[] {};
                 RegistryHelper reg = new RegistryHelper();
-                reg.ReadFromRegistry(VersionedPath("12.0"), "LastSigningCert", Microsoft.Win32.RegistryHive.CurrentUser);
+                thumbPrint = (byte[])reg.ReadFromRegistry(VersionedPath("12.0"), "LastSigningCert", Microsoft.Win32.RegistryHive.CurrentUser);
                
                 string thumbNailStr = thumbPrint.Aggregate(string.Empty, (current, hashByte) => current + hashByte.ToString("X2"));
 
@@ -106,7 +106,7 @@ namespace Nordato.Common
                 if (validCert)
                 {
                     RegistryHelper reg = new RegistryHelper();
-                    reg.UpdateKeyValue(VersionedPath("12.0"), Microsoft.Win32.RegistryHive.CurrentUser, "LastSigningCert", thumbPrint.ToString(),Microsoft.Win32.RegistryValueKind.Binary);
+                    reg.UpdateKeyValue(VersionedPath("12.0"), Microsoft.Win32.RegistryHive.CurrentUser, "LastSigningCert", thumbPrint,Microsoft.Win32.RegistryValueKind.Binary);
                 }
 
             }

@@ -47,7 +47,7 @@ namespace Nordato.Common
         /// Writes only into an existing key and never creates the path. A missing key returns
         /// false.
         /// </summary>
-        public bool UpdateKeyValue(string path, RegistryHive registryHive, string key, string value, RegistryValueKind registryValueKind)
+        public bool UpdateKeyValue(string path, RegistryHive registryHive, string key, object value, RegistryValueKind registryValueKind)
         {
             bool result = false;
             try
