@@ -52,6 +52,10 @@ namespace Nordato.Common
                 if (ipHost != null)
                 {
                     domainName = ipHost.HostName;
+                    if (String.Equals(domainName, machineName, StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        domainName = String.Empty;
+                    }
                     if (!String.IsNullOrEmpty(domainName) && domainName.Length > machineName.Length)
                     {
                         string[] hostSplit = domainName.Split('.');
