@@ -165,7 +165,26 @@ namespace Nordato.Common
                 }
                 catch
                 {
+                    throw;
                 }
+            }
+            else
+            {
+                Package.Flush();
+                var fileStream = _stream as FileStream;
+                if (fileStream != null
+                    && string.Equals(fileStream.Name, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase))
+                {
+                    fileStream.Flush();
+                    return;
+                }
+                var position = _stream.Position;
+                using (var output = System.IO.File.Create(fileName))
+                {
+                    _stream.Position = 0;
+                    _stream.CopyTo(output);
+                }
+                _stream.Position = position;
             }
         }
     }
