@@ -31,7 +31,7 @@ namespace Nordato.Common
                 {
                     PlatformId = os.Platform,
                     OSName = GetOsNameFromOperatingSystem(os),
-                    Version = os.Version,
+                    Version = GetActualVersion(os.Version),
                     OsBitDepth = is64bitOS ? 64 : 32,
                     AppBitDepth = is64bitApp ? 64 : 32,
                 };
@@ -240,14 +240,14 @@ namespace Nordato.Common
             // NullReferenceException.
             switch(name.Trim().ToUpperInvariant())
             {
-                // Windows 10 and Server 2016 map to 6.3 along with 8.1, so
-                // IsHigherVersionThan(Windows 8.1) is false on Windows 10.
+                // Windows 10 and Server 2016 report version 10.0.
                 case "WINDOWS 10":
                 case "WINDOWS SERVER 2016":
+                    return new Version(10, 0);
                 case "WINDOWS 8.1":
                 case "WINDOWS SERVER 2012 R2":
                 case "WINDOWS 2012 R2":
-                    // Windows 8.1 and up share version 6.3
+                    // Windows 8.1 and Server 2012 R2 share version 6.3
                     return new Version(6, 3);
                 case "WINDOWS 8":
                 case "WINDOWS SERVER 2012":
@@ -285,6 +285,22 @@ namespace Nordato.Common
         internal static double GetMajorMinor(Version version)
         {
             return version.Major + (version.Minor / 10.0);
+        }
+
+        private static Version GetActualVersion(Version version)
+        {
+            double majorMinor = GetMajorMinor(version);
+            if (majorMinor < 6.1 || majorMinor >= 10)
+                return version;
+            var registryHelper = new RegistryHelper();
+            object keyValue = registryHelper.ReadFromRegistry(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "CurrentVersion", Microsoft.Win32.RegistryHive.LocalMachine);
+            if (keyValue == null || string.IsNullOrEmpty(keyValue.ToString()))
+                return version;
+            string versionStr = keyValue.ToString();
+            keyValue = registryHelper.ReadFromRegistry(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "CurrentBuild", Microsoft.Win32.RegistryHive.LocalMachine);
+            if (keyValue != null && !string.IsNullOrEmpty(keyValue.ToString()))
+                versionStr = versionStr + "." + keyValue.ToString();
+            return new Version(versionStr);
         }
 
         /// <summary>
