@@ -234,7 +234,7 @@ namespace Nordato.Common
                 if (value)
                 {
                     // write the full file path into the registry
-                    var filePath = Path.Combine(TcdInstallPath, NordatoFileWatcher);
+                    var filePath = "\"" + Path.Combine(TcdInstallPath, NordatoFileWatcher) + "\"";
                     var rh = new RegistryHelper();
                     rh.UpdateKeyValue(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", RegistryHive.LocalMachine, "NORDATOFileWatcher", filePath, RegistryValueKind.String);
                 }
