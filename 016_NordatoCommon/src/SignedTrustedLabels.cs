@@ -111,7 +111,9 @@ namespace Nordato.Common
                         VerifiedStatus = Status.InvalidCertificate;
                         break;
                     case VerifyResult.Success:
-                        VerifiedStatus = Status.Valid;
+                        VerifiedStatus = CertificateHelper.VerifyCertificateChain(Certificate, ref _certErrors)
+                            ? Status.Valid
+                            : Status.InvalidCertificate;
                         break;
                     default:
                         VerifiedStatus = Status.InvalidSignature;
@@ -155,7 +157,9 @@ namespace Nordato.Common
                     VerifiedStatus = Status.InvalidCertificate;
                     break;
                 case VerifyResult.Success:
-                    VerifiedStatus = Status.Valid;
+                    VerifiedStatus = CertificateHelper.VerifyCertificateChain(Certificate, ref _certErrors)
+                        ? Status.Valid
+                        : Status.InvalidCertificate;
                     break;
                 default:
                     VerifiedStatus = Status.InvalidSignature;
