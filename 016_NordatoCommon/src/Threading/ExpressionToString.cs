@@ -57,7 +57,8 @@ namespace Nordato.Common.Threading
 						var methodInfo = expression as MethodCallExpression;
 						if (methodInfo != null)
 						{
-							sb.Append(methodInfo.Method.Name + "(");
+							// The declaring type keeps same-named methods of different classes apart.
+							sb.Append(methodInfo.Method.DeclaringType?.FullName + "." + methodInfo.Method.Name + "(");
 							foreach (var item in methodInfo.Arguments)
 							{
 								sb.Append(ArgumentToString(item));
@@ -154,6 +155,16 @@ namespace Nordato.Common.Threading
 						// Lambda parameters such as the cancellation token add only their name,
 						// not a value.
 						retVal = (argument as ParameterExpression)?.Name;
+						break;
+
+					case ExpressionType.Convert:
+					case ExpressionType.ConvertChecked:
+						retVal = EvaluateArgument((argument as UnaryExpression)?.Operand);
+						break;
+
+					default:
+						// Computed expressions are evaluated to their current value.
+						retVal = Expression.Lambda<Func<object>>(Expression.Convert(argument, typeof(object))).Compile()();
 						break;
 				}
 			}
