@@ -2,6 +2,7 @@ namespace Nordato.Common.XmlFormattedText
 {
     using System;
     using System.Drawing;
+    using System.Globalization;
 
     /// <summary>
     /// Translates HTML color and font values into the representations used in the local XML format descriptions for <see cref="XmlFormattedText"/>.
@@ -158,7 +159,7 @@ namespace Nordato.Common.XmlFormattedText
             bool success = false;
 
             float value;
-            if (float.TryParse(sizeInText, out value))
+            if (float.TryParse(sizeInText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
                 // Truncates toward zero: 10.5 points gives 210, and 10.57 gives 211.
                 size = (int)(value * 20);
