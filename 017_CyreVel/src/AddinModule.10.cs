@@ -424,7 +424,7 @@ namespace CyreVel
 
             if (parentEntryId == entryIdString)
             {
-                return false;
+                return true;
             }
 
             return false;
@@ -1015,7 +1015,7 @@ namespace CyreVel
         internal String GetAttachmentClassification(Microsoft.Office.Interop.Outlook.Attachment attachment, Callee callee)
         {
             String attachmentClassification = null;
-            String tempFile = Path.Combine(mAddinTempFolder, attachment.FileName);
+            String tempFile = Path.Combine(mAddinTempFolder, Path.GetFileName(attachment.FileName));
             WriteLog(LogLevel.DEBUG, "GetAttachmentClassification: saving attach " + tempFile);
 
             try
