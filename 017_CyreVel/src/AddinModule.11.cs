@@ -423,7 +423,7 @@ namespace CyreVel
                             }
                             finally
                             {
-                                if (pf != null)
+                                if (pf != null && !object.ReferenceEquals(pf, wordDoc))
                                 {
                                     Marshal.ReleaseComObject(pf);
                                 }
@@ -1161,7 +1161,7 @@ namespace CyreVel
           int num;
           if (int.TryParse(colorStr, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out num))
           {
-            classificationValue.colors.ARGB = Color.FromArgb(num);
+            classificationValue.colors.ARGB = colorStr.Trim().Length > 6 ? Color.FromArgb(num) : Color.FromArgb(255, Color.FromArgb(num));
             classificationValue.colors.WDColor = ColorHexStrToInt(colorStr);
           }
           else
