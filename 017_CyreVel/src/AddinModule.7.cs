@@ -156,7 +156,7 @@ namespace CyreVel
                     {
                         // Release order is the reverse of acquisition: the persist interface, then
                         // the document, then the inspector.
-                        if (null != persistFile) System.Runtime.InteropServices.Marshal.ReleaseComObject(persistFile);
+                        if (null != persistFile && !object.ReferenceEquals(persistFile, wordDoc)) System.Runtime.InteropServices.Marshal.ReleaseComObject(persistFile);
                         if (null != wordDoc) System.Runtime.InteropServices.Marshal.ReleaseComObject(wordDoc);
                         if (null != inspector) System.Runtime.InteropServices.Marshal.ReleaseComObject(inspector);
                     }
