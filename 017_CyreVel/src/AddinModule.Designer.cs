@@ -289,6 +289,9 @@ namespace CyreVel
                             break;
                     }
                     break;
+                case INTEGRATION_TYPE.DISABLED:
+                    // disabled: nothing attached, same starting point as MSIP
+                    goto case INTEGRATION_TYPE.MSIP;
                 default:
                     break;
             }
