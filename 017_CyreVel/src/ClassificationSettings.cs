@@ -367,9 +367,11 @@ namespace CyreVel
             customization.enabled = enabled;
             customization.alignment = alignment;
             customization.bkColor = bkColor;
-            // The runs list is shared with the original, not copied, so changing it in one object
-            // changes both.
-            customization.runs = runs;
+            // Runs are cloned one by one so that editing the copy does not change the original.
+            foreach (var run in runs)
+            {
+                customization.runs.Add(run.Clone());
+            }
             return customization;
         }
     }
@@ -391,8 +393,8 @@ namespace CyreVel
 
         public PaneSettings Clone()
         {
-            // enabled is not copied, so a clone is always disabled.
             PaneSettings settings = new PaneSettings();
+            settings.enabled = enabled;
             settings.positionTop = positionTop;
             settings.ifClassified = ifClassified.Clone();
             settings.ifUnclassified = ifUnclassified.Clone();
@@ -420,10 +422,9 @@ namespace CyreVel
             CustomizationTop customization = new CustomizationTop();
             customization.enabled = enabled;
             customization.eventReport = eventReport;
-            // Header and footer are shared by reference, so changes to the clone's header also
-            // change the original's header.
-            customization.header = header;
-            customization.footer = footer;
+            // Header and footer are cloned so that changes to the clone do not change the original.
+            customization.header = header.Clone();
+            customization.footer = footer.Clone();
             return customization;
         }
     }
