@@ -27,24 +27,27 @@ namespace CyreVel
 
         public bool IsRegistered(object item)
         {
-            // GetIUnknownForObject adds a COM reference; this method never releases it, so each
-            // call leaves one reference held.
+            // GetIUnknownForObject adds a COM reference; this method releases it before
+            // returning.
             IntPtr itemPtr = Marshal.GetIUnknownForObject(item);
             if (itemPtr == IntPtr.Zero)
             {
                 return false;
             }
+            bool found = false;
             lock (mItemsLock)
             {
                 foreach (MailItemInfo itemInfo in mItems)
                 {
                     if (itemInfo.itemPtr == itemPtr)
                     {
-                        return true;
+                        found = true;
+                        break;
                     }
                 }
             }
-            return false;
+            Marshal.Release(itemPtr);
+            return found;
         }
 
         /// <summary>
