@@ -43,6 +43,17 @@ namespace Nordato.Common.Tests
         }
 
         [Fact]
+        public void WatermarkRemovalDropsTheZeroPadding()
+        {
+            var padded = new byte[16];
+            var watermarked = AesWatermarkHelper.AttachAesWatermark(new byte[] { 1, 2, 3 });
+            Buffer.BlockCopy(watermarked, 0, padded, 0, watermarked.Length);
+
+            Assert.True(AesWatermarkHelper.HasAesWatermark(padded, out var payload));
+            Assert.Equal(new byte[] { 1, 2, 3 }, payload);
+        }
+
+        [Fact]
         public void Sha1Hashes()
         {
             Assert.Equal("a9993e364706816aba3e25717850c26c9cd0d89d", CryptoHelper.GetSha1Hash("abc"));

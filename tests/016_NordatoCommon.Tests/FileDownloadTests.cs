@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Packaging;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -85,6 +86,28 @@ namespace Nordato.Common.Tests
                 Assert.True(helper.DownloadFile(target));
                 Assert.Equal(body, File.ReadAllBytes(target));
                 server.Join(5000);
+            }
+        }
+
+        [Fact]
+        public void DocumentPackageSavesACopyAndReportsAFailedUpload()
+        {
+            var source = Path.Combine(folder, "label.docx");
+            using (Package.Open(source, FileMode.Create))
+            {
+            }
+            var part = new Uri("/label.xml", UriKind.Relative);
+            var copy = Path.Combine(folder, "copy.docx");
+            using (var document = new DocumentPackageHelper(source, true))
+            {
+                document.Package.CreatePart(part, "text/xml");
+                document.Save(copy);
+                Assert.Throws<WebException>(() => document.Save($"http://127.0.0.1:{FreePort()}/label.docx"));
+            }
+
+            using (var package = Package.Open(copy, FileMode.Open, FileAccess.Read))
+            {
+                Assert.True(package.PartExists(part));
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading;
 using log4net;
@@ -42,7 +43,7 @@ namespace Nordato.Common.Tests
             var secondThread = new Thread(() => second = manager.Invoke(ct => Lookup(user, ct), 10000));
             secondThread.Start();
             // The second caller says in the log that it joined the running call.
-            Assert.True(SpinWait.SpinUntil(() => Appender.GetEvents().Any(e => e.RenderedMessage == "Join exclusive execution of Lookup( [" + user + "] [ct] )."), 5000));
+            Assert.True(SpinWait.SpinUntil(() => Appender.GetEvents().Any(e => e.RenderedMessage == "Join exclusive execution of Nordato.Common.Tests.ThreadingTests.Lookup( [" + user + "] [ct] )."), 5000));
             release.Set();
             firstThread.Join();
             secondThread.Join();
@@ -65,6 +66,31 @@ namespace Nordato.Common.Tests
             Assert.Equal("groups of a", manager.Invoke(ct => Lookup("a", ct), 10000));
             Assert.Equal("groups of b", manager.Invoke(ct => Lookup("b", ct), 10000));
             Assert.Equal(2, runs);
+        }
+
+        private static class OtherDirectory
+        {
+            public static string Lookup(string name, CancellationToken token) => "other " + name;
+
+            public static string Lookup(object id, CancellationToken token) => "id " + id;
+        }
+
+        [Fact]
+        public void KeysTellApartClassesAndComputedOrBoxedArguments()
+        {
+            var helper = new ExpressionToStringHelper();
+            Expression<Func<CancellationToken, string>> own = ct => Lookup("a", ct);
+            Expression<Func<CancellationToken, string>> other = ct => OtherDirectory.Lookup("a", ct);
+            Assert.NotEqual(helper.ExpressionToString(own.Body), helper.ExpressionToString(other.Body));
+
+            var n = 1;
+            Expression<Func<CancellationToken, string>> computed = ct => Lookup("user" + n, ct);
+            Expression<Func<CancellationToken, string>> boxed = ct => OtherDirectory.Lookup(n, ct);
+            var computedKey = helper.ExpressionToString(computed.Body);
+            var boxedKey = helper.ExpressionToString(boxed.Body);
+            n = 2;
+            Assert.NotEqual(computedKey, helper.ExpressionToString(computed.Body));
+            Assert.NotEqual(boxedKey, helper.ExpressionToString(boxed.Body));
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Nordato.Common.XmlFormattedText;
 using Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers;
 using Xunit;
@@ -46,6 +48,24 @@ namespace Nordato.Common.Tests
             Assert.Equal("http://127.0.0.1/x", link.Format.HyperlinkRef);
             Assert.False(link.Format.FontStyle);
             Assert.True(sections.First(s => s.Body == "three").Format.StrikeThrough);
+        }
+
+        [Fact]
+        public void FractionalFontSizeIsReadTheSameUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var text = new HtmlToXmlFormattedTextConverter().GetXml("<font size=\"10.5pt\">small</font>");
+
+                // 10.5 points are 210 twips.
+                Assert.Equal(210f, text.FormattedSections.Single().Format.TextSize);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
