@@ -51,6 +51,19 @@ namespace Nordato.Domain.Common.Tests
             Assert.Equal(0, open.RedactFilteredProperties(entry));
             Assert.Equal("kept", entry[0].Value);
         }
+
+        [Fact]
+        public void NestedMatchWithLeafChildrenIsSearchedBelowItsParts()
+        {
+            var filter = new AuditLogFilter(null, new List<string> { "Attachment.FileName" });
+            var fileName = new AuditParameter("FileName", null,
+                new AuditParameter("Extension", "docx"), new AuditParameter("Part", null, new AuditParameter("FileName", "plan.docx")));
+            var entry = new List<AuditParameter> { new AuditParameter("Attachments", null, new AuditParameter("Attachment", null, fileName)) };
+
+            Assert.Equal(1, filter.RedactFilteredProperties(entry));
+            Assert.Equal("docx", fileName.Parameters[0].Value);
+            Assert.Equal(string.Empty, fileName.Parameters[1].Parameters.Single().Value);
+        }
     }
 
     public class FlatFileValueSetProviderTests

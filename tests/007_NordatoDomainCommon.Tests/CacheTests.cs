@@ -89,5 +89,19 @@ namespace Nordato.Domain.Common.Tests
             Assert.Null(persisted.Get<GroupSecurityIdentifierCacheItem>(expired));
             Assert.Contains(key, persisted.GetKeyValuePairs<GroupSecurityIdentifierCacheItem>().Keys);
         }
+
+        [Fact]
+        public void ChangesQueuedBeforeASecondManagerIsMadeAreStillSaved()
+        {
+            var persisted = new PersistedCacheManager(new CacheManager());
+            var key = Unique("queued");
+            persisted.Add(key, new GroupSecurityIdentifierCacheItem { GroupSid = "S-1-5-32-545" }, 60);
+            new PersistedCacheManager(new CacheManager());
+            persisted.PersistCache();
+
+            persisted.Clear();
+            persisted.LoadCache();
+            Assert.Equal("S-1-5-32-545", persisted.Get<GroupSecurityIdentifierCacheItem>(key).GroupSid);
+        }
     }
 }

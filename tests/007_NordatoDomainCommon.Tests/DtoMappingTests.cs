@@ -20,11 +20,25 @@ namespace Nordato.Domain.Common.Tests
             public int Code { get; set; }
         }
 
+        public class Outer
+        {
+            public Source Inner { get; set; }
+        }
+
+        public class OuterTarget
+        {
+            public Target Inner { get; set; }
+        }
+
         static DtoMappingHelperTests()
         {
-            Mapper.Initialize(cfg => cfg.CreateMap<Source, Target>()
-                .ForMember(t => t.Secret, o => o.Ignore())
-                .ForMember(t => t.Code, o => o.MapFrom(s => int.Parse(s.Code))));
+            Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<Source, Target>()
+                    .ForMember(t => t.Secret, o => o.Ignore())
+                    .ForMember(t => t.Code, o => o.MapFrom(s => int.Parse(s.Code)));
+                cfg.CreateMap<Outer, OuterTarget>();
+            });
         }
 
         [Fact]
@@ -46,6 +60,13 @@ namespace Nordato.Domain.Common.Tests
         {
             Assert.Throws<FormatException>(() => DtoMappingHelper.PerformAutoMapping(
                 new Source { Code = "not a number" }, new Target(), typeof(Source), typeof(Target)));
+        }
+
+        [Fact]
+        public void NestedMappingFailureSurfacesTheRealCause()
+        {
+            Assert.Throws<FormatException>(() => DtoMappingHelper.PerformAutoMapping(
+                new Outer { Inner = new Source { Code = "not a number" } }, new OuterTarget(), typeof(Outer), typeof(OuterTarget)));
         }
     }
 }

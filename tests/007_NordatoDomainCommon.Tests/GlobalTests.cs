@@ -67,5 +67,18 @@ namespace Nordato.Domain.Common.Tests
             Assert.Equal(RecipientCacheRefreshWindow.DefaultValue.IntervalWindowLengthInMinutes, empty.ReadRecipientCacheRefreshInterval().IntervalWindowLengthInMinutes);
             Assert.Throws<ArgumentNullException>(() => new SystemConfigReader(new DefaultConfigReader(), null));
         }
+
+        [Fact]
+        public void UnsetDomainFallsBackAndGroupAttributesAreTrimmed()
+        {
+            var configuration = new SystemConfiguration
+            {
+                ActiveDirectorySettingsFeature = new ActiveDirectorySettingsFeature { DisplayActiveDirectoryGroupAttributes = "description; mail" }
+            };
+            var reader = new SystemConfigReader(new DefaultConfigReader(), configuration);
+
+            Assert.Equal(Environment.UserDomainName, reader.ReadActiveDirectoryDomain());
+            Assert.Equal(new[] { "description", "mail" }, reader.ReadReferencedGroupAttributes().Take(2));
+        }
     }
 }
