@@ -210,9 +210,8 @@ namespace Nordato.Metadata.SDK
 
             var metadataList = new List<ReadMetadataPluginResultItem>();
             int readPlugins = 0;
-            // The sort runs before the null check below, so a missing setting throws here rather
-            // than reaching the "No settings" branch.
-            foreach (var plugin in plugins.OrderBy(n => n.Item3.Priority))
+            // A missing setting sorts first and reaches the "No settings" branch below.
+            foreach (var plugin in plugins.OrderBy(n => n.Item3?.Priority))
             {
                 var pluginSetting = plugin.Item3;
 
