@@ -8,9 +8,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetActiveDirectoryUserAttributesResponse : BaseGetResponse
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not serialized. The name stays as it is on
-        /// purpose.
+        /// The user attributes. The name stays as it is on purpose.
         /// </summary>
+        [DataMember]
         public IEnumerable<string> UsreAttributes { get; set; }
     }
 }

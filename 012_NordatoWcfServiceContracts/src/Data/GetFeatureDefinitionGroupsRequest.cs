@@ -10,8 +10,9 @@ namespace Nordato.Wcf.ServiceContracts.Data
     public class GetFeatureDefinitionGroupsRequest : BaseGetRequest
     {
         /// <summary>
-        /// Has no DataMember attribute, so it is not sent.
+        /// The product whose feature definition groups are asked for.
         /// </summary>
+        [DataMember]
         public NordatoProduct Product { get; set; }
     }
 }
