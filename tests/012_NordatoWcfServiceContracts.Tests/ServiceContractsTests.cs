@@ -108,14 +108,32 @@ namespace Nordato.Wcf.ServiceContracts.Tests
             Assert.Equal(sent.RequestId, RoundTrip(sent).RequestId);
         }
 
-        private static PolicyRequest RoundTrip(PolicyRequest request)
+        [Fact]
+        public void ResponsesCarryTheirResultsOverTheWire()
         {
-            var serializer = new DataContractSerializer(typeof(PolicyRequest));
+            Assert.True(RoundTrip(new InstallProductResponse { Success = true }).Success);
+            Assert.True(RoundTrip(new DynamicPropertyDeleteValidationResponse { Success = true }).Success);
+            Assert.Equal(new[] { "mail" }, RoundTrip(new GetActiveDirectoryGroupAttributesResponse { GroupAttributes = new[] { "mail" } }).GroupAttributes);
+        }
+
+        [Fact]
+        public void TheAsyncDataContractUsesTheSyncContractsActions()
+        {
+            var sync = ContractDescription.GetContract(typeof(IClientDataService)).Operations.ToDictionary(o => o.Name, o => o.Messages[0].Action);
+            foreach (var operation in ContractDescription.GetContract(typeof(IClientDataServiceAsync)).Operations)
+            {
+                Assert.Equal(sync[operation.Name], operation.Messages[0].Action);
+            }
+        }
+
+        private static T RoundTrip<T>(T request)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
             using (var stream = new MemoryStream())
             {
                 serializer.WriteObject(stream, request);
                 stream.Position = 0;
-                return (PolicyRequest)serializer.ReadObject(stream);
+                return (T)serializer.ReadObject(stream);
             }
         }
     }
