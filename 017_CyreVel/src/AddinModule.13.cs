@@ -464,9 +464,9 @@ namespace CyreVel
         {
             mislabelRason = string.Empty;
             bool mislabeled = false;
-            // attachFileName is combined as given, so two attachments with the same name share one
-            // temporary path.
-            string filePath = Path.Combine(mAddinTempFolder, attachFileName);
+            // Only the file name part of attachFileName is used, so two attachments with the same
+            // name share one temporary path.
+            string filePath = Path.Combine(mAddinTempFolder, Path.GetFileName(attachFileName));
             try
             {
                 string ext = Path.GetExtension(attachFileName);
@@ -772,7 +772,7 @@ namespace CyreVel
                         }
                         finally
                         {
-                            if (rtfFile != null)
+                            if (rtfFile != null && !object.ReferenceEquals(rtfFile, document))
                             {
                                 Marshal.ReleaseComObject(rtfFile);
                             }

@@ -199,7 +199,7 @@ namespace CyreVel
                             {
                                 // COM references are released in reverse order of acquisition so
                                 // the inspector and Word document do not stay alive in Outlook.
-                                if (persistFile != null) Marshal.ReleaseComObject(persistFile);
+                                if (persistFile != null && !object.ReferenceEquals(persistFile, wordDoc)) Marshal.ReleaseComObject(persistFile);
                                 if (wordDoc != null) Marshal.ReleaseComObject(wordDoc);
                                 if (mailInspector != null) Marshal.ReleaseComObject(mailInspector);
                             }
@@ -686,7 +686,7 @@ namespace CyreVel
                     }
                     finally
                     {
-                        if (persistFile != null) Marshal.ReleaseComObject(persistFile);
+                        if (persistFile != null && !object.ReferenceEquals(persistFile, wordDoc)) Marshal.ReleaseComObject(persistFile);
                         if (wordDoc != null) Marshal.ReleaseComObject(wordDoc);
                         if (meetingInspector != null) Marshal.ReleaseComObject(meetingInspector);
                     }

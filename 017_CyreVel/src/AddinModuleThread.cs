@@ -531,6 +531,7 @@ namespace CyreVel
             /// <returns>Path to save the attachment, or null if the sub-directory could not be created</returns>
             public String CreateSaveAsPath(String fileName)
             {
+                fileName = Path.GetFileName(fileName);
                 // The first occurrence of a name goes straight into inspectionDir. Each repeat
                 // goes into its own sub-directory, for example "a_1\a.txt" and then "a_2\a.txt",
                 // so no earlier save is overwritten.
