@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using ClassifierDialogs;
 using Xunit;
@@ -274,6 +275,24 @@ namespace CyreVel.Tests
                 run.Do("receive", "select 2", "reply", "click Internal", "send");
                 Assert.Equal("RE: RE: [SECRET] Plan", run.LastSent.Subject);
                 Assert.Equal("Internal", OutlookRun.HeaderLabel(run.LastSent));
+            }
+        }
+
+        [Fact]
+        public void Pane_ShowsTheLabelInTheColorOfItsValue()
+        {
+            using (OutlookRun run = new OutlookRun())
+            {
+                run.Do("new", "to lee@example.com", "click Confidential");
+                OutlookRun.Ui(() =>
+                {
+                    RichTextBox box = run.Session.Ctx.Module.GetComponents<AddinExpress.OL.ADXOlFormsCollectionItem>()
+                        .Select(i => i.GetCurrentForm()).Where(f => f != null && f.InspectorObj != null)
+                        .SelectMany(f => f.Controls.OfType<RichTextBox>()).Single();
+                    box.Select(box.Text.IndexOf("Confidential"), "Confidential".Length);
+                    // The sample gives Confidential the color E46C0A.
+                    Assert.Equal(unchecked((int)0xFFE46C0A), box.SelectionColor.ToArgb());
+                });
             }
         }
 
