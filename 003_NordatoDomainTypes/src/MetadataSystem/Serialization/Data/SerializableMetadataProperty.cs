@@ -166,12 +166,10 @@ namespace Nordato.Domain.Types.MetadataSystem.Serialization.Data
             }
             set
             {
-                var tmp = new SerializableMetadataPropertyCollection();
                 foreach (SerializableMetadataProperty p in value)
                 {
-                    tmp.Add(p);
+                    Properties.Add(p);
                 }
-                Properties = tmp;
             }
         }
         [XmlIgnore]

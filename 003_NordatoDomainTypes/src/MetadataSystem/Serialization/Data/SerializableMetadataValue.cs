@@ -156,12 +156,10 @@ namespace Nordato.Domain.Types.MetadataSystem.Serialization.Data
             }
             set
             {
-                var props = new SerializableMetadataPropertyCollection();
                 foreach (var item in value)
                 {
-                    props.Add(item);
+                    this.Properties.Add(item);
                 }
-                this.Properties = props;
             }
         }
     }
