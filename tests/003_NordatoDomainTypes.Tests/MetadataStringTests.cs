@@ -73,6 +73,14 @@ namespace Nordato.Domain.Types.Tests
         }
 
         [Fact]
+        public void JsonMetadataKeepsNonAsciiText()
+        {
+            var json = "{\"Metadata\":{\"ns\":\"" + Ns + "\",\"props\":[{\"n\":\"Stufe\",\"vals\":[{\"value\":\"Geheim – Zürich\"}]}]}}";
+
+            Assert.Equal(new object[] { "Geheim – Zürich" }, Metadata.FromString(json).GetValues("Stufe"));
+        }
+
+        [Fact]
         public void XmlWithoutANamespaceIsNotMetadata()
         {
             Assert.Null(Metadata.FromString("<metadata id=\"" + Guid.NewGuid() + "\"><Level value=\"x\" /></metadata>"));

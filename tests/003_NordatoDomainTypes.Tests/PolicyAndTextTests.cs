@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
 using System.Xaml;
 using Nordato.Domain.Types.Extensions;
+using Nordato.Domain.Types.Helpers.Observation;
 using Nordato.Domain.Types.Helpers.TextTemplating;
 using Nordato.Domain.Types.Policy;
 using Xunit;
@@ -52,6 +55,39 @@ namespace Nordato.Domain.Types.Tests
         }
 
         [Fact]
+        public void SetValueFollowsADottedPathDownTheTree()
+        {
+            var document = Document();
+
+            document.SetValueForNamedProperty("Author.Name", "Bob");
+            document.SetValueForNamedProperty("Author.Mail", "bob@example.com", createPropertyIfNotExist: true);
+
+            Assert.Equal("Bob", PolicyPropertyPath.GetValue(document, "Document.Author.Name"));
+            Assert.Equal("bob@example.com", PolicyPropertyPath.GetValue(document, "Document.Author.Mail"));
+            Assert.Null(document.Find("Document.Mail"));
+        }
+
+        [Fact]
+        public void PolicyResultKeepsItsFieldsThroughTheDataContractSerializer()
+        {
+            var result = new PolicyResult { RequestId = Guid.NewGuid(), StatusCode = PolicyResponseStatusCode.Failure, OutcomeCode = "Blocked", Actions = new List<PolicyResultAction> { new PolicyResultAction("Block") } };
+            var serializer = new DataContractSerializer(typeof(PolicyResult));
+
+            PolicyResult read;
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, result);
+                stream.Position = 0;
+                read = (PolicyResult)serializer.ReadObject(stream);
+            }
+
+            Assert.Equal(result.RequestId, read.RequestId);
+            Assert.Equal(PolicyResponseStatusCode.Failure, read.StatusCode);
+            Assert.Equal("Blocked", read.OutcomeCode);
+            Assert.Equal("Block", Assert.Single(read.Actions).ActionName);
+        }
+
+        [Fact]
         public void XamlWriterTurnsAnObjectIntoAPropertyTree()
         {
             var writer = new PolicyRequestPropertyWriter("Sender");
@@ -81,6 +117,43 @@ namespace Nordato.Domain.Types.Tests
             Assert.Equal("k- -", "{{Known}}-{{Unknown}} -".FormatCurlies(context));
             Assert.Equal("k-{{Unknown}} -", "{{Known}}-{{Unknown}} -".FormatCurlies(context, leaveUnresolvedCodes: true));
             Assert.Equal("open {{ end", "open {{ end".FormatCurlies(context));
+        }
+    }
+
+    public class ObserverSetTests
+    {
+        [Fact]
+        public void ObserversMayUnsubscribeWhileAMessageOrTheEndGoesOut()
+        {
+            var set = new ObserverSet<string>();
+            var received = new List<string>();
+            IDisposable first = null;
+            first = set.Subscribe(new Observer(m => { received.Add("first " + m); first.Dispose(); }, () => received.Add("first end")));
+            IDisposable second = null;
+            second = set.Subscribe(new Observer(m => received.Add("second " + m), () => { received.Add("second end"); second.Dispose(); }));
+
+            set.Broadcast("a");
+            set.Broadcast("b");
+            set.Dispose();
+
+            Assert.Equal(new[] { "first a", "second a", "second b", "second end" }, received);
+            Assert.False(set.HasObservers);
+        }
+
+        private sealed class Observer : IObserver<string>
+        {
+            private readonly Action<string> onNext;
+            private readonly Action onCompleted;
+
+            public Observer(Action<string> onNext, Action onCompleted)
+            {
+                this.onNext = onNext;
+                this.onCompleted = onCompleted;
+            }
+
+            public void OnNext(string value) => onNext(value);
+            public void OnError(Exception error) => throw error;
+            public void OnCompleted() => onCompleted();
         }
     }
 
