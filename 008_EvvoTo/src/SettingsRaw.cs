@@ -19,8 +19,7 @@ namespace EvvoTo
         public HeaderFooterSettings footer;
 
         /// <summary>
-        /// header and footer are shared with the source, not cloned, so changes to them show in
-        /// both copies.
+        /// header and footer are cloned, so the clone does not share them with the source.
         /// </summary>
         public CustomizationTop Clone()
         {
@@ -28,8 +27,8 @@ namespace EvvoTo
             {
                 enabled = this.enabled,
                 eventReport = this.eventReport,
-                header = this.header,
-                footer = this.footer
+                header = this.header.Clone(),
+                footer = this.footer.Clone()
             };
             return copy;
         }
@@ -67,8 +66,8 @@ namespace EvvoTo
         public PaneSettings pane;
 
         /// <summary>
-        /// The nested Clone methods decide the depth here: CustomizationTop and the pane runs stay
-        /// shared with the source.
+        /// The nested Clone methods decide the depth here: the pane runs list is copied, its runs
+        /// stay shared with the source.
         /// </summary>
         public SettingsRaw Clone()
         {

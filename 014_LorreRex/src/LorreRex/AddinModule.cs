@@ -43,9 +43,9 @@ namespace LorreRex
 
             long TimeStamp = Environment.TickCount;
             // Skips a re-read within 5000 ms of the last one. Environment.TickCount is a signed
-            // 32-bit count that wraps after about 24.9 days, so the difference can go negative
-            // across a wrap and the skip will then apply.
-            if (mTimeStampConfigFile != 0 && (TimeStamp - mTimeStampConfigFile) < 5000)
+            // 32-bit count that wraps after about 24.9 days, so the difference is taken unsigned
+            // and stays right across a wrap.
+            if (mTimeStampConfigFile != 0 && unchecked((uint)((int)TimeStamp - (int)mTimeStampConfigFile)) < 5000)
             {
                 return;
             }
