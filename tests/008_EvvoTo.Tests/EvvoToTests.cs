@@ -32,6 +32,7 @@ namespace EvvoTo.Tests
                 Assert.Equal(ps.CenterHeader, ((Excel.Worksheet)wb.Worksheets[1]).PageSetup.FirstPage.CenterHeader.Text);
                 Assert.Equal("Internal", h.Menu.Caption);
                 Assert.Contains("SendClassificationEvent: event sent 'xls\0FCE\0Book1\0\0Classification:Internal\0\00\0", h.Log());
+                Assert.Equal("Classification:Internal", h.WaitFor("event").Fields[4]);
                 Assert.Contains("Remove", h.OpenMenu());
             }
         }

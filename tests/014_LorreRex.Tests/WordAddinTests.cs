@@ -31,6 +31,7 @@ namespace LorreRex.Tests
                 Assert.Equal("ribbon menu: Confidential", w.Line("ribbon menu:"));
                 Assert.Contains("\"This document is Confidential\"", w.Line("pane:"));
                 Assert.True(w.EventSent(f => f[1] == "FCE" && f[4] == "Classification:Confidential"));
+                Assert.True(w.Received("event", r => r.Fields[4] == "Classification:Confidential"));
             }
         }
 

@@ -52,7 +52,7 @@ namespace LorreRex.Tests
             ctx.WorkDirectory = Path.Combine(Path.GetTempPath(), "lorrerex-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ctx.WorkDirectory);
             lock (UserDialogs.Asked) dialogsBefore = UserDialogs.Asked.Count;
-            // The DEBUG marker makes the add-in log each event parcel it writes (it deletes the parcel at once).
+            // The DEBUG marker makes the add-in log each event parcel it writes.
             System.IO.File.WriteAllText(Path.Combine(baseDir, "DEBUG"), "");
             log = Path.Combine(baseDir, "LorreRex.log");
             logStart = System.IO.File.Exists(log) ? new FileInfo(log).Length : 0;
