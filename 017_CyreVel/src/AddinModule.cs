@@ -227,15 +227,15 @@ namespace CyreVel
 
 
         /// <summary>
-        /// Builds the JSON posted for the watermark. Only backslashes are doubled: a label A\B
-        /// gives {"labelText":"A\\B"}. The dependentLabelText key is added only when that text is
-        /// non-empty.
+        /// Builds the JSON posted for the watermark. Backslashes and double quotes are escaped: a
+        /// label A\B gives {"labelText":"A\\B"}. The dependentLabelText key is added only when that
+        /// text is non-empty.
         /// </summary>
         private string CreateJSONContent(String labelTextToShow, String dependentLabelTextToShow)
         {
-            String jsonContent = "{\"labelText\":\"" + labelTextToShow.Replace(@"\", @"\\") + "\"";
+            String jsonContent = "{\"labelText\":\"" + labelTextToShow.Replace(@"\", @"\\").Replace("\"", "\\\"") + "\"";
             if (dependentLabelTextToShow.Length > 0)
-                jsonContent += ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace(@"\", @"\\") + "\"";
+                jsonContent += ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace(@"\", @"\\").Replace("\"", "\\\"") + "\"";
 
             jsonContent += "}";
 
