@@ -164,8 +164,8 @@ namespace CalroZa
         }
 
         /// <summary>
-        /// Records the presentation's label part, the last part that is not built in (the one
-        /// GetAttributeXml reads), and guards it against deletion (XMLPartBeforeDelete). The entry
+        /// Records the presentation's label part, the last part that is not built in and whose root
+        /// is the label element (the one GetAttributeXml reads), and guards it against deletion (XMLPartBeforeDelete). The entry
         /// keeps its own reference to the presentation's IUnknown. A presentation without such a
         /// part is not recorded; one already recorded gets the part's current Id.
         /// </summary>
@@ -183,7 +183,7 @@ namespace CalroZa
                 for (int i = xmlParts.Count; i > 0 && partId == null; i--) // xmlParts is 1-based
                 {
                     xmlPart = xmlParts[i];
-                    if (!xmlPart.BuiltIn)
+                    if (!xmlPart.BuiltIn && xmlPart.SelectSingleNode("/" + mAttributeInternal) != null)
                         partId = xmlPart.Id;
                     Marshal.ReleaseComObject(xmlPart);
                     xmlPart = null;
@@ -404,8 +404,8 @@ namespace CalroZa
         }
 
         /// <summary>
-        /// Builds the watermark JSON by hand, as the Excel add-in does. Backslashes are escaped in
-        /// label text, dependent label text, timestamp, file name and labels.
+        /// Builds the watermark JSON by hand, as the Excel add-in does. Backslashes and double quotes
+        /// are escaped in label text, dependent label text, timestamp, file name and labels.
         /// </summary>
         private string CreateJSONContent(string fullFileName, string labelTextToShow, string dependentLabelTextToShow, List<string> labels, string timestamp, string mislabelReason = "", string windowTitle = "", bool block = false)
         {
@@ -418,22 +418,22 @@ namespace CalroZa
             {
                 if (labelTextToShow.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"labelText\":\"" + labelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (dependentLabelTextToShow.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"dependentLabelText\":\"" + dependentLabelTextToShow.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (timestamp.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"timestamp\":\"" + timestamp.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (fullFileName.Length > 0)
                 {
-                    stringToEmbed = stringToEmbed + ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\") + "\"";
+                    stringToEmbed = stringToEmbed + ",\"fullFileName\":\"" + fullFileName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
 
                 if (labels.Count > 0)
@@ -447,7 +447,7 @@ namespace CalroZa
                     {
                         if (x > 0)
                             stringToEmbed = stringToEmbed + ",";
-                        stringToEmbed = stringToEmbed + "\"" + labels[x].Replace("\\", "\\\\") + "\"";
+                        stringToEmbed = stringToEmbed + "\"" + labels[x].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                     }
                     stringToEmbed = stringToEmbed + "]";
                 }
