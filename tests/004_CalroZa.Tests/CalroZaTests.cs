@@ -129,6 +129,19 @@ namespace CalroZa.Tests
         }
 
         [Fact]
+        public void Send_CancelledLabelChoiceSendsNothingToTheAgent()
+        {
+            using (PowerPointRun run = new PowerPointRun())
+            {
+                run.Session.Ctx.Answers.Enqueue("cancel");
+                run.Do("new", "slide", "command FileSendAsAttachment");
+
+                Assert.Contains("FileSendAsAttachment cancelled by the add-in", run.Out.ToString());
+                Assert.DoesNotContain(run.AgentRecords, r => r.Kind == "inspection");
+            }
+        }
+
+        [Fact]
         public void Print_PostsTheLabelForThePrintWatermark()
         {
             using (PowerPointRun run = new PowerPointRun())
@@ -194,6 +207,37 @@ namespace CalroZa.Tests
         }
 
         [Fact]
+        public void Open_TemplatesEndingWithAnOr_AreCheckedWithoutHanging()
+        {
+            Action<XElement> nordato = policy =>
+            {
+                PowerPointRun.Field(policy, "integration", 2);
+                PowerPointRun.Settings(policy).Add(new XElement("forceCorrect"));
+                policy.Descendants("ClassificationCfg").First().Add(
+                    new XElement("CompareHeader"), new XElement("HeaderTemplate", "%%CLASSIFICATION_LABEL%%%%OR%%"),
+                    new XElement("CompareFooter"), new XElement("FooterTemplate", "%%CLASSIFICATION_LABEL%%%%OR%%"));
+            };
+            using (PowerPointRun run = new PowerPointRun(nordato))
+            {
+                run.MakeFile("Draft.pptx", p =>
+                {
+                    p.CustomProperties.Add("Classification", false, MsoDocProperties.msoPropertyTypeString, "Secret");
+                    PowerPoint.Shapes shapes = p.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank).Shapes;
+                    foreach (string name in new[] { "hc", "fc" })
+                    {
+                        PowerPoint.Shape box = shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 100, 20);
+                        box.Name = name;
+                        box.TextFrame.TextRange.Text = "Draft";
+                    }
+                });
+                run.Do("open Draft.pptx", "wait 1");
+
+                // The empty alternative matches at the end of each text, so the file is not mislabelled.
+                Assert.Empty(run.Dialogs);
+            }
+        }
+
+        [Fact]
         public void LabelChange_SendsAnEventParcel()
         {
             string debug = Path.Combine(Path.GetDirectoryName(typeof(CalroZa.AddinModule).Assembly.Location), "DEBUG");
@@ -215,8 +259,8 @@ namespace CalroZa.Tests
                     string sent = written.Split('\n').Single(l => l.Contains("SendClassificationEvent: event sent"));
                     Assert.Contains("'ppt\0FCE\0Presentation", sent);
                     Assert.Contains("\0\0Classification:Internal\0\00\0", sent);
-                    // The parcel is deleted right after it is written; the agent saw it appear.
-                    Func<ClassifierAgent.AgentRecord, bool> parcel = r => r.Kind == "vanished" || r.Kind == "event";
+                    // The parcel stays for the agent, which reads it.
+                    Func<ClassifierAgent.AgentRecord, bool> parcel = r => r.Kind == "event";
                     run.AwaitAgent(records => records.Any(parcel));
                     Assert.Contains(run.AgentRecords, r => parcel(r));
                 }
