@@ -52,6 +52,22 @@ namespace Nordato.Runtime.Tests
             Assert.False(reader.IsValueVisibleWhen("Comment", "Reviewed", Pairs("Comment", "Reviewed")));
         }
 
+        [Fact]
+        public void ConditionalDependencyReader_ReadsValuesMadeVisibleInAnElseBlock()
+        {
+            var behaviour = WhenClassificationIs("Confidential", null);
+            behaviour.Else = new OverrideSchemaValueDefinition<string>
+            {
+                TargetFieldPath = new InArgument<string>("Comment"),
+                TargetFieldValue = new InArgument<string>("Reviewed"),
+                SetIsVisible = new InArgument<bool?>(true),
+            };
+
+            var reader = BehaviorReader.StartVisiting<ConditionalDependencyReader>(behaviour);
+
+            Assert.True(reader.IsValueVisibleWhen("Comment", "Reviewed", new ObservableCollection<FieldPathAndValue>()));
+        }
+
         private static ObservableCollection<FieldPathAndValue> Pairs(string path, string value)
         {
             return new ObservableCollection<FieldPathAndValue> { new FieldPathAndValue { Path = path, ValueAsText = value } };

@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Nordato.Domain.Types;
 using Nordato.Domain.Types.MetadataSystem.Policy;
+using Nordato.Domain.Types.MetadataSystem.Schemas;
 using Nordato.Domain.Types.MetadataSystem.Serialization.Data;
+using Nordato.Runtime.MetadataSystem;
 using Nordato.Runtime.MetadataSystem.Data;
 using Nordato.Runtime.MetadataSystem.Data.Nodes;
 using Nordato.Runtime.MetadataSystem.Favorites;
@@ -109,6 +113,26 @@ namespace Nordato.Runtime.Tests
             Assert.Equal("C", value.Captions[" short "].DefaultValue);
             Assert.Null(value.Captions["Long"]);
             Assert.Equal("typed", new UnknownValueCaptionSet("typed")["any"].DefaultValue);
+        }
+
+        [Fact]
+        public void RemoveDisabledFieldsAndValues_GoesOnPastADisabledNode()
+        {
+            var schema = TestSchema.Create(item => item.ChildSchemaItems = new Collection<SchemaItem> { new SchemaItem(true) { Name = "Detail", ItemType = ItemType.String, IsEnabled = false } });
+            var values = new SchemaValueSet(true) { Name = "Levels", SchemaValues = new List<SchemaValue>() };
+            foreach (var level in new[] { "Low", "High" })
+            {
+                values.SchemaValues.Add(new SchemaValue(true) { Value = level, ValueType = ItemType.String, IsEnabled = level == "High", IsVisible = true, SchemaValueSet = values, SchemaValueSetId = values.SchemaValueSetId });
+            }
+
+            schema.SchemaItems.Add(new SchemaItem(true) { Name = "Level", Index = 2, ItemType = ItemType.String, IsEnabled = true, IsVisible = true, SchemaValueSet = values, SchemaValueSetId = values.SchemaValueSetId });
+            schema.PrepareForUse();
+            var view = schema.SafeDefaultView;
+
+            MetadataService.RemoveDisabledFieldsAndValues(view);
+
+            var levelNode = view.SchemaViewNodes.Single(n => n.SchemaItem.Name == "Level");
+            Assert.Equal(new[] { "High" }, levelNode.SchemaItem.SchemaValueSet.SchemaValues.Select(v => v.Value).ToArray());
         }
 
         [Fact]

@@ -5,6 +5,8 @@ using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using Nordato.Runtime.Data;
 using Nordato.Runtime.DataServices;
+using Nordato.Runtime.MetadataSystem;
+using Nordato.Runtime.MetadataSystem.Favorites;
 using Nordato.Runtime.Monitoring;
 using Xunit;
 
@@ -88,11 +90,60 @@ namespace Nordato.Runtime.Tests
             }
         }
 
+        [Fact]
+        public void Favorites_AreReadAgainAfterAFailedReadAndNotOverwritten()
+        {
+            var favorites = new FavoritesCollection { new Favorite { Caption = "Usual" } };
+            var settings = new Dictionary<string, string> { { MetadataService.UserSettingKeyFavorites, FavoritesXmlSerializer.ToXmlString(favorites) } };
+            var dataService = new UserSettingsProxy(settings, new TimeoutException());
+            var service = new MetadataService((IDataService)dataService.GetTransparentProxy());
+
+            Assert.Empty(service.Favorites);
+
+            Assert.Equal("Usual", Assert.Single(service.Favorites).Caption);
+            service.SaveCurrentFavorites();
+            Assert.Equal("Usual", Assert.Single(FavoritesXmlSerializer.FromXmlString(settings[MetadataService.UserSettingKeyFavorites])).Caption);
+        }
+
         private sealed class ChannelInformation : IChannelInformation
         {
             public Uri ServiceUri { get; set; }
 
             public ICollection<Type> PotentialServiceUnavailableExceptions { get; set; }
+        }
+
+        /// <summary>
+        /// A data service keeping user settings in a dictionary; its first read throws the given
+        /// exception.
+        /// </summary>
+        private sealed class UserSettingsProxy : RealProxy
+        {
+            private readonly Dictionary<string, string> settings;
+            private Exception firstReadException;
+
+            public UserSettingsProxy(Dictionary<string, string> settings, Exception firstReadException)
+                : base(typeof(IDataService))
+            {
+                this.settings = settings;
+                this.firstReadException = firstReadException;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var exception = this.firstReadException;
+                this.firstReadException = null;
+                switch (call.MethodName)
+                {
+                    case "GetUserSetting":
+                        return exception != null ? new ReturnMessage(exception, call) : new ReturnMessage(this.settings[(string)call.Args[0]], null, 0, null, call);
+                    case "UpdateUserSetting":
+                        this.settings[(string)call.Args[0]] = (string)call.Args[1];
+                        return new ReturnMessage(null, null, 0, null, call);
+                    default:
+                        return new ReturnMessage(new NotSupportedException(call.MethodName), call);
+                }
+            }
         }
 
         /// <summary>
