@@ -146,6 +146,7 @@ namespace Nordato.Runtime.DataServices
     [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetActiveDirectoryGroupAttributesResponse : BaseGetResponse
     {
+        [DataMember]
         public IEnumerable<string> GroupAttributes { get; set; }
     }
 
@@ -163,6 +164,7 @@ namespace Nordato.Runtime.DataServices
     [DataContract(Namespace = "http://nordato.com/ent/ws/1/d/data")]
     public class GetActiveDirectoryUserAttributesResponse : BaseGetResponse
     {
+        [DataMember]
         public IEnumerable<string> UsreAttributes { get; set; }
     }
 

@@ -8,7 +8,7 @@ namespace Nordato.Runtime.Data.Async
     /// Task-based twin of IClientDataService on the same namespace, so one endpoint can serve both
     /// contracts.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/data")]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/data", Name = "IClientDataService")]
     public interface IClientDataServiceAsync
     {
         #region Nordato.Runtime.DataService
