@@ -435,14 +435,14 @@ namespace CalroZa
                     if (!foundInRegistry)
                     {
                         // Custom XML parts are scanned from the last one down to index 1. The
-                        // first part that is not built in is used and registered, even if it has
-                        // no attrValue or customPropName node.
+                        // first part that is not built in and whose root is the label element is
+                        // used and registered, even if it has no attrValue or customPropName node.
                         for (int i = xmlParts.Count; i > 0; i--) // xmlParts is 1-based
                         {
                             try
                             {
                                 xmlPart = xmlParts[i]; ;
-                                if (false == xmlPart.BuiltIn)
+                                if (false == xmlPart.BuiltIn && xmlPart.SelectSingleNode("/" + this.mAttributeInternal) != null)
                                 {
                                     string path = "/" + this.mAttributeInternal + "/";
                                     node = xmlPart.SelectSingleNode(path + "attrValue");
@@ -591,7 +591,7 @@ namespace CalroZa
                             try
                             {
                                 xmlPart = xmlParts[i]; ;
-                                if (false == xmlPart.BuiltIn)
+                                if (false == xmlPart.BuiltIn && xmlPart.SelectSingleNode("/" + this.mAttributeInternal) != null)
                                 {
                                     string path = "/" + this.mAttributeInternal + "/";
                                     node = xmlPart.SelectSingleNode(path + "attrValue");

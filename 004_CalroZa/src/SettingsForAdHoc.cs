@@ -76,7 +76,7 @@ namespace CalroZa
 
         public CustomizationTop Clone()
         {
-            return new CustomizationTop() { enabled = enabled, eventReport = eventReport, header = header, footer = footer };
+            return new CustomizationTop() { enabled = enabled, eventReport = eventReport, header = header.Clone(), footer = footer.Clone() };
         }
     }
 
