@@ -89,8 +89,8 @@ namespace ClassifierAgent
             Directory.CreateDirectory(RequestsDirectory);
             foreach (string f in Directory.GetFiles(RequestsDirectory)) seen.Add(f);
             running = true;
-            // Notification catches a parcel the add-in deletes right after writing it (event
-            // parcels); the polling thread catches whatever a notification missed.
+            // Notification catches a parcel as soon as it is written; the polling thread catches
+            // whatever a notification missed.
             notifier = new FileSystemWatcher(RequestsDirectory) { NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite };
             notifier.Created += (s, e) => Seen(e.FullPath);
             notifier.Changed += (s, e) => Seen(e.FullPath);
