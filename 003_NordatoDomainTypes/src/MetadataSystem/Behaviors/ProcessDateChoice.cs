@@ -56,7 +56,7 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 			{
 				return;
 			}
-			// Do not process date choices until conflict resolution completes. TFS bug 2381
+			// Do not process date choices until conflict resolution completes.
 			if (targetField.IsConflictUnresolved)
 			{
 				return;
