@@ -22,7 +22,7 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 
 		private static string Serialize(object o)
 		{
-			var sw = new StringBuilder();
+			var sb = new StringBuilder();
 
 			if (o == null)
 			{
@@ -36,7 +36,7 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 				Indent = false,
 				NamespaceHandling = NamespaceHandling.OmitDuplicates
 			};
-			using (var textWriter = new StringWriter(sw))
+			using (var textWriter = new StringWriter(sb))
 			{
 				using (var xmlWriter = XmlWriter.Create(textWriter, settings))
 				{
@@ -50,7 +50,7 @@ namespace Nordato.Domain.Types.MetadataSystem.Behaviors
 
 			// Removes attributes set to {x:Null}, and Is* or AllowUnknownVals attributes set to
 			// NotSet. This keeps the markup short, and loading it gives the same defaults.
-			return Regex.Replace(Regex.Replace(sw.ToString(), " [a-zA-Z_\\.]+\\=\"\\{x:Null\\}\"", ""), @" (AllowUnknownVals|Is[a-zA-Z_\.]+)\=""NotSet""", "");
+			return Regex.Replace(Regex.Replace(sb.ToString(), " [a-zA-Z_\\.]+\\=\"\\{x:Null\\}\"", ""), @" (AllowUnknownVals|Is[a-zA-Z_\.]+)\=""NotSet""", "");
 		}
 
 		public static Activity Deserialize(string activityXml)

@@ -37,12 +37,12 @@ namespace Nordato.Domain.Types.MetadataSystem.MetadataStringParsers
 
 					// A "[" before the "=" ends the key, so "name[0]='x'" is read as key "name"; a
 					// "[" at position 0 is ignored.
-					var sb = line.IndexOf('[');
+					var bracket = line.IndexOf('[');
 					var len = eq;
 
-					if (sb > 0)
+					if (bracket > 0)
 					{
-						len = Math.Min(sb, eq);
+						len = Math.Min(bracket, eq);
 					}
 
 					string key = line.Substring(0, len).Trim(' ');
