@@ -1,4 +1,4 @@
-// Namespaces that 014's files import (AddinModule.2.cs, AddinModule.4.cs) but from which they use no
+// Namespaces that 014's files import (AddinModule.ReadLabel.cs, AddinModule.Classify.cs) but from which they use no
 // type; nothing in the repository fills them. Declared empty so that the using lines resolve.
 namespace Belrorix.Classifier.Core.Settings { }
 namespace Belrorix.Classifier.ELVEDORClassifier { }
