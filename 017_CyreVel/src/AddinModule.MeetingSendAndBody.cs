@@ -36,7 +36,6 @@ namespace CyreVel
                 return;
             }
 
-            // bug 27030
             // in Meeting "Cancelation" a new classification can't be created, because cancelation can't have "Forced User" option.
             // In this situation the add-in "isAssociatedAppointmentDeleted" returns PASS and addin stops processing.
             // So we have moved this IF from lower down here.
@@ -318,7 +317,6 @@ namespace CyreVel
                     }
                     else
                     {
-                        // 2022.09.14, bug 27030
                         // "Respond without editing" to Meeting Request, when Organizer forces the label. Subjec/body has no label introduced.
                         // We must not reset the label-name for Request/Cancel/Response.
                         lock (mSettingsLock)
