@@ -607,25 +607,25 @@ namespace LorreRex
             XmlDocument xmlDoc = new XmlDocument();
             XmlNode xmlItemBase = xmlDoc.CreateElement(mAttributeInternal);
             xmlDoc.AppendChild(xmlItemBase);
-            XmlNode xmlItem = xmlDoc.CreateElement((string)"attrValue");
+            XmlNode xmlItem = xmlDoc.CreateElement("attrValue");
             XmlAttribute attr = xmlDoc.CreateAttribute("xml:space");
             attr.Value = @"preserve";
             xmlItem.Attributes.Append(attr);
             xmlItem.InnerText = settings.propValue;
             xmlItemBase.AppendChild(xmlItem);
-            xmlItem = xmlDoc.CreateElement((string)"customPropName");
+            xmlItem = xmlDoc.CreateElement("customPropName");
             xmlItem.InnerText = settings.customPropName;
             xmlItemBase.AppendChild(xmlItem);
-            xmlItem = xmlDoc.CreateElement((string)"timestamp");
+            xmlItem = xmlDoc.CreateElement("timestamp");
             xmlItem.InnerText = settings.timestamp;
             xmlItemBase.AppendChild(xmlItem);
-            xmlItem = xmlDoc.CreateElement((string)"userName");
+            xmlItem = xmlDoc.CreateElement("userName");
             xmlItem.InnerText = settings.userName;
             xmlItemBase.AppendChild(xmlItem);
-            xmlItem = xmlDoc.CreateElement((string)"computerName");
+            xmlItem = xmlDoc.CreateElement("computerName");
             xmlItem.InnerText = settings.computerName;
             xmlItemBase.AppendChild(xmlItem);
-            xmlItem = xmlDoc.CreateElement((string)"guid");
+            xmlItem = xmlDoc.CreateElement("guid");
             xmlItem.InnerText = settings.guid;
             xmlItemBase.AppendChild(xmlItem);
             if (settings.header.enabled)
@@ -638,41 +638,41 @@ namespace LorreRex
             }
             if (settings.watermark.enabled)
             {
-                XmlNode xmlItemWatermark = xmlDoc.CreateElement((string)"wm");
+                XmlNode xmlItemWatermark = xmlDoc.CreateElement("wm");
                 xmlItemBase.AppendChild(xmlItemWatermark);
                 if (settings.watermark.image)
                 {
-                    xmlItem = xmlDoc.CreateElement((string)"image");
+                    xmlItem = xmlDoc.CreateElement("image");
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"hash");
+                    xmlItem = xmlDoc.CreateElement("hash");
                     xmlItem.InnerText = settings.watermark.imageHash;
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"width");
+                    xmlItem = xmlDoc.CreateElement("width");
                     xmlItem.InnerText = settings.watermark.imageWidth.ToString();
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"height");
+                    xmlItem = xmlDoc.CreateElement("height");
                     xmlItem.InnerText = settings.watermark.imageHeight.ToString();
                     xmlItemWatermark.AppendChild(xmlItem);
                 }
                 else
                 {
-                    xmlItem = xmlDoc.CreateElement((string)"fontName");
+                    xmlItem = xmlDoc.CreateElement("fontName");
                     xmlItem.InnerText = settings.watermark.fontName.ToLower();
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"fontColor");
+                    xmlItem = xmlDoc.CreateElement("fontColor");
                     xmlItem.InnerText = ColorIntToHexStr(settings.watermark.fontColor);
                     xmlItemWatermark.AppendChild(xmlItem);
                     if (settings.watermark.bold == MsoTriState.msoTrue)
-                        xmlItemWatermark.AppendChild(xmlDoc.CreateElement((string)"b"));
+                        xmlItemWatermark.AppendChild(xmlDoc.CreateElement("b"));
                     if (settings.watermark.italic == MsoTriState.msoTrue)
-                        xmlItemWatermark.AppendChild(xmlDoc.CreateElement((string)"i"));
-                    xmlItem = xmlDoc.CreateElement((string)"fontSize");
+                        xmlItemWatermark.AppendChild(xmlDoc.CreateElement("i"));
+                    xmlItem = xmlDoc.CreateElement("fontSize");
                     xmlItem.InnerText = settings.watermark.fontSize.ToString();
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"rotation");
+                    xmlItem = xmlDoc.CreateElement("rotation");
                     xmlItem.InnerText = settings.watermark.rotation.ToString();
                     xmlItemWatermark.AppendChild(xmlItem);
-                    xmlItem = xmlDoc.CreateElement((string)"transparency");
+                    xmlItem = xmlDoc.CreateElement("transparency");
                     xmlItem.InnerText = settings.watermark.transparency.ToString();
                     xmlItemWatermark.AppendChild(xmlItem);
                     // The XML keeps the timestamp placeholder unresolved, while the rendered
@@ -682,7 +682,7 @@ namespace LorreRex
                     s = s.Replace(USER_NAME, settings.user);
                     s = s.Replace(COMPUTER_NAME, settings.computerName);
                     s = s.Replace(CLASSIFICATION_LABEL, settings.propValueText);
-                    xmlItem = xmlDoc.CreateElement((string)"text");
+                    xmlItem = xmlDoc.CreateElement("text");
                     attr = xmlDoc.CreateAttribute("xml:space");
                     attr.Value = "preserve";
                     xmlItem.Attributes.Append(attr);
