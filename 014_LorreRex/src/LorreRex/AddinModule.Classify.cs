@@ -28,7 +28,7 @@ namespace LorreRex
 			{
 				// A fresh directory per call holds the result, signal and temporary copy; the
 				// finally block deletes it recursively, so nothing placed there outlives the call.
-				inspectionDir = Path.Combine(mAddinDllDirectory, mInspectionDirPefix + DateTime.Now.Ticks.ToString());
+				inspectionDir = Path.Combine(mAddinDllDirectory, mInspectionDirPrefix + DateTime.Now.Ticks.ToString());
 				Directory.CreateDirectory(inspectionDir);
 				Directory.CreateDirectory(mRequestsDirectory);
 

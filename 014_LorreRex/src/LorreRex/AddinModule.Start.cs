@@ -113,7 +113,7 @@ namespace LorreRex
         private string mConfigFileName = "ClassifierWord.cfg";
         private string mRequestsDirectory;
         private string mParcelNamePrefix = "wrd_";
-        private string mInspectionDirPefix = "inspection_";
+        private string mInspectionDirPrefix = "inspection_";
         private string mScreenWatermarkDir;
         private string mScreenWatermarkSignalName;
         private string mPrintWatermarkSignalName;
