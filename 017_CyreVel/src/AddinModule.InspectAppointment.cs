@@ -34,7 +34,7 @@ namespace CyreVel
 
                 // The folder name takes the current tick count, so two inspections started within
                 // the same tick would share one folder.
-                reqFullDirectory = System.IO.Path.Combine(mAddinDllDirectory, mInspectionDirPefix + System.DateTime.Now.Ticks.ToString());
+                reqFullDirectory = System.IO.Path.Combine(mAddinDllDirectory, mInspectionDirPrefix + System.DateTime.Now.Ticks.ToString());
                 System.IO.Directory.CreateDirectory(reqFullDirectory);
                 System.IO.Directory.CreateDirectory(mRequestsDirectory);
 

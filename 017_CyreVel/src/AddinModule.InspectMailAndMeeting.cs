@@ -45,7 +45,7 @@ namespace CyreVel
                 // Each inspection gets its own directory named by the current tick count;
                 // everything written here and the request file are removed by CleanUpRequest in
                 // the finally block, on every path including early returns.
-                inspectorDirectoryFullName = Path.Combine(mAddinDllDirectory, mInspectionDirPefix + DateTime.Now.Ticks.ToString());
+                inspectorDirectoryFullName = Path.Combine(mAddinDllDirectory, mInspectionDirPrefix + DateTime.Now.Ticks.ToString());
                 Directory.CreateDirectory(inspectorDirectoryFullName);
 
                 // Make sure requests directory exists
@@ -565,7 +565,7 @@ namespace CyreVel
 
             try
             {
-                inspectorDirectoryFullName = Path.Combine(mAddinDllDirectory, mInspectionDirPefix + DateTime.Now.Ticks.ToString());
+                inspectorDirectoryFullName = Path.Combine(mAddinDllDirectory, mInspectionDirPrefix + DateTime.Now.Ticks.ToString());
                 Directory.CreateDirectory(inspectorDirectoryFullName);
 
                 // Make sure requests directory exists

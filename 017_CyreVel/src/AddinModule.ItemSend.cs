@@ -521,7 +521,7 @@ namespace CyreVel
                     // ...there is no classification in the mail -> force the user to make one
                     if (classData == null)
                     {
-                        System.Collections.Generic.List<string> temp = new System.Collections.Generic.List<string>();
+                        System.Collections.Generic.List<string> labels = new System.Collections.Generic.List<string>();
                         string menuItemsString = string.Empty;
                         string mainLabelName = string.Empty;
 
@@ -532,7 +532,7 @@ namespace CyreVel
                             {
                                 foreach (string s in mMenuItems)
                                 {
-                                    temp.Add(s);
+                                    labels.Add(s);
                                     // The menu is passed as a double-null-terminated list, e.g.
                                     // items "A","B" become "A\0B\0\0".
                                     menuItemsString += s + "\0";
@@ -549,10 +549,10 @@ namespace CyreVel
                                 break;
                             }
                         }
-                        int user = SelectEmailClassification(menuItemsString);
+                        int menuIndex = SelectEmailClassification(menuItemsString);
                         // A negative selection means the dialog was dismissed; the send is
                         // cancelled and the mail is left unchanged.
-                        if (user < 0) // user canceled
+                        if (menuIndex < 0) // user canceled
                         {
                             e.Cancel = true;    // cancel Send event, don't remove ItemEvents connection, so the connection will not be lost
                             WriteLog(LogLevel.INFO, "ItemSend (mail) canceled by user");
@@ -560,9 +560,9 @@ namespace CyreVel
                         }
                         classData = new ClassificationData();
                         classData.labelName = mainLabelName;
-                        // The selection is an index into temp, which was copied under the lock so
+                        // The selection is an index into labels, which was copied under the lock so
                         // it matches the menu the user saw.
-                        classData.labelValue = temp[user];
+                        classData.labelValue = labels[menuIndex];
                         SetClassification(mail, classData);  //  this also sets mClassificationStatus...
 
                         origin = Originator.ForcedUser;
@@ -646,7 +646,7 @@ namespace CyreVel
                     // ...there is no classification in the mail -> force the user to make one
                     if (classData == null)
                     {
-                        System.Collections.Generic.List<string> temp = new System.Collections.Generic.List<string>();
+                        System.Collections.Generic.List<string> labels = new System.Collections.Generic.List<string>();
                         string menuItemsString = string.Empty;
                         string mainLabelName = string.Empty;
 
@@ -657,7 +657,7 @@ namespace CyreVel
                             {
                                 foreach (string s in mMenuItems)
                                 {
-                                    temp.Add(s);
+                                    labels.Add(s);
                                     menuItemsString += s + "\0";
                                 }
                                 menuItemsString += "\0";
@@ -668,8 +668,8 @@ namespace CyreVel
                                 break;
                             }
                         }
-                        int user = SelectEmailClassification(menuItemsString);
-                        if (user < 0) // user canceled
+                        int menuIndex = SelectEmailClassification(menuItemsString);
+                        if (menuIndex < 0) // user canceled
                         {
                             e.Cancel = true;    // cancel Send event, don't remove ItemEvents connection, so the connection will not be lost
                             WriteLog(LogLevel.INFO, "ItemSend (mail) canceled by user");
@@ -677,7 +677,7 @@ namespace CyreVel
                         }
                         classData = new ClassificationData();
                         classData.labelName = mainLabelName;
-                        classData.labelValue = temp[user];
+                        classData.labelValue = labels[menuIndex];
                         SetClassification(mail, classData);  //  this also sets mClassificationStatus...
 
                         origin1 = Originator.ForcedUser;

@@ -305,7 +305,7 @@ namespace CyreVel
                 // Tick-based names keep each parcel folder, request file and signal file separate
                 // between calls. The three names come from separate DateTime.Now reads, so their
                 // values can differ.
-                parcelFolder = Path.Combine(mAddinDllDirectory, mInspectionDirPefix + DateTime.Now.Ticks.ToString());
+                parcelFolder = Path.Combine(mAddinDllDirectory, mInspectionDirPrefix + DateTime.Now.Ticks.ToString());
                 Directory.CreateDirectory(parcelFolder);
 
                 Directory.CreateDirectory(mRequestsDirectory);

@@ -19,7 +19,7 @@ namespace CyreVel
     public partial class AddinModule : AddinExpress.MSO.ADXAddinModule
     {
         /// <summary>
-        /// Resolves one recipient to its SMTP address(es) and appends them to adderessList. Tries,
+        /// Resolves one recipient to its SMTP address(es) and appends them to addressList. Tries,
         /// in order: a resolved SMTP address entry, PR_SMTP_ADDRESS on the recipient,
         /// PR_EMAIL_ADDRESS on the recipient, the "SMTP:" proxy address on the entry, and finally a
         /// branch on AddressEntryUserType. The first source that yields an address returns early,
@@ -27,7 +27,7 @@ namespace CyreVel
         /// per member. Errors are logged and swallowed, so a recipient that cannot be resolved
         /// simply adds nothing.
         /// </summary>
-        private void GetSMTPAddresses(MSOutlook.Recipient recipient, ref List<RECIPIENT> adderessList)
+        private void GetSMTPAddresses(MSOutlook.Recipient recipient, ref List<RECIPIENT> addressList)
         {
             const string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
             const string PR_EMAIL_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x3003001E";
@@ -67,7 +67,7 @@ namespace CyreVel
                 // is not set to null before returning.
                 if (entry.Type == "SMTP" && entry.Address.Length > 0)
                 {
-                    adderessList.Add(new RECIPIENT() { emailAddress = entry.Address });
+                    addressList.Add(new RECIPIENT() { emailAddress = entry.Address });
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(entry);
                     return;
                 }
@@ -82,7 +82,7 @@ namespace CyreVel
                         // as an X.500 legacy DN, and lets the next fallback have a try.
                         if (smtpAddress.Length > 0 && smtpAddress.Contains("@"))
                         {
-                            adderessList.Add(new RECIPIENT() { emailAddress = smtpAddress });
+                            addressList.Add(new RECIPIENT() { emailAddress = smtpAddress });
                             return;
                         }
                     }
@@ -110,7 +110,7 @@ namespace CyreVel
                         WriteLog(LogLevel.SMTPADDRESS, "emailAddress = " + emailAddress);
                         if (emailAddress.Length > 0 && emailAddress.Contains("@"))
                         {
-                            adderessList.Add(new RECIPIENT() { emailAddress = emailAddress });
+                            addressList.Add(new RECIPIENT() { emailAddress = emailAddress });
                             return;
                         }
                     }
@@ -149,7 +149,7 @@ namespace CyreVel
                             {
                                 var proxyAddress = proxyaddress.Replace("SMTP:", "");
                                 proxyAddress = proxyAddress.Trim();
-                                adderessList.Add(new RECIPIENT() { emailAddress = proxyAddress });
+                                addressList.Add(new RECIPIENT() { emailAddress = proxyAddress });
                                 return;
                             }
                         }
@@ -185,7 +185,7 @@ namespace CyreVel
                     // throws, the outer finally releases it.
                     pa = recipient.PropertyAccessor;
                     var emailAddress = pa.GetProperty(PR_SMTP_ADDRESS) as string;
-                    adderessList.Add(new RECIPIENT() { emailAddress = emailAddress });
+                    addressList.Add(new RECIPIENT() { emailAddress = emailAddress });
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(pa);
                     pa = null;
                 }
@@ -242,7 +242,7 @@ namespace CyreVel
                             if (emailOriginalDisplayName != String.Empty)
                             {
                                 WriteLog(LogLevel.SMTPADDRESS, "EmailOriginalDisplayName: " + emailOriginalDisplayName);
-                                adderessList.Add(
+                                addressList.Add(
                                     new RECIPIENT()
                                     {
                                         emailAddress = emailOriginalDisplayName
@@ -276,7 +276,7 @@ namespace CyreVel
                         // one adds nothing.
                         if (exsendUser.PrimarySmtpAddress.Length > 0)
                         {
-                            adderessList.Add(new RECIPIENT() { emailAddress = exsendUser.PrimarySmtpAddress });
+                            addressList.Add(new RECIPIENT() { emailAddress = exsendUser.PrimarySmtpAddress });
                         }
                     }
                     catch (Exception ex5)
@@ -331,7 +331,7 @@ namespace CyreVel
                                                 // nested list is expanded recursively. Nothing
                                                 // tracks lists already visited, so a list that
                                                 // contains itself would recurse without end.
-                                                GetSMTPAddresses(r, ref adderessList);
+                                                GetSMTPAddresses(r, ref addressList);
                                             }
                                             catch (Exception re)
                                             {
@@ -400,7 +400,7 @@ namespace CyreVel
                                 member = aEntry.GetExchangeUser();
                                 if (member.PrimarySmtpAddress.Length > 0)
                                 {
-                                    adderessList.Add(new RECIPIENT() { emailAddress = member.PrimarySmtpAddress });
+                                    addressList.Add(new RECIPIENT() { emailAddress = member.PrimarySmtpAddress });
                                 }
                             }
                             catch (Exception ex3)
@@ -460,9 +460,9 @@ namespace CyreVel
         /// return false with an empty reason. The saved copy is always deleted afterwards, even
         /// when the check threw.
         /// </summary>
-        internal bool Mislabeled(Outlook.Attachment attachment, string attachFileName, out string mislabelRason)
+        internal bool Mislabeled(Outlook.Attachment attachment, string attachFileName, out string mislabelReason)
         {
-            mislabelRason = string.Empty;
+            mislabelReason = string.Empty;
             bool mislabeled = false;
             // Only the file name part of attachFileName is used, so two attachments with the same
             // name share one temporary path.
@@ -476,12 +476,12 @@ namespace CyreVel
                     if (ext == ".docx" || ext == ".xlsx" || ext == ".pptx")
                     {
                         attachment.SaveAsFile(filePath);
-                        mislabeled = IsOPCMislabeled(filePath, mClassificationCfgXml, out mislabelRason);
+                        mislabeled = IsOPCMislabeled(filePath, mClassificationCfgXml, out mislabelReason);
                     }
                     else if (ext == ".doc" || ext == ".xls" || ext == ".ppt")
                     {
                         attachment.SaveAsFile(filePath);
-                        mislabeled = IsCompoundMislabeled(filePath, mClassificationCfgXml, out mislabelRason);
+                        mislabeled = IsCompoundMislabeled(filePath, mClassificationCfgXml, out mislabelReason);
                     }
                 }
 
@@ -654,7 +654,7 @@ namespace CyreVel
                 // from any earlier request.
                 inspectionDirectory = Path.Combine(
                     mAddinDllDirectory,
-                    mInspectionDirPefix + DateTime.Now.Ticks.ToString());
+                    mInspectionDirPrefix + DateTime.Now.Ticks.ToString());
 
                 Directory.CreateDirectory(inspectionDirectory);
 

@@ -113,7 +113,7 @@ namespace CyreVel
         private string mConfigFileName = "ClassifierOutlook.cfg";
         private string mRequestsDirectory;
         private string mParcelNamePrefix = "olk_";
-        private string mInspectionDirPefix = "inspection_";
+        private string mInspectionDirPrefix = "inspection_";
         private string mScreenWatermarkDir;
         private string mScreenWatermarkSignalName;
         private string mPrintWatermarkSignalName;
