@@ -133,7 +133,7 @@ namespace Nordato.Domain.Common.Cache
 
                 // Fetched once and shared by both loops, so every entry in the pass is checked
                 // against the same set of logged-in users.
-                var currentLogginUsers = remoteDesktopServices.ListUsers(Environment.MachineName);
+                var currentLoggedInUsers = remoteDesktopServices.ListUsers(Environment.MachineName);
                 
                 Logger.Debug("Refreshing all the cache items for logged-in users in Active Directory.");
 
@@ -144,7 +144,7 @@ namespace Nordato.Domain.Common.Cache
                     Logger.DebugFormat("Refreshing cache for {0}.",keyValuePair.Key);
 
                     // The attribute list is copied to a fresh array for each entry.
-                    ReCacheUserGroups(keyValuePair.Value, groupAttributeList.ToArray(),  timeToDie, currentLogginUsers, activeDirectoryConnection);
+                    ReCacheUserGroups(keyValuePair.Value, groupAttributeList.ToArray(),  timeToDie, currentLoggedInUsers, activeDirectoryConnection);
                 }
 
                 Logger.Debug("Getting list of attributes caches.");
@@ -153,7 +153,7 @@ namespace Nordato.Domain.Common.Cache
                 {
                     Logger.DebugFormat("Refreshing cache for {0}.", keyValuePair.Key);
 
-                    ReCacheUserAttribute(keyValuePair.Value, timeToDie, currentLogginUsers, activeDirectoryConnection);
+                    ReCacheUserAttribute(keyValuePair.Value, timeToDie, currentLoggedInUsers, activeDirectoryConnection);
                 }
             }
             catch (ActiveDirectoryServiceException)
@@ -184,14 +184,14 @@ namespace Nordato.Domain.Common.Cache
             return username.ToLowerInvariant() + "|" + attributeName.ToLowerInvariant();
         }
 
-        void ReCacheUserGroups(ActiveDirectoryUserGroupsItem cacheItem, string[] attributeList, int timeToDie, IEnumerable<string> currentLogginUsers, IActiveDirectoryConnection activeDirectoryConnection)
+        void ReCacheUserGroups(ActiveDirectoryUserGroupsItem cacheItem, string[] attributeList, int timeToDie, IEnumerable<string> currentLoggedInUsers, IActiveDirectoryConnection activeDirectoryConnection)
         {
             try
             {
                 var username = cacheItem.UserName;
 
                 // Entries of users who are not logged in are kept unchanged rather than removed.
-                if (!currentLogginUsers.Contains(username, StringComparer.CurrentCultureIgnoreCase))
+                if (!currentLoggedInUsers.Contains(username, StringComparer.CurrentCultureIgnoreCase))
                 {
                     Logger.InfoFormat("User {0} is currently not logged-in. This cache item will be refreshed the next time the user is logged-in.", username);
                     return;
@@ -222,12 +222,12 @@ namespace Nordato.Domain.Common.Cache
 
         }
 
-        void ReCacheUserAttribute(ActiveDirectoryAttributeCacheItem cacheItem, int timeToDie, IEnumerable<string> currentLogginUsers, IActiveDirectoryConnection activeDirectoryConnection)
+        void ReCacheUserAttribute(ActiveDirectoryAttributeCacheItem cacheItem, int timeToDie, IEnumerable<string> currentLoggedInUsers, IActiveDirectoryConnection activeDirectoryConnection)
         {
             try
             {
                 var username = cacheItem.UserName;
-                if (!currentLogginUsers.Contains(username, StringComparer.CurrentCultureIgnoreCase))
+                if (!currentLoggedInUsers.Contains(username, StringComparer.CurrentCultureIgnoreCase))
                 {
                     Logger.InfoFormat("User {0} is currently not logged-in. This cache item will be refreshed the next time the user is logged-in.", username);
                     return;

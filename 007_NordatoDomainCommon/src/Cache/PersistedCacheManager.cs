@@ -140,7 +140,7 @@ namespace Nordato.Domain.Common.Cache
                 Logger.Info("Persisting Cache.");
                 // The queue is copied and emptied in one locked step; changes made while this save
                 // runs go into the next save.
-                var itemsToBePersisted = TakePosessionOfPendingChanges();
+                var itemsToBePersisted = TakePossessionOfPendingChanges();
 
                 var adds = new List<PersistentCache.PersistedDataObject>();
                 var updates = new List<PersistentCache.PersistedDataObject>();
@@ -431,7 +431,7 @@ namespace Nordato.Domain.Common.Cache
             return cacheType;
         }
 
-        private IEnumerable<PendingCacheItem> TakePosessionOfPendingChanges()
+        private IEnumerable<PendingCacheItem> TakePossessionOfPendingChanges()
         {
             lock (SyncRoot)
             {

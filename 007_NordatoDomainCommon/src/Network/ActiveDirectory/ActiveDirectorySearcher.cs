@@ -122,7 +122,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
         /// <param name="attributeToLocate">The attribute to locate.</param>
         public void LoadUniqueProperties(DirectorySearcher samSearcher, string[] attributeToLocate)
         {
-            var propertieNames = new List<string>();
+            var propertyNames = new List<string>();
 
             if (attributeToLocate != null)
             {
@@ -130,18 +130,18 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
                 {
                     // Skips names that are already on the searcher or that repeat within the
                     // input. Duplicates in the input are added only once.
-                    if (!samSearcher.PropertiesToLoad.Contains(attributeName) && !propertieNames.Contains(attributeName))
+                    if (!samSearcher.PropertiesToLoad.Contains(attributeName) && !propertyNames.Contains(attributeName))
                     {
-                        propertieNames.Add(attributeName);
+                        propertyNames.Add(attributeName);
                     }
                 }
             }
 
-            if (propertieNames.Count > 0)
+            if (propertyNames.Count > 0)
             {
                 // The null-conditional comes too late to help, because Contains above already
                 // dereferences samSearcher.
-                samSearcher?.PropertiesToLoad.AddRange(propertieNames.ToArray());
+                samSearcher?.PropertiesToLoad.AddRange(propertyNames.ToArray());
             }
         }
 

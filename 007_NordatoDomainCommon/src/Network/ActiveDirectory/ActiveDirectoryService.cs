@@ -23,7 +23,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
         /// The worker is built here from the exclusive execution manager, so each service instance
         /// owns its own worker.
         /// </summary>
-        private readonly ActiveDirectoryWorker activerDirectoryWorker;
+        private readonly ActiveDirectoryWorker activeDirectoryWorker;
         private readonly IActiveDirectoryCacheManager activeDirectoryCacheManagerObject;
         private readonly IActiveDirectoryConnectionFactory connectionFactoryObject;
 
@@ -38,7 +38,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
         {
             this.activeDirectoryCacheManagerObject = cacheManager;
             this.connectionFactoryObject = connectionFactory;
-            this.activerDirectoryWorker = new ActiveDirectoryWorker(accessManager);
+            this.activeDirectoryWorker = new ActiveDirectoryWorker(accessManager);
         }
 
         #endregion
@@ -270,7 +270,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
                 // A null attribute list is passed, unlike the overload that reads configured group
                 // attributes.
-                ldapGroups = this.activerDirectoryWorker.GetGroupsFromAccountOrUserName(activeDirectoryConnection, account, null, activeDirectoryClientTimeout);
+                ldapGroups = this.activeDirectoryWorker.GetGroupsFromAccountOrUserName(activeDirectoryConnection, account, null, activeDirectoryClientTimeout);
             }
 
             catch (ActiveDirectoryServiceException e)
@@ -348,7 +348,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
                 IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetConnection(globalCatalog, domainName, activeDirectoryClientTimeout, directorySearcherClientTimeout);
 
-                ldapGroups = this.activerDirectoryWorker.GetGroupsFromAccountOrUserName(activeDirectoryConnection, account, groupAttributes.ToArray(), activeDirectoryClientTimeout);
+                ldapGroups = this.activeDirectoryWorker.GetGroupsFromAccountOrUserName(activeDirectoryConnection, account, groupAttributes.ToArray(), activeDirectoryClientTimeout);
 
                 // An empty list is not cached, so users with no groups hit the directory on every
                 // call.
@@ -401,7 +401,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
                 int directorySearcherClientTimeout = GlobalContextReader.GetDirectorySearcherClientTimeout();
 
                 IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetConnection(globalCatalog, domainName, activeDirectoryClientTimeout, directorySearcherClientTimeout);
-                userAttributes = this.activerDirectoryWorker.GetUserAttributes(activeDirectoryConnection, account, attributes.ToArray());
+                userAttributes = this.activeDirectoryWorker.GetUserAttributes(activeDirectoryConnection, account, attributes.ToArray());
             }
 
             catch (ActiveDirectoryServiceException e)
@@ -462,7 +462,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
                 IActiveDirectoryConnection activeDirectoryConnection = this.GetActiveDirectoryConnection(isPrimaryLookUp, ldapQuery, userNameParam, passwordParam);
 
-                isUserInGroup = this.activerDirectoryWorker.IsUserMemberOfGroup(activeDirectoryConnection, email, group);
+                isUserInGroup = this.activeDirectoryWorker.IsUserMemberOfGroup(activeDirectoryConnection, email, group);
 
                 Logger.DebugFormat("Caching User: {0}. Group: {1}, Status: {2}.", email, group, isUserInGroup);
 
@@ -545,7 +545,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
         public bool GroupNameExists(string groupName)
         {
-            return this.activerDirectoryWorker.GroupExists(groupName);
+            return this.activeDirectoryWorker.GroupExists(groupName);
         }
 
         /// <summary>
@@ -560,14 +560,14 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
             IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetConnection(globalCatalog, domainName, activeDirectoryClientTimeout, directorySearcherClientTimeout);
 
-            return this.activerDirectoryWorker.IsActiveDirectoryOnLine(activeDirectoryConnection);
+            return this.activeDirectoryWorker.IsActiveDirectoryOnLine(activeDirectoryConnection);
         }
 
         public bool IsAlternateActiveDirectoryOnLine(string ldapQuery, string userNameParam, SecureString passwordParam)
         {
             IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetAlternateConnection(ldapQuery, userNameParam, passwordParam);
 
-            return this.activerDirectoryWorker.IsActiveDirectoryOnLine(activeDirectoryConnection);
+            return this.activeDirectoryWorker.IsActiveDirectoryOnLine(activeDirectoryConnection);
         }
 
         /// <summary>
@@ -575,12 +575,12 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
         /// </summary>
         public List<string> GetAllGroups(bool prefixWithDomainName, bool useActiveDirectoryGlobalCatalog = false)
         {
-            return this.activerDirectoryWorker.GetAllActiveDirectoryGroupNames(prefixWithDomainName, useActiveDirectoryGlobalCatalog, Environment.UserDomainName);
+            return this.activeDirectoryWorker.GetAllActiveDirectoryGroupNames(prefixWithDomainName, useActiveDirectoryGlobalCatalog, Environment.UserDomainName);
         }
 
         public bool UserNameExists(string userName)
         {
-            return this.activerDirectoryWorker.UserExists(userName);
+            return this.activeDirectoryWorker.UserExists(userName);
         }
         
         #endregion
@@ -598,7 +598,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
             IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetAlternateConnection(ldapQuery, userNameParam, passwordParam);
 
-            return this.activerDirectoryWorker.GetUserAttribute(activeDirectoryConnection, accountOrEmailAddress, attributeName);
+            return this.activeDirectoryWorker.GetUserAttribute(activeDirectoryConnection, accountOrEmailAddress, attributeName);
         }
 
         private string GetAttribute(string accountOrEmailAddress, string attributeName, bool globalCatalog, string domainName)
@@ -608,7 +608,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 
             IActiveDirectoryConnection activeDirectoryConnection = this.connectionFactoryObject.GetConnection(globalCatalog, domainName, activeDirectoryClientTimeout, directorySearcherClientTimeout);
 
-            return this.activerDirectoryWorker.GetUserAttribute(activeDirectoryConnection, accountOrEmailAddress, attributeName);
+            return this.activeDirectoryWorker.GetUserAttribute(activeDirectoryConnection, accountOrEmailAddress, attributeName);
         }
 
         /// <summary>

@@ -165,7 +165,7 @@ namespace Nordato.Domain.Common.ValueSetProvider.AD
             var valueSet = new ProviderValueSet { Values = new List<ProviderValue>() };
             // Shares the trimming and splitting rules with the group provider. Duplicates are not
             // removed here.
-            valueSet.Values.AddRange(ActiveDirectoryGroupProvider.GetValuesValuesFromAttributeValue(attributeValue, this.shouldParseMultiStrings).Select(n => new ProviderValue(n)));
+            valueSet.Values.AddRange(ActiveDirectoryGroupProvider.GetValuesFromAttributeValue(attributeValue, this.shouldParseMultiStrings).Select(n => new ProviderValue(n)));
 
             return valueSet;
         }

@@ -149,7 +149,7 @@ namespace Nordato.Domain.Common.ValueSetProvider.AD
         /// Yields nothing for null or whitespace-only input. For example, " a; ;b " with split
         /// gives "a" and "b"; without split it gives "a; ;b".
         /// </summary>
-        internal static IEnumerable<string> GetValuesValuesFromAttributeValue(string attributeValue, bool split)
+        internal static IEnumerable<string> GetValuesFromAttributeValue(string attributeValue, bool split)
         {
             if (attributeValue != null)
             {
@@ -192,7 +192,7 @@ namespace Nordato.Domain.Common.ValueSetProvider.AD
                 // Groups that lack the target attribute are skipped, not treated as errors.
                 if (group.Attributes.ContainsKey(targetAttributeName))
                 {
-                    foreach (var valueToAdd in GetValuesValuesFromAttributeValue(group.Attributes[targetAttributeName], splitMultipleValues).Select(n => new ProviderValue(n)))
+                    foreach (var valueToAdd in GetValuesFromAttributeValue(group.Attributes[targetAttributeName], splitMultipleValues).Select(n => new ProviderValue(n)))
                     {
                         // Duplicates are dropped using string item-type equality; the check is
                         // linear, so the cost grows quadratically with the number of values.
