@@ -17,8 +17,7 @@ namespace Nordato.Domain.Common.Cache.RecipientCache
         public bool RecentlyUsed(int idleTimeMinutes)
         {
             // Strictly less than: with 0 minutes an item is never recently used.
-            bool recentlyUsed = (DateTime.Now - LastAccessed).TotalMinutes < idleTimeMinutes;
-            return recentlyUsed;
+            return (DateTime.Now - LastAccessed).TotalMinutes < idleTimeMinutes;
         }
     }
 }
