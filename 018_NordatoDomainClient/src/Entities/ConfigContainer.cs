@@ -53,7 +53,7 @@ namespace Nordato.Domain.Client.Entities
             {
                 //Filter config parts by current default config version
 
-                var pc = this.SerializedConfigParts
+                var currentVersionParts = this.SerializedConfigParts
                     .Where(part => part.ConfigurationVersion == (int)sessionContext.DefaultConfigurationVersion);
 
                 // The Where above is deferred; parts are actually filtered while the foreach below
@@ -66,22 +66,22 @@ namespace Nordato.Domain.Client.Entities
                 // TmiConfiguration is the one product type read with SimpleSerializer even when
                 // stored as JSON.
                 var tmiType = typeof (TmiConfiguration);
-                foreach (Entities.SerializedConfigPart part in pc)
+                foreach (Entities.SerializedConfigPart part in currentVersionParts)
                 {
                     // A part whose own ToDto is not a SerializedConfigPart transfer object is
                     // dropped without error.
-                    var dbbaseDto = part.ToDto(sessionContext) as Nordato.Domain.Types.Api.SerializedConfigPart;
+                    var partDto = part.ToDto(sessionContext) as Nordato.Domain.Types.Api.SerializedConfigPart;
 
-                    if (dbbaseDto != null)
+                    if (partDto != null)
                     {
                         // The part is added before its configuration is read, and that
                         // configuration is attached to the same object later, so the list entry
                         // gets it too.
-                        baseDto.SerializedConfigParts.Add(dbbaseDto);
+                        baseDto.SerializedConfigParts.Add(partDto);
 
                         // The target type depends on the part's product; the stored integer is
                         // cast to NordatoProduct to look it up.
-                        var t = NordatoProductToProductConfigurationMap.DtoTypeFromNordatoProduct((NordatoProduct)part.NordatoProduct);
+                        var dtoType = NordatoProductToProductConfigurationMap.DtoTypeFromNordatoProduct((NordatoProduct)part.NordatoProduct);
 
                         ProductConfiguration productConfig = null;
                         try
@@ -90,15 +90,15 @@ namespace Nordato.Domain.Client.Entities
                             // XmlPart is read instead.
                             if (string.IsNullOrEmpty(part.JsonPart))
                             {
-                                productConfig = SimpleSerializer.Deserialize(t, part.XmlPart) as ProductConfiguration;
+                                productConfig = SimpleSerializer.Deserialize(dtoType, part.XmlPart) as ProductConfiguration;
                             }
                             else
                             {
                                 // JSON parts go through Json.NET, except TmiConfiguration parts,
                                 // which use SimpleSerializer on the JSON text.
-                                productConfig = t == tmiType
-                                    ? SimpleSerializer.Deserialize(t, part.JsonPart) as ProductConfiguration
-                                    : JsonConvert.DeserializeObject(part.JsonPart, t) as ProductConfiguration;
+                                productConfig = dtoType == tmiType
+                                    ? SimpleSerializer.Deserialize(dtoType, part.JsonPart) as ProductConfiguration
+                                    : JsonConvert.DeserializeObject(part.JsonPart, dtoType) as ProductConfiguration;
                             }
                             TempLogger.LapTime("ToDto", "Deserialize", stopwatch);
                         }
@@ -115,7 +115,7 @@ namespace Nordato.Domain.Client.Entities
                         // If the result is null or not a ProductConfiguration, the part stays in
                         // the list with whatever ProductConfiguration its own ToDto gave it.
                         if (productConfig != null)
-                            dbbaseDto.ProductConfiguration = productConfig;
+                            partDto.ProductConfiguration = productConfig;
                     }
                 }
             }
