@@ -1,3 +1,3 @@
-// A namespace that AddinModule.9.cs imports but from which no type is used; nothing in the
+// A namespace that AddinModule.Types.cs imports but from which no type is used; nothing in the
 // repository fills it. Declared empty so that the using line resolves.
 namespace CalroZa.Properties { }
