@@ -605,16 +605,16 @@ namespace CyreVel
                 ClassificationData classData = GetClassification(item);
                 // An empty string means the item has no label. DeduceClassification receives it in
                 // that form.
-                string recomendedClassification = string.Empty;
+                string recommendedClassification = string.Empty;
                 if (classData != null)
-                    recomendedClassification = classData.labelValue;
+                    recommendedClassification = classData.labelValue;
                 List<AttachmentInfo> currAttachmentsInfo = GetAttachmentsInfoAsProperty(item);
                 
                 if ((mLogLevel & LogLevel.DEBUG) != 0)
                 {
                     string message = "ExplorerInlineResponse: Subject = " + item.Subject;
-                    if (recomendedClassification.Length > 0)
-                        message = message + ", " + classData.labelName + "=" + recomendedClassification;
+                    if (recommendedClassification.Length > 0)
+                        message = message + ", " + classData.labelName + "=" + recommendedClassification;
                     else
                         message += ", Not Classified";
                     WriteLog(LogLevel.DEBUG, message);
@@ -626,8 +626,8 @@ namespace CyreVel
                 if (UpdateAttachmentInfoList(item, ref currAttachmentsInfo, null))
                 {
                     SetAttachmentsInfoAsProperty(item, currAttachmentsInfo);
-                    string deducedClassification = DeduceClassification(recomendedClassification, currAttachmentsInfo);
-                    if (deducedClassification.Length > 0 && recomendedClassification != deducedClassification)
+                    string deducedClassification = DeduceClassification(recommendedClassification, currAttachmentsInfo);
+                    if (deducedClassification.Length > 0 && recommendedClassification != deducedClassification)
                     {
                         classData = new ClassificationData();
                         // The label name is read under mSettingsLock. The configuration may be

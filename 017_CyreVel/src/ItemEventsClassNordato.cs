@@ -31,10 +31,10 @@ namespace CyreVel
             // properties; one failure must not drop the rest of the log line.
             if ((mModule.mLogLevel & LogLevel.DEBUG) != 0)
             {
-                string str1 = mLogPrefix + ".ProcessBeforeAttachmentAdd:";
+                string logLine = mLogPrefix + ".ProcessBeforeAttachmentAdd:";
                 try
                 {
-                    str1 = str1 + " Index = " + att.Index.ToString();
+                    logLine = logLine + " Index = " + att.Index.ToString();
                 }
                 catch (Exception ex)
                 {
@@ -42,7 +42,7 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " Position = " + att.Position.ToString();
+                    logLine = logLine + " Position = " + att.Position.ToString();
                 }
                 catch (Exception ex)
                 {
@@ -50,7 +50,7 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " PathName = " + att.PathName;
+                    logLine = logLine + " PathName = " + att.PathName;
                 }
                 catch (Exception ex)
                 {
@@ -58,7 +58,7 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " FileName = " + att.FileName;
+                    logLine = logLine + " FileName = " + att.FileName;
                 }
                 catch (Exception ex)
                 {
@@ -66,7 +66,7 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " DisplayName = " + att.DisplayName;
+                    logLine = logLine + " DisplayName = " + att.DisplayName;
                 }
                 catch (Exception ex)
                 {
@@ -74,7 +74,7 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " Size = " + att.Size.ToString();
+                    logLine = logLine + " Size = " + att.Size.ToString();
                 }
                 catch (Exception ex)
                 {
@@ -82,13 +82,13 @@ namespace CyreVel
                 }
                 try
                 {
-                    str1 = str1 + " Type = " + att.Type.ToString();
+                    logLine = logLine + " Type = " + att.Type.ToString();
                 }
                 catch (Exception ex)
                 {
                     mModule.WriteLog(LogLevel.EXCEPTION, mLogPrefix + ".ProcessBeforeAttachmentAdd(Type) - " + ex.Message);
                 }
-                mModule.WriteLog(LogLevel.DEBUG, str1);
+                mModule.WriteLog(LogLevel.DEBUG, logLine);
             }
 
             try
