@@ -38,14 +38,13 @@ namespace EvvoTo
 
       if (mIntegration == INTEGRATION_TYPE.NORDATO)
       {
-        // #2 - begin: Block adhoc classification performed by user and impose proper classification 
+        // Block adhoc classification performed by user and impose proper classification
         if (mAllowOverrideClassification == false || mForceUserToJustify == true || mForceCorrectClassification == true)
         {
           // Returning true from CheckNordatoFeatures cancels the save, so the document is not
           // written until its classification meets the configured rules.
           e.Cancel = CheckNordatoFeatures(doc);
         }
-        // #2 - end
         return;
       }
 
@@ -103,7 +102,7 @@ namespace EvvoTo
           return;
         }
 
-        // Bug 89451: Classifier: The "classification badge" in the metadata of a file classified with the 
+        // Else the "classification badge" in the metadata of a file classified with the
         // "Original Classifier for Excel" add-in is missing or corrupted after reopening / reclassification of the file
         if (IsSupportedFormat(doc) == false) {
           return;
@@ -201,7 +200,7 @@ namespace EvvoTo
               {
                 // A successful agent result replaces the user's choice, so no user classification
                 // event is sent for it unless the user picks again below.
-                bForcedUserClassificationDone = false; // see Bug 83306 - begin
+                bForcedUserClassificationDone = false;
                 // This marker from InspectDocument means the current label must be dropped. The
                 // user is then asked again, and cancelling the menu cancels the save.
                 if (tmpRes == "__@REMOVE@__")
@@ -217,7 +216,7 @@ namespace EvvoTo
                     SaveAttributeXml(doc, forcedUserAttrXml, Originator.ForcedUser);
                     bForcedUserClassificationDone = true;
                     UpdateVisuals(false);
-                  } // see Bug 83306 - end
+                  }
                 }
                 else
                 {
@@ -239,7 +238,7 @@ namespace EvvoTo
             }
             if (inspectionResult != string.Empty)
             {
-              if (inspectionResult == "__@REMOVE@__") // see Bug 83306: same as above
+              if (inspectionResult == "__@REMOVE@__")
               {
                 DeleteAttributeXml(doc);
               }
@@ -306,7 +305,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "GetCustomProperty: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "GetCustomProperty: " + ex.Message);
       }
       finally
       {
@@ -383,7 +382,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "ProcessCustomProperty: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "ProcessCustomProperty: " + ex.Message);
       }
       finally
       {
@@ -432,7 +431,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "SetCustomProperties: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "SetCustomProperties: " + ex.Message);
       }
       finally
       {
@@ -470,7 +469,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "DeleteCustomProperties: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "DeleteCustomProperties: " + ex.Message);
       }
       finally
       {
@@ -534,7 +533,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "SetToKeywords: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "SetToKeywords: " + ex.Message);
       }
       finally
       {
@@ -555,7 +554,7 @@ namespace EvvoTo
       // removed.
       if (settingsPrev.propValue == string.Empty)
       {
-        WriteLog(LogLevel.INFO, "DeleteFromKeywords: WARNING: property to delete is empty!"); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.INFO, "DeleteFromKeywords: WARNING: property to delete is empty!");
         return;
       }
 
@@ -596,7 +595,7 @@ namespace EvvoTo
       }
       catch (Exception ex)
       {
-        WriteLog(LogLevel.EXCEPTION, "DeleteFromKeywords: " + ex.Message); // Bug 74716: Classifier plugin process hangs when closing MS Office apps: Exception handler changes
+        WriteLog(LogLevel.EXCEPTION, "DeleteFromKeywords: " + ex.Message);
       }
       finally
       {
@@ -616,7 +615,7 @@ namespace EvvoTo
       WriteLog(LogLevel.DEBUG, "PostActiveWindowInfo entered");
       string server = @"https://localhost:" + mServerPort + @"/api/v1/general/ActiveWindowInfo";
       var form = new MultipartFormDataContent();
-      byte[] sidContent = System.Text.Encoding.UTF8.GetBytes(mSessionId.ToString()); // Bug 76196: Prev MS Word window data has been sent to analytics
+      byte[] sidContent = System.Text.Encoding.UTF8.GetBytes(mSessionId.ToString());
       form.Add(new ByteArrayContent(sidContent, 0, sidContent.Length), "Sid");
       byte[] appIdContent = System.Text.Encoding.UTF8.GetBytes("xl");
       form.Add(new ByteArrayContent(appIdContent, 0, appIdContent.Length), "AppId");
@@ -641,7 +640,7 @@ namespace EvvoTo
     {
       string server = @"https://localhost:" + mServerPort + @"/api/v1/general/PrintWatermarkInfo";
       var form = new MultipartFormDataContent();
-      byte[] sidContent = System.Text.Encoding.UTF8.GetBytes(mSessionId.ToString()); // Bug 76196: Prev MS Word window data has been sent to analytics
+      byte[] sidContent = System.Text.Encoding.UTF8.GetBytes(mSessionId.ToString());
       form.Add(new ByteArrayContent(sidContent, 0, sidContent.Length), "Sid");
       // This post identifies itself with the "wd" application id, unlike "xl" in
       // PostActiveWindowInfo.
@@ -659,13 +658,11 @@ namespace EvvoTo
 
     private void SetupServicePointManager()
     {
-      // Fix for Bug 47983 - MS07-138: Potential vulnerability in HTTP.SYS could allow remote code execution
       ServicePointManager.SecurityProtocol = ServicePointManager.SecurityProtocol |
                                              SecurityProtocolType.Tls |
                                              SecurityProtocolType.Tls11 |
                                              SecurityProtocolType.Tls12 |
                                              SecurityProtocolType.Tls13;
-      // Bug 72547: Notification ports are not used in the analytics
       ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
     }
 

@@ -881,7 +881,7 @@ namespace EvvoTo
                     catch (Exception)
                     {
                         // A failed plain save is still reported as saved.
-                        saved = true;   // XLTM cannot handle 3 parts. JANUS-1105
+                        saved = true;   // XLTM cannot handle 3 parts.
                     }
                     finally
                     {
