@@ -827,8 +827,7 @@ namespace CalroZa
 			{
 				// The label name must match the configured main label name exactly, including
 				// case.
-				bool test_1 = labelName != mClassificationCfg.mainLabelName;
-				if(test_1)
+				if(labelName != mClassificationCfg.mainLabelName)
 				{
 					mislabelReason = "Unrecognized Classification Label Name";
 					return true;

@@ -244,7 +244,7 @@ namespace CalroZa
 
                 // Only string properties are read; a property of any other type counts as missing.
                 if ((doc_prop != null) && (doc_prop.Type == Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString))
-                    result = (string)doc_prop.Value.ToString();
+                    result = doc_prop.Value.ToString();
             }
             catch (Exception ex)
             {
