@@ -25,7 +25,7 @@ namespace EvvoTo
       string r = string.Empty;
       // Every field, including an empty or failed one, is followed by exactly one NUL so the field
       // positions stay fixed for the reader of the request.
-      string fieldtarminator = "\x00";
+      string fieldTerminator = "\x00";
 
       // the order of these indexes needs to match the backend response processing
       int[] fieldIndexes = new int[]
@@ -38,19 +38,19 @@ namespace EvvoTo
         builtInProperties = doc.BuiltinDocumentProperties as Microsoft.Office.Core.DocumentProperties;
 
         foreach (int idx in fieldIndexes) {
-          Microsoft.Office.Core.DocumentProperty tmp = null;
+          Microsoft.Office.Core.DocumentProperty prop = null;
           string s = string.Empty;
           try {
-            tmp = builtInProperties[idx] as Microsoft.Office.Core.DocumentProperty;
-            if (tmp != null) {
+            prop = builtInProperties[idx] as Microsoft.Office.Core.DocumentProperty;
+            if (prop != null) {
               // creation date, last save time and last print date
-              if (idx == 11
-                  || idx == 12
-                  || idx == 10) {
+              if (idx == (int)XlBuildinProperties.Created
+                  || idx == (int)XlBuildinProperties.LastSaved
+                  || idx == (int)XlBuildinProperties.LastPrinted) {
                 // Only DateTime values are formatted; any other value leaves the field empty but
                 // still terminated.
-                if (tmp.Value.GetType().Name == "DateTime") {
-                  DateTime dt = (DateTime)tmp.Value;
+                if (prop.Value.GetType().Name == "DateTime") {
+                  DateTime dt = (DateTime)prop.Value;
                   dt = dt.ToUniversalTime();
                   // The "u" format gives "yyyy-MM-dd HH:mm:ssZ"; replacing the space yields an ISO
                   // 8601 style "yyyy-MM-ddTHH:mm:ssZ" in UTC.
@@ -58,7 +58,7 @@ namespace EvvoTo
                 }
               }
               else {
-                s = tmp.Value.ToString();
+                s = prop.Value.ToString();
               }
             }
           }
@@ -68,9 +68,9 @@ namespace EvvoTo
             // Runs in finally so a missing or unreadable property still contributes an empty field
             // and the COM reference is released.
             r += s
-            + fieldtarminator;
-            if (tmp != null) {
-              Marshal.ReleaseComObject(tmp);
+            + fieldTerminator;
+            if (prop != null) {
+              Marshal.ReleaseComObject(prop);
             }
           }
         }
@@ -88,7 +88,7 @@ namespace EvvoTo
         }
         finally {
           r += sF
-          + fieldtarminator;
+          + fieldTerminator;
           if (tmpSdF != null) {
             Marshal.ReleaseComObject(tmpSdF);
           }
@@ -100,7 +100,7 @@ namespace EvvoTo
         // status field, so 17 + 1 = 18 NULs.
         int i = fieldIndexes.Length + 1;
         while (i-- > 0)
-          r += fieldtarminator;
+          r += fieldTerminator;
       }
       finally {
         if (builtInProperties != null)

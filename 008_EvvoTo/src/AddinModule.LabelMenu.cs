@@ -637,8 +637,8 @@ namespace EvvoTo
 								xmlPart = xmlParts.SelectByID(mClassifiedDocs[ix].xmlPartId);
 								if (xmlPart != null)
 								{
-									string tmp = @"/" + mAttributeInternal + @"/";
-									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
+									string path = @"/" + mAttributeInternal + @"/";
+									node = xmlPart.SelectSingleNode(path + @"attrValue");
 									if (node != null)
 									{
 										labelValue = node.Text;
@@ -646,7 +646,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"customPropName");
+									node = xmlPart.SelectSingleNode(path + @"customPropName");
 									if (node != null)
 									{
 										customPropName = node.Text;
@@ -678,8 +678,8 @@ namespace EvvoTo
 								{
 									Marshal.ReleaseComObject(node);
 									node = null;
-									string tmp = @"/" + mAttributeInternal + @"/";
-									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
+									string path = @"/" + mAttributeInternal + @"/";
+									node = xmlPart.SelectSingleNode(path + @"attrValue");
 									if (node != null)
 									{
 										labelValue = node.Text;
@@ -687,7 +687,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"customPropName");
+									node = xmlPart.SelectSingleNode(path + @"customPropName");
 									if (node != null)
 									{
 										customPropName = node.Text;
@@ -778,8 +778,8 @@ namespace EvvoTo
 								xmlPart = xmlParts.SelectByID(mClassifiedDocs[ix].xmlPartId);
 								if (xmlPart != null)
 								{
-									string tmp = @"/" + mAttributeInternal + @"/";
-									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
+									string path = @"/" + mAttributeInternal + @"/";
+									node = xmlPart.SelectSingleNode(path + @"attrValue");
 									if (node != null)
 									{
 										labelValue = node.Text;
@@ -787,7 +787,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"customPropName");
+									node = xmlPart.SelectSingleNode(path + @"customPropName");
 									if (node != null)
 									{
 										labelName = node.Text;
@@ -795,7 +795,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"computerName");
+									node = xmlPart.SelectSingleNode(path + @"computerName");
 									if (node != null)
 									{
 										computerName = node.Text;
@@ -803,7 +803,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"userName");
+									node = xmlPart.SelectSingleNode(path + @"userName");
 									if (node != null)
 									{
 										userName = node.Text;
@@ -815,7 +815,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"timestamp");
+									node = xmlPart.SelectSingleNode(path + @"timestamp");
 									if (node != null)
 									{
 										timestamp = node.Text;
@@ -843,8 +843,8 @@ namespace EvvoTo
 								{
 									Marshal.ReleaseComObject(node);
 									node = null;
-									string tmp = @"/" + mAttributeInternal + @"/";
-									node = xmlPart.SelectSingleNode(tmp + @"attrValue");
+									string path = @"/" + mAttributeInternal + @"/";
+									node = xmlPart.SelectSingleNode(path + @"attrValue");
 									if (node != null)
 									{
 										labelValue = node.Text;
@@ -852,7 +852,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"customPropName");
+									node = xmlPart.SelectSingleNode(path + @"customPropName");
 									if (node != null)
 									{
 										labelName = node.Text;
@@ -860,7 +860,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"userName");
+									node = xmlPart.SelectSingleNode(path + @"userName");
 									if (node != null)
 									{
 										if (node.Text == "System")
@@ -871,7 +871,7 @@ namespace EvvoTo
 										node = null;
 									}
 
-									node = xmlPart.SelectSingleNode(tmp + @"timestamp");
+									node = xmlPart.SelectSingleNode(path + @"timestamp");
 									if (node != null)
 									{
 										timestamp = node.Text;
