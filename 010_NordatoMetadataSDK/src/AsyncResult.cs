@@ -11,14 +11,14 @@ namespace Nordato.Metadata.SDK
     {
         private AsyncCallback _callback;
         private Object _state;
-        private ManualResetEvent _manualResentEvent;
+        private ManualResetEvent _manualResetEvent;
         protected bool CompletedSync;
 
         protected AsyncResult(AsyncCallback callback, object state)
         {
             _callback = callback;
             _state = state;
-            _manualResentEvent = new ManualResetEvent(false);
+            _manualResetEvent = new ManualResetEvent(false);
         }
 
         object IAsyncResult.AsyncState
@@ -28,7 +28,7 @@ namespace Nordato.Metadata.SDK
 
         public ManualResetEvent AsyncWait
         {
-            get { return _manualResentEvent; }
+            get { return _manualResetEvent; }
         }
 
         WaitHandle IAsyncResult.AsyncWaitHandle
@@ -44,7 +44,7 @@ namespace Nordato.Metadata.SDK
         bool IAsyncResult.IsCompleted
         {
             // A zero timeout polls the event without blocking.
-            get { return CompletedSync || _manualResentEvent.WaitOne(0, false); }
+            get { return CompletedSync || _manualResetEvent.WaitOne(0, false); }
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Nordato.Metadata.SDK
         /// </summary>
         public void Complete()
         {
-            _manualResentEvent.Set();
+            _manualResetEvent.Set();
             if (_callback != null)
                 _callback(this);
         }
@@ -64,8 +64,8 @@ namespace Nordato.Metadata.SDK
         /// </summary>
         public void Dispose()
         {
-            _manualResentEvent.Close();
-            _manualResentEvent = null;
+            _manualResetEvent.Close();
+            _manualResetEvent = null;
             _state = null;
             _callback = null;
         }

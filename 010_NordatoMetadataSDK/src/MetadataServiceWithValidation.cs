@@ -246,9 +246,9 @@ namespace Nordato.Metadata.SDK
                 // twice adds the property twice.
                 foreach (SchemaValue validValue in validValues)
                 {
-                    string str1 = tagValue.ToString().Trim();
-                    string str2 = validValue.Value.ToString().Trim();
-                    if (string.Equals(str1, str2, StringComparison.InvariantCultureIgnoreCase))
+                    string trimmedTagValue = tagValue.ToString().Trim();
+                    string trimmedValidValue = validValue.Value.ToString().Trim();
+                    if (string.Equals(trimmedTagValue, trimmedValidValue, StringComparison.InvariantCultureIgnoreCase))
                         metadataCopy.Properties.Add(property);
                 }
             }
