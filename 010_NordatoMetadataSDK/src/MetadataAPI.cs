@@ -476,8 +476,7 @@ namespace Nordato.Metadata.SDK
             // is used after its provider has closed.
             using (var provider = new TmsConfigurationCollectionProvider(packageName))
             {
-                var tmsConfigurationCollection = provider.GetTmsConfigurationCollection(configName);
-                return tmsConfigurationCollection;
+                return provider.GetTmsConfigurationCollection(configName);
             }
         }
 
