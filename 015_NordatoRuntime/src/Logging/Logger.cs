@@ -128,13 +128,13 @@ namespace Nordato.Runtime.Logging
         public void LogException(Exception e, string format = null, params object[] objs)
         {
             var message = new StringBuilder();
-            // ex holds the exception's own stack and ex2 the current stack. Frame 1 of ex2 is the
-            // method that called LogException.
-            var ex = new StackTrace(e, true);
-            var ex2 = new StackTrace(true);
-            var frame = ex2.GetFrame(1);
+            // exceptionStack holds the exception's own stack and currentStack the current stack.
+            // Frame 1 of currentStack is the method that called LogException.
+            var exceptionStack = new StackTrace(e, true);
+            var currentStack = new StackTrace(true);
+            var frame = currentStack.GetFrame(1);
             var method = frame.GetMethod();
-            string info = e.Message + "&nbsp;&nbsp;&nbsp;[" + method.ReflectedType.ToString() + "." + method.Name + ":" + ex.GetFrame(ex.FrameCount - 1).GetFileLineNumber().ToString() + "]";
+            string info = e.Message + "&nbsp;&nbsp;&nbsp;[" + method.ReflectedType.ToString() + "." + method.Name + ":" + exceptionStack.GetFrame(exceptionStack.FrameCount - 1).GetFileLineNumber().ToString() + "]";
 
             if (!string.IsNullOrWhiteSpace(format))
             {
@@ -156,7 +156,7 @@ namespace Nordato.Runtime.Logging
                 var stackLines = new StringBuilder();
                 // Only frames 1 to 5 are listed, skipping this method. Each frame is indented two
                 // spaces more than the one before.
-                foreach (var f in ex2.GetFrames())
+                foreach (var f in currentStack.GetFrames())
                 {
                     if ((count > 0) && (count < 6))
                     {

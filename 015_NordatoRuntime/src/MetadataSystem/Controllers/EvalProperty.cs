@@ -86,10 +86,10 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 					return true;
 				}
 
-				var temp = value as String;
-				if (temp != null && temp.Contains(','))
+				var text = value as String;
+				if (text != null && text.Contains(','))
 				{
-					var parts = temp.Split(',');
+					var parts = text.Split(',');
 					return this.KnownValues.Any(n => this.IsValueEnabled(n) && String.Equals((String)n.Value, parts[0]));
 				}
 			}

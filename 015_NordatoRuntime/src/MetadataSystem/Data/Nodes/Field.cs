@@ -1264,11 +1264,11 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                 }
                 else if (allowCaptionMatching)
                 {
-                    string match2 = this.FieldValues.Where(n => string.Equals(n.Caption, currentSplitVal, StringComparison.OrdinalIgnoreCase)).Select(n => n.Value as string).FirstOrDefault();
+                    string captionMatch = this.FieldValues.Where(n => string.Equals(n.Caption, currentSplitVal, StringComparison.OrdinalIgnoreCase)).Select(n => n.Value as string).FirstOrDefault();
 
-                    if (match2 != null)
+                    if (captionMatch != null)
                     {
-                        strings[i] = match2;
+                        strings[i] = captionMatch;
                     }
                 }
             }
