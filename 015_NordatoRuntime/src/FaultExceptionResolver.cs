@@ -20,8 +20,7 @@ namespace Nordato.Runtime
 		/// <returns>The resolved service fault, else null if the exception does not contain an embedded service fault exception.</returns>
 		public FaultException<T> GetServiceFault(Exception ex)
         {
-            var fault = ex as FaultException<T>;
-            return fault;
+            return ex as FaultException<T>;
         }
     }
 }

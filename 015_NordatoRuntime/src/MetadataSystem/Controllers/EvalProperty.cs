@@ -154,15 +154,13 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 					po =>
 						po is Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation &&
 						field.Path.EqualsString(
-							((Nordato.Domain.Types.MetadataSystem.Policy.FieldObligation)
-								((Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation)po)).TargetField));
+							((Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation)po).TargetField));
 
 			IEnumerable<Nordato.Domain.Types.MetadataSystem.Policy.PolicyObligation> newAlerts = field.Container.AllObligations.Where(
 				po =>
 					po is Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation &&
 					field.Path.EqualsString(
-						((Nordato.Domain.Types.MetadataSystem.Policy.FieldObligation)
-							((Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation)po)).TargetField));
+						((Nordato.Domain.Types.MetadataSystem.Policy.FieldAlertObligation)po).TargetField));
 
 			// Any overridden state that differs from the field, a change of enabled values, a
 			// change of values or a different number of alert obligations for this field counts as

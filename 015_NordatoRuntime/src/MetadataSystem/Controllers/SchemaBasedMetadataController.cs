@@ -358,7 +358,7 @@ namespace Nordato.Runtime.MetadataSystem.Controllers
 				// empty set is returned. With the non-partial flag, that empties every field.
 				if (metadataTransformSource != null)
 				{
-					result = (SerializableMetadata)metadataTransformSource
+					result = metadataTransformSource
                         .GetMetadataTransform(this.targetView)
                         .TransformFrom(source, null);
 				}

@@ -930,8 +930,8 @@ namespace Nordato.Runtime.MetadataSystem.Data
                     else if (evalContext.IsTriggeredByUser && evalProperty.HasChanged)
                     {
                         if (!FieldController.AreSame(field.Definition.ItemType,
-                            (ReadOnlyCollection<object>) evalProperty.PreviousValues,
-                            (ReadOnlyCollection<object>) evalProperty.CurrentValues))
+                            evalProperty.PreviousValues,
+                            evalProperty.CurrentValues))
                         {
                             dismissedWarnings.RemoveAll(obligation =>
                             {

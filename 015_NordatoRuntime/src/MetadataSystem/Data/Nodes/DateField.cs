@@ -293,8 +293,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
         public string GenerateCaption(DateTime value)
         {
             // With neither type, date and time are joined with no separator between them.
-            var caption = this.Definition.ItemType is DateFieldType ? value.ToShortDateString() : this.Definition.ItemType is TimeFieldType ? value.ToShortTimeString() : value.ToShortDateString() + value.ToShortTimeString();
-            return caption;
+            return this.Definition.ItemType is DateFieldType ? value.ToShortDateString() : this.Definition.ItemType is TimeFieldType ? value.ToShortTimeString() : value.ToShortDateString() + value.ToShortTimeString();
         }
 
         /// <summary>

@@ -1518,7 +1518,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
         /// </param>
         protected virtual void UpdateStoredValues(IEvalProperty prop)
         {
-            ((SerializableMetadataBase)this.Container.CurrentMetadata).SetValues(this.Path, prop.CurrentValues.ToArray());
+            this.Container.CurrentMetadata.SetValues(this.Path, prop.CurrentValues.ToArray());
         }
     }
 }
