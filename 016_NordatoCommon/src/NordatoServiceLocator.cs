@@ -28,12 +28,12 @@ namespace Nordato.Common
 
         public TService GetService<TService>()
         {
-            return (TService)EnterpriseLibraryContainer.Current.GetInstance<TService>();
+            return EnterpriseLibraryContainer.Current.GetInstance<TService>();
         }
 
         public TService GetService<TService>(string param)
         {
-            return (TService)EnterpriseLibraryContainer.Current.GetInstance<TService>(param);
+            return EnterpriseLibraryContainer.Current.GetInstance<TService>(param);
         }
 
     }
