@@ -1,5 +1,5 @@
 // OfficeHost's Excel: the Excel host stand-in (Microsoft.Office.Interop.Excel.Application) with the
-// 008_EvvoTo add-in. The policy is excel.policy.xml (beside OfficeHost.exe), written where the
+// EvvoTo add-in. The policy is excel.policy.xml (beside OfficeHost.exe), written where the
 // add-in reads it: its own folder, as "<folder>\ClassifierExcel.cfg" (the add-in joins the two with
 // a backslash); the agent watches "<folder>/Requests". The screen and print watermark signal files
 // (the agent's way of asking for them) are created in "<folder>/Watermark".

@@ -1,5 +1,5 @@
 // OfficeHost's Outlook part (mono OfficeHost.exe outlook [script]): Outlook's stand-in application
-// (stubs/Office.Outlook) with 017_CyreVel's AddinModule. Outlook commands:
+// (stubs/Office.Outlook) with CyreVel's AddinModule. Outlook commands:
 //   new [mail|appointment]     a new item in its own inspector (the add-in's NewInspector/InspectorActivate)
 //   to|cc|bcc <address>        add a recipient to the item of the active inspector
 //   subject <text> | type <text> (a body line) | attach <file> | detach <n>

@@ -1,4 +1,4 @@
-// OfficeHost's PowerPoint: the PowerPoint stand-in (stubs/Office.PowerPoint) with 004_CalroZa.
+// OfficeHost's PowerPoint: the PowerPoint stand-in (stubs/Office.PowerPoint) with CalroZa.
 // Commands (file names are taken relative to the working directory):
 //   new | open <file> | save | saveas <file> | close | print | switch <name> | slide (adds a slide)
 //   screen on|off     the agent's screen-watermark signal file (CheckScreenWatermark posts then)

@@ -1,5 +1,5 @@
 // OfficeHost's Word part (mono OfficeHost.exe word [script]): Word's stand-in application
-// (stubs/Office.Word) with 014_LorreRex's AddinModule. Word commands:
+// (stubs/Office.Word) with LorreRex's AddinModule. Word commands:
 //   new | open <file> | save | saveas <file> | close | print | activate <name> | resize
 //   type <text>            add a paragraph to the body (the document becomes unsaved)
 //   header <text> | footer <text>   write text into the primary header / footer (as a user would)

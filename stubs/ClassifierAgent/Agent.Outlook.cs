@@ -1,4 +1,4 @@
-// Outlook's part of the agent stand-in: inspection requests of 017_CyreVel (host tag "olk", "olkTS" for NORDATO, "olkMS" for MSIP: int32
+// Outlook's part of the agent stand-in: inspection requests of CyreVel (host tag "olk", "olkTS" for NORDATO, "olkMS" for MSIP: int32
 // length, then UTF-16LE NUL-ended fields "olk", "", response path, signal path, label, userModified,
 // from, to, cc, bcc, subject, subject file, body file(s), one path per attachment). The agent
 // creates the signal file, writes the response (five empty lines: no headers, no label, no policy,
