@@ -149,24 +149,17 @@ namespace Nordato.Common
             if (fileName.StartsWith("http:")
                 || fileName.StartsWith("https:"))
             {
-                try
+                Package.Flush();
+                var request = WebRequest.Create(fileName);
+                request.Credentials = CredentialCache.DefaultCredentials;
+                request.Method = "PUT";
+                using (var stream = request.GetRequestStream())
                 {
-                    Package.Flush();
-                    var request = WebRequest.Create(fileName);
-                    request.Credentials = CredentialCache.DefaultCredentials;
-                    request.Method = "PUT";
-                    using (var stream = request.GetRequestStream())
-                    {
-                        var mstream = _stream as MemoryStream;
-                        if (mstream != null)
-                            stream.Write(mstream.GetBuffer(), 0, (int) mstream.Length);
-                    }
-                    request.GetResponse().Close();
+                    var mstream = _stream as MemoryStream;
+                    if (mstream != null)
+                        stream.Write(mstream.GetBuffer(), 0, (int) mstream.Length);
                 }
-                catch
-                {
-                    throw;
-                }
+                request.GetResponse().Close();
             }
             else
             {
