@@ -77,6 +77,8 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 				// costs a round trip to the directory on each call.
 				if (cacheResult.DirectoryEntryObject != null && cacheResult.DirectorySearcherObject != null)
 				{
+					// The key this lookup cached its connection under.
+					var cacheKey = isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain);
 					try
 					{
 						if (System.DirectoryServices.DirectoryEntry.Exists(cacheResult.DirectoryEntryObject.Path))
@@ -89,7 +91,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 						{
 							Logger.DebugFormat("Cached connection is invalid: {0}. Get a new Active Directory connection.", domain);
 
-							cacheManagerObject.RemoveCachedItem(isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain));
+							cacheManagerObject.RemoveCachedItem(cacheKey);
 
 							adConnection = GetActiveDirectoryConnection(globalCatalog, domain, userNameParam, passwordParam, isPrimaryLookUp, activeDirectoryTimeoutSec, directorySearchTimeoutSec);
 						}
@@ -100,7 +102,7 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 						// connection.
 						Logger.DebugFormat("Cannot connect to Active Directory: {0}. Error: {1}", domain, ex);
 
-						cacheManagerObject.RemoveCachedItem(isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain));
+						cacheManagerObject.RemoveCachedItem(cacheKey);
 					}
 				}
 				else
