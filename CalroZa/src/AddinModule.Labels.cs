@@ -165,9 +165,10 @@ namespace CalroZa
 
         /// <summary>
         /// Records the presentation's label part, the last part that is not built in and whose root
-        /// is the label element (the one GetAttributeXml reads), and guards it against deletion (XMLPartBeforeDelete). The entry
-        /// keeps its own reference to the presentation's IUnknown. A presentation without such a
-        /// part is not recorded; one already recorded gets the part's current Id.
+        /// is the label element (the one GetAttributeXml reads), and guards it against deletion
+        /// (XMLPartBeforeDelete). The entry keeps its own reference to the presentation's IUnknown.
+        /// A presentation without such a part is not recorded; one already recorded gets the part's
+        /// current Id.
         /// </summary>
         private void RegisterInClassifiedDocs(PowerPoint.Presentation doc)
         {
