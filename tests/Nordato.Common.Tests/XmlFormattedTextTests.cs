@@ -79,5 +79,35 @@ namespace Nordato.Common.Tests
 
             Assert.Equal(new[] { "aX", "d" }, text.FormattedSections.Select(s => s.Body));
         }
+
+        [Fact]
+        public void ReplaceStringReplacesEachOccurrenceOnce()
+        {
+            var text = new XmlFormattedText.XmlFormattedTextLegacyHelpers.XmlFormattedText();
+            text.AppendFormattedString(new XmlFormatDescription { FontWeight = true }, "Dear name,");
+            text.AppendFormattedString(new XmlFormatDescription(), " thanks name and name");
+
+            text.ReplaceString("name", "Jonathan Smithers");
+            Assert.Equal(new[] { "Dear Jonathan Smithers,", " thanks Jonathan Smithers and Jonathan Smithers" },
+                text.FormattedSections.Select(s => s.Body));
+
+            text.ReplaceString("Smithers", "Smithers Jr");
+            Assert.Equal(new[] { "Dear Jonathan Smithers Jr,", " thanks Jonathan Smithers Jr and Jonathan Smithers Jr" },
+                text.FormattedSections.Select(s => s.Body));
+        }
+
+        [Fact]
+        public void AppendAfterLoadingKeepsLoadedFormats()
+        {
+            var text = new XmlFormattedText.XmlFormattedTextLegacyHelpers.XmlFormattedText();
+            text.AppendFormattedString(new XmlFormatDescription { FontWeight = true }, "bold");
+            var reread = XmlFormattedText.XmlFormattedTextLegacyHelpers.XmlFormattedText.FromXmlString(text.ToXml());
+
+            reread.AppendFormattedString(new XmlFormatDescription { FontStyle = true }, "italic");
+
+            Assert.True(reread.FormattedSections[0].Format.FontWeight);
+            Assert.False(reread.FormattedSections[0].Format.FontStyle);
+            Assert.True(reread.FormattedSections[1].Format.FontStyle);
+        }
     }
 }

@@ -1052,8 +1052,8 @@ namespace Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers
 		private List<XmlEmbeddedFormatSection> formattedSections;
 		private XmlFormattedTextCollection textCollection;
 		/// <summary>
-		/// Counter for automatic ids f1, f2 and so on; it is not restored by FromXml, so new ids
-		/// after loading can hit ids already in use.
+		/// Counter for automatic ids f1, f2 and so on; it is not restored by FromXml, so ids
+		/// already in use are skipped when a new one is made.
 		/// </summary>
 		private int currentFormatIndex;
 
@@ -1156,7 +1156,7 @@ namespace Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers
 			string id=formatCollection.FindFormatID(format);
 			if(id==null)
 			{
-				id=FormatPrefix+(++currentFormatIndex);
+				do id=FormatPrefix+(++currentFormatIndex); while(formatCollection.Formats.ContainsKey(id));
 				format.ID=id;
 				formatCollection.Formats[id]=format;
 			}
@@ -1189,15 +1189,20 @@ namespace Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers
 			foreach(XmlFormattedTextSection section in textCollection.Sections)
 			{
 				// Positions index into the joined string master and stay at the old offsets while
-				// bodies change below, because later matches are also found in master.
+				// bodies change below; matches are replaced from the last to the first, so the text
+				// before each match is still that of master.
 				section.Position=sb.Length;
 				sb.Append(section.Body);
 			}
 			string master=sb.ToString();
 
-			int at=master.IndexOf(oldValue);
-			while(at>=0)
+			// The search resumes after each match so replacements never overlap.
+			Stack<int> matches=new Stack<int>();
+			for(int found=master.IndexOf(oldValue);found>=0;found=master.IndexOf(oldValue, found+oldValue.Length))
+				matches.Push(found);
+			while(matches.Count>0)
 			{
+				int at=matches.Pop();
 				int after=at+oldValue.Length;
 
 				foreach(XmlFormattedTextSection section in textCollection.Sections)
@@ -1209,10 +1214,9 @@ namespace Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers
 					if(end>at)
 					{
 						// A match that lies wholly inside one section is replaced there.
-						// String.Replace changes every occurrence in that body at once.
 						if(section.Position<=at&&end>=after)
 						{
-							section.Body=section.Body.Replace(oldValue, newValue);
+							section.Body=section.Body.Substring(0, at-section.Position)+newValue+section.Body.Substring(after-section.Position);
 							break;
 						}
 						// In a match that crosses sections, the first section keeps the text
@@ -1226,8 +1230,6 @@ namespace Nordato.Common.XmlFormattedText.XmlFormattedTextLegacyHelpers
 						else if(section.Position>=at&&end>=after) section.Body=section.Body.Substring(after-section.Position);
 					}
 				}
-				// The search resumes after the match so replacements never overlap.
-				at=master.IndexOf(oldValue, at+oldValue.Length);
 			}
 
 			// Goes backwards so RemoveAt does not shift indexes still to be visited; sections
