@@ -78,5 +78,15 @@ namespace Nordato.Domain.Types.Tests
             var single = typeof(DiyRedactionUiFeature).GetCustomAttribute<LicensedFeatureAttribute>();
             Assert.Equal(new[] { NordatoProduct.Tmc }, single.NordatoProducts);
         }
+
+        [Fact]
+        public void SettingDefaultsKeepTheTmiAndMandatoryFlagsWithoutEditTags()
+        {
+            var defaults = new ConfigurationFeatureSettingDefaultsAttribute("Title", "Description", "", null, editTagsAreMandatory: true, editTagsIncludeTmiFields: true);
+
+            Assert.False(defaults.HasEditTags);
+            Assert.True(defaults.EditTagsIncludeTmiFields);
+            Assert.True(defaults.EditTagsAreMandatory);
+        }
     }
 }

@@ -40,16 +40,15 @@ namespace Nordato.Domain.Types.Api.ProductFeatures
             }
 
             // An empty string passes the check above when the Tmi flag is set; it then gives
-            // HasEditTags true and one empty tag. With null tags, the mandatory and Tmi flags are
-            // not stored and both read false.
+            // HasEditTags true and one empty tag.
             if (editTags != null)
             {
                 _hasEditTags = true;
                 // A split such as "a;b;;c" keeps the empty entry, giving four tags.
                 _editTags = editTags.Split(';');
-                _editTagsAreMandatory = editTagsAreMandatory;
-                _editTagsIncludeTmiFields = editTagsIncludeTmiFields;
             }
+            _editTagsAreMandatory = editTagsAreMandatory;
+            _editTagsIncludeTmiFields = editTagsIncludeTmiFields;
 
             // Already set by the chained constructor.
             _isReadOnly = isReadOnly;
