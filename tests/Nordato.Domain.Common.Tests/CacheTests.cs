@@ -90,6 +90,25 @@ namespace Nordato.Domain.Common.Tests
             Assert.Contains(key, persisted.GetKeyValuePairs<GroupSecurityIdentifierCacheItem>().Keys);
         }
 
+        [Serializable]
+        public class TestAssemblyCacheItem : IPersistableCacheItem
+        {
+            public string Value { get; set; }
+        }
+
+        [Fact]
+        public void AValueOfATypeFromAnotherAssemblySurvivesSaveAndLoad()
+        {
+            var persisted = new PersistedCacheManager(new CacheManager());
+            var key = Unique("other-assembly");
+            persisted.Add(key, new TestAssemblyCacheItem { Value = "kept" }, 60);
+            persisted.PersistCache();
+
+            persisted.Clear();
+            persisted.LoadCache();
+            Assert.Equal("kept", persisted.Get<TestAssemblyCacheItem>(key)?.Value);
+        }
+
         [Fact]
         public void ChangesQueuedBeforeASecondManagerIsMadeAreStillSaved()
         {

@@ -422,7 +422,9 @@ namespace Nordato.Domain.Common.Cache
                     }
                     else
                     {
-                        cacheType = Type.GetType(item.CacheType);
+                        // The store holds the full name without the assembly, so a type from another
+                        // assembly is looked up in the loaded assemblies.
+                        cacheType = Type.GetType(item.CacheType) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(item.CacheType)).FirstOrDefault(t => t != null);
                         if (cacheType!=null)
                         {
                             typeDict.Add(item.CacheType, cacheType);

@@ -73,15 +73,16 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 			{
 				Logger.Debug(domain + " active Directory connection cache is not null.  Check if the cache connection is valid.");
 
-				// Cached connections are checked with DirectoryEntry.Exists before reuse. This
-				// costs a round trip to the directory on each call.
+				// Cached connections are checked through their own entry, so with the credentials
+				// they were made with, before reuse. This costs a round trip to the directory on each
+				// call.
 				if (cacheResult.DirectoryEntryObject != null && cacheResult.DirectorySearcherObject != null)
 				{
 					// The key this lookup cached its connection under.
 					var cacheKey = isPrimaryLookUp ? this.CreateActiveDirectoryConnectionCacheKey() : this.CreateAlternateActiveDirectoryConnectionCacheKey(domain);
 					try
 					{
-						if (System.DirectoryServices.DirectoryEntry.Exists(cacheResult.DirectoryEntryObject.Path))
+						if (Exists(cacheResult.DirectoryEntryObject))
 						{
 							Logger.DebugFormat("Cache connection is valid: {0}. Get Active Directory connection from cache.", domain);
 
@@ -120,6 +121,23 @@ namespace Nordato.Domain.Common.Network.ActiveDirectory
 			}
 
 			return adConnection;
+		}
+
+		/// <summary>
+		/// Answers as DirectoryEntry.Exists does, false when the object is gone and a throw for any
+		/// other failure, but binds with the entry's own credentials rather than the process's.
+		/// </summary>
+		private static bool Exists(System.DirectoryServices.DirectoryEntry directoryEntry)
+		{
+			try
+			{
+				directoryEntry.RefreshCache();
+				return true;
+			}
+			catch (System.Runtime.InteropServices.COMException ex) when (ex.ErrorCode == unchecked((int)0x80072030))
+			{
+				return false;
+			}
 		}
 
 		private IActiveDirectoryConnection GetActiveDirectoryConnection(bool globalCatalog, string domain, string userNameParam, SecureString passwordParam, bool isPrimaryLookUp, int activeDirectoryTimeoutSec, int directorySearchTimeoutSec)
