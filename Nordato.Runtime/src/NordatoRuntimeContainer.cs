@@ -22,11 +22,7 @@ namespace Nordato.Runtime
         private bool isLocked;
 
         private readonly object syncLock = new object();
-        /// <summary>
-        /// Listeners are held weakly so a subscription does not keep the subscriber alive;
-        /// collected ones are skipped.
-        /// </summary>
-        private readonly List<Nordato.Domain.Types.Helpers.WeakReference<EventHandler>> disposeListeners = new List<Nordato.Domain.Types.Helpers.WeakReference<EventHandler>>();
+        private readonly List<EventHandler> disposeListeners = new List<EventHandler>();
 
         #endregion
 
@@ -49,14 +45,12 @@ namespace Nordato.Runtime
         {
             add
             {
-                disposeListeners.Add(new Nordato.Domain.Types.Helpers.WeakReference<EventHandler>(value));
+                disposeListeners.Add(value);
             }
 
             remove
             {
-                // Also drops listeners that have been collected. Equals on a dead target would
-                // throw, so the IsAlive check must come first.
-                disposeListeners.RemoveAll(n => !n.IsAlive || n.Target.Equals(value));
+                disposeListeners.RemoveAll(n => n.Equals(value));
             }
         }
 
@@ -80,10 +74,7 @@ namespace Nordato.Runtime
                     // services.
                     foreach (var d in disposeListeners)
                     {
-                        if (d.IsAlive)
-                        {
-                            d.Target.Invoke(this, EventArgs.Empty);
-                        }
+                        d.Invoke(this, EventArgs.Empty);
                     }
 
                     this.Dispose(true);

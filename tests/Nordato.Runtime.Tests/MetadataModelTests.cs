@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -133,6 +134,22 @@ namespace Nordato.Runtime.Tests
 
             var levelNode = view.SchemaViewNodes.Single(n => n.SchemaItem.Name == "Level");
             Assert.Equal(new[] { "High" }, levelNode.SchemaItem.SchemaValueSet.SchemaValues.Select(v => v.Value).ToArray());
+        }
+
+        [Fact]
+        public void DateField_MatchesADateOnlyWithTheSameDate()
+        {
+            var schema = TestSchema.Create();
+            schema.SchemaItems.Add(new SchemaItem(true) { Name = "Due", Index = 2, ItemType = ItemType.Date, IsEnabled = true, IsVisible = true, AllowUnknownValues = true, SchemaValueSet = new SchemaValueSet(true) { SchemaValues = new List<SchemaValue>() } });
+            schema.PrepareForUse();
+            var due = (DateField)new MetadataContainer(schema.SafeDefaultView).Field("Due");
+            var march = new DateTime(2024, 3, 5);
+
+            Assert.True(due.ValuesMatch(march, new DateTime(2024, 3, 5)));
+            Assert.False(due.ValuesMatch(march, new DateTime(2024, 4, 1)));
+            Assert.True(due.ValuesMatchWithoutDate(march, new DateTime(2024, 3, 5)));
+            Assert.False(due.ValuesMatchWithoutDate(march, new DateTime(2024, 4, 1)));
+            Assert.True(due.ValuesMatchWithoutDate("Due,2024-03-05", "due"));
         }
 
         [Fact]

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using Nordato.Runtime.Data;
+using Nordato.Runtime.Data.Async;
 using Nordato.Runtime.DataServices;
 using Nordato.Runtime.MetadataSystem;
 using Nordato.Runtime.MetadataSystem.Favorites;
@@ -35,6 +39,35 @@ namespace Nordato.Runtime.Tests
             {
                 Assert.Null(services.Get<IPollingStrategy>().GetDelay(600000));
             }
+        }
+
+        [Fact]
+        public void DisposeListener_IsCalledAfterAGarbageCollection()
+        {
+            var services = new NordatoServices();
+            var calls = new List<object>();
+            SubscribeToDisposing(services, calls);
+
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            services.Dispose();
+
+            Assert.Same(services, Assert.Single(calls));
+        }
+
+        [Fact]
+        public void AsyncTwins_SendTheSyncContractsActionsAndMessages()
+        {
+            var sync = ContractDescription.GetContract(typeof(IClientDataService)).Operations.ToDictionary(o => o.Name);
+            foreach (var operation in ContractDescription.GetContract(typeof(IClientDataServiceAsync)).Operations)
+            {
+                var expected = sync[operation.Name];
+                Assert.Equal(expected.Messages[0].Action, operation.Messages[0].Action);
+                Assert.Equal(expected.Messages[1].Action, operation.Messages[1].Action);
+                Assert.Equal(expected.Messages[0].Body.WrapperNamespace, operation.Messages[0].Body.WrapperNamespace);
+            }
+
+            Assert.Equal("IPolicyService", ContractDescription.GetContract(typeof(Nordato.Runtime.Policy.Async.IPolicyServiceAsync)).Name);
         }
 
         [Fact]
@@ -103,6 +136,12 @@ namespace Nordato.Runtime.Tests
             Assert.Equal("Usual", Assert.Single(service.Favorites).Caption);
             service.SaveCurrentFavorites();
             Assert.Equal("Usual", Assert.Single(FavoritesXmlSerializer.FromXmlString(settings[MetadataService.UserSettingKeyFavorites])).Caption);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void SubscribeToDisposing(NordatoServices services, List<object> calls)
+        {
+            services.OnDisposing += (sender, e) => calls.Add(sender);
         }
 
         private sealed class ChannelInformation : IChannelInformation

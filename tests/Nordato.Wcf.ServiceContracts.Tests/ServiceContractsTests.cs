@@ -116,14 +116,25 @@ namespace Nordato.Wcf.ServiceContracts.Tests
             Assert.Equal(new[] { "mail" }, RoundTrip(new GetActiveDirectoryGroupAttributesResponse { GroupAttributes = new[] { "mail" } }).GroupAttributes);
         }
 
-        [Fact]
-        public void TheAsyncDataContractUsesTheSyncContractsActions()
+        [Theory]
+        [InlineData(typeof(IClientDataService), typeof(IClientDataServiceAsync))]
+        [InlineData(typeof(Metadata.IMetadataService), typeof(Metadata.IMetadataServiceAsync))]
+        public void EachAsyncTwinUsesItsSyncContractsActions(Type syncContract, Type asyncContract)
         {
-            var sync = ContractDescription.GetContract(typeof(IClientDataService)).Operations.ToDictionary(o => o.Name, o => o.Messages[0].Action);
-            foreach (var operation in ContractDescription.GetContract(typeof(IClientDataServiceAsync)).Operations)
+            var sync = ContractDescription.GetContract(syncContract).Operations.ToDictionary(o => o.Name, o => o.Messages[0].Action);
+            foreach (var operation in ContractDescription.GetContract(asyncContract).Operations)
             {
                 Assert.Equal(sync[operation.Name], operation.Messages[0].Action);
             }
+        }
+
+        [Fact]
+        public void ThePolicyAsyncContractHasTheSyncContractsName()
+        {
+            var sync = ContractDescription.GetContract(typeof(IPolicyService));
+            var twin = ContractDescription.GetContract(typeof(IPolicyServiceAsync));
+            Assert.Equal(sync.Name, twin.Name);
+            Assert.Equal(sync.Namespace, twin.Namespace);
         }
 
         private static T RoundTrip<T>(T request)

@@ -61,7 +61,7 @@ namespace Nordato.Wcf.ServiceContracts.Metadata
     /// Client-side twin of IMetadataService with only the value set, provider and compatibility
     /// calls; any name or signature change must be made in both, or messages will not match.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/metadata", SessionMode = SessionMode.Required)]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/metadata", Name = "IMetadataService", SessionMode = SessionMode.Required)]
     public interface IMetadataServiceAsync
     {
         /// <summary>

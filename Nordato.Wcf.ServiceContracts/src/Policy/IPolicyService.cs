@@ -68,7 +68,7 @@ namespace Nordato.Wcf.ServiceContracts.Policy
     /// Task-based form of IPolicyService; WCF maps each Async method to the operation without the
     /// suffix, so these names must stay paired with the synchronous contract in the same namespace.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/policy")]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/policy", Name = "IPolicyService")]
     public interface IPolicyServiceAsync : ICoreServiceRefresh, ICoreService
     {
         /// <summary>

@@ -27,15 +27,12 @@ namespace Nordato.Runtime.Data.Async
         {
             // Result blocks the calling thread; a faulted task surfaces as AggregateException, not
             // the inner fault.
-            return new PingResponse { PingResult = Task.Run(() => this.settingsClient.Ping()).Result };
+            return Task.Run(() => this.settingsClient.Ping(request)).Result;
         }
 
         public ClearCachesResponse ClearCaches(ClearCachesRequest request)
         {
-            // Fire and forget: the call returns before caches are cleared and any failure is
-            // unobserved.
-            Task.Run(() => this.settingsClient.ClearCaches());
-            return new ClearCachesResponse();
+            return Task.Run(() => this.settingsClient.ClearCaches(request)).Result;
         }
 
         public GetGlobalConfigurationResponse GetGlobalConfiguration(GetGlobalConfigurationRequest request)

@@ -41,8 +41,8 @@ namespace Nordato.Runtime.Data.Async
         /// This operation carries no explicit Action, so WCF derives its action from the contract
         /// namespace, interface name and method name. The sync contract sets an explicit
         /// UseSyncInterval action, so keep the two names aligned or the calls will not match. The
-        /// same holds for every other operation here that relies on the default action, and for
-        /// Ping and ClearCaches, whose sync actions sit under the core service path. The fault
+        /// same holds for every other operation here that relies on the default action. Ping and
+        /// ClearCaches take the sync contract's core service actions and messages. The fault
         /// types in the core region also come from a different namespace than the data service
         /// faults.
         /// </summary>
@@ -112,16 +112,16 @@ namespace Nordato.Runtime.Data.Async
         /// <summary>
         /// Ping to test if server's core service is available.
         /// </summary>                
-        [OperationContract]
+        [OperationContract(Action = "http://nordato.com/ent/ws/1/s/c/ICoreService/Ping", ReplyAction = "http://nordato.com/ent/ws/1/s/c/ICoreService/PingResponse")]
         [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction")]
-        Task<bool> Ping();
+        Task<PingResponse> Ping(PingRequest request);
 
         /// <summary>
         /// Clear the caches for this product.
         /// </summary>                
-        [OperationContract]
+        [OperationContract(Action = "http://nordato.com/ent/ws/1/s/c/ICoreServiceRefresh/ClearCaches", ReplyAction = "http://nordato.com/ent/ws/1/s/c/ICoreServiceRefresh/ClearCachesResponse")]
         [FaultContract(typeof(Nordato.Runtime.PolicyServices.ServiceFault), Action = "http://nordato.com/ent/ws/1/f/c/FaultAction")]
-        Task ClearCaches();
+        Task<ClearCachesResponse> ClearCaches(ClearCachesRequest request);
 
         #endregion
     }

@@ -7,7 +7,7 @@ namespace Nordato.Runtime.Policy.Async
     /// <summary>
     /// Defines a policy request service.
     /// </summary>
-    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/policy")]
+    [ServiceContract(Namespace = "http://nordato.com/ent/ws/1/s/policy", Name = "IPolicyService")]
     public interface IPolicyServiceAsync
     {
         /// <summary>

@@ -322,9 +322,9 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
             }
             var s1 = val1 is string ? (string)val1 : null;
             var s2 = val2 is string ? (string)val2 : null;
-            // A trailing comma is ignored, so "Due" matches "Due,". Values that are not strings
-            // become null and match only each other.
-            return string.Equals(s1, s2, StringComparison.OrdinalIgnoreCase) || string.Equals(s1, s2 + ",", StringComparison.OrdinalIgnoreCase) || string.Equals(s1 + ",", s2, StringComparison.OrdinalIgnoreCase);
+            // A trailing comma is ignored, so "Due" matches "Due,". Values that are not strings,
+            // such as dates, match only an equal value.
+            return s1 == null && s2 == null ? Equals(val1, val2) : string.Equals(s1, s2, StringComparison.OrdinalIgnoreCase) || string.Equals(s1, s2 + ",", StringComparison.OrdinalIgnoreCase) || string.Equals(s1 + ",", s2, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace Nordato.Runtime.MetadataSystem.Data.Nodes
                 }
             }
 
-            return string.Equals(s1, s2, StringComparison.OrdinalIgnoreCase);
+            return s1 == null ? val1.Equals(val2) : string.Equals(s1, s2, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
